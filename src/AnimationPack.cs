@@ -1,0 +1,10 @@
+using UnityEngine;
+using SmartFoxClientAPI.Data;
+
+/// <summary>
+/// Holds animation items configured in the Inspector.
+/// </summary>
+public class AnimationPack : MonoBehaviour
+{
+    public AnimationItem[] items;
+}

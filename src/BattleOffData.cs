@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BattleOffData
+{
+	public GamePlayer player;
+	public int pos;
+	public int roll;
+}

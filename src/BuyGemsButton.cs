@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BuyGemsButton : DefaultButton {
+	
+	public BuyGemsButton()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers act on one alert definition passed in.
+/// </summary>
+public interface IAlertHandler
+{
+	void HandleAlert(AlertDefinition definition);
+}

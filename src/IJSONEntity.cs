@@ -1,0 +1,7 @@
+/// <summary>
+/// Fills this object's fields from parsed JSON.
+/// </summary>
+public interface IJSONEntity
+{
+	void PopulateFromJSON(JSONWrapper json);
+}

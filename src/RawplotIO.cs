@@ -1,0 +1,29 @@
+using UnityEngine;
+using P31RestKit;
+
+
+/// <summary>
+/// Sends a view event at Init and again every time SessionHandler starts a new session.
+/// </summary>
+public class RawplotIO : StaticScript {
+	
+	void OnEnable() {	
+		SessionHandler.Init();
+		SessionHandler.onNewSession += OnFocus;
+	}
+	
+	void OnDisable() {	
+		SessionHandler.onNewSession -= OnFocus;
+	}
+	
+	public void OnFocus() {
+		GeekLog.Log<RawplotIO>("RawplotIO - TrackView");
+		var item = new RawplotItem();
+		// The casts suggest these settings values are DefaultInt, which read from the settings
+		// definition.
+		item.campaignID = (int)GameSettings.instance.definition.rawplotCampaignID;
+		item.interactionID = (int)GameSettings.instance.definition.rawplotViewInteractionID;
+		
+		Rawplot.Track(item);
+	}
+}

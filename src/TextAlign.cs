@@ -1,0 +1,9 @@
+/// <summary>
+/// Horizontal text alignment.
+/// </summary>
+public enum TextAlign
+{
+	LEFT,
+	CENTER,
+	RIGHT
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UpdateMenuParams : Window2Params  {
+	public AlertMenu.ClickAction finishedFunc;
+}

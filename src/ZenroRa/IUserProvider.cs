@@ -1,0 +1,10 @@
+namespace ZenroRa
+{
+	/// <summary>
+	/// Factory for a new User instance.
+	/// </summary>
+	public interface IUserProvider
+	{
+		User CreateUser ();
+	}
+}
