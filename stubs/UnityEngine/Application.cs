@@ -1,0 +1,134 @@
+// Stand-in for the Unity engine: Application, Time, Screen, Input (no device: nothing is
+// pressed; the host hands taps to the game directly), SystemInfo and QualitySettings.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor = 7, IPhonePlayer, Android = 11, NaCl }
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+	public enum SystemLanguage { English = 10 }
+
+	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+
+	public enum KeyCode { None, Tab = 9, Escape = 27 }
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static partial class Application
+	{
+		/// <summary>The URLs the game asked the device to open, newest last.</summary>
+		public static readonly List<string> OpenedURLs = new List<string> ();
+
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+		public static string persistentDataPath {
+			get {
+				string path = Path.Combine (AppContext.BaseDirectory, "PersistentData");
+				Directory.CreateDirectory (path);
+				return path;
+			}
+		}
+
+		public static void OpenURL (string url)
+		{
+			OpenedURLs.Add (url);
+			Debug.Log ("Application.OpenURL: " + url);
+		}
+
+		public static void Quit () { Debug.Log ("Application.Quit"); }
+	}
+
+	public static class Time
+	{
+		public static float time { get { return Engine.time; } }
+		public static float deltaTime { get { return Engine.deltaTime; } }
+		public static float realtimeSinceStartup { get { return Engine.realtime; } }
+		public static int frameCount { get { return Engine.frameCount; } }
+		public static float fixedDeltaTime { get { return Engine.FrameTime; } set {} }
+		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 960; } }
+		public static int height { get { return 640; } }
+		public static int sleepTimeout { get; set; }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public TouchPhase phase;
+	}
+
+	public static class Input
+	{
+		public static int touchCount { get { return 0; } }
+		public static Touch GetTouch (int index) { throw new IndexOutOfRangeException ("no touch " + index); }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static bool GetMouseButtonDown (int button) { return false; }
+		public static bool GetMouseButtonUp (int button) { return false; }
+		public static bool GetKey (KeyCode key) { return false; }
+		public static bool GetKeyUp (KeyCode key) { return false; }
+		public static string inputString { get { return ""; } }
+	}
+
+	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad }
+
+	/// <summary>The on-screen keyboard: nothing is typed on it; `done` stays false.</summary>
+	public class TouchScreenKeyboard
+	{
+		public string text = "";
+		public bool done;
+
+		public static TouchScreenKeyboard Open (string text, TouchScreenKeyboardType keyboardType) { return new TouchScreenKeyboard { text = text }; }
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel { get { return "Stand-in"; } }
+		public static string deviceName { get { return "Stand-in"; } }
+		public static DeviceType deviceType { get { return DeviceType.Handheld; } }
+		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
+		public static string operatingSystem { get { return Environment.OSVersion.ToString (); } }
+	}
+
+	public static class QualitySettings
+	{
+		static int level = 2;
+
+		public static int GetQualityLevel () { return level; }
+		public static void SetQualityLevel (int index) { level = index; }
+		public static int masterTextureLimit { get; set; }
+	}
+
+	public static class LayerMask
+	{
+		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water" };
+
+		/// <summary>Layers are named on first use, from 8 up, as a project's settings would have.</summary>
+		public static int NameToLayer (string layerName)
+		{
+			int i = names.IndexOf (layerName);
+			if (i >= 0) return i;
+			while (names.Count < 8) names.Add ("");
+			names.Add (layerName);
+			return names.Count - 1;
+		}
+	}
+}
