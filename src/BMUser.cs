@@ -8,7 +8,7 @@ public class BMUser : ZenroRa.User {
 		
 		// The shared game profile is only filled while logged in, so guest data does not overwrite
 		// it.
-		if( ZenroRa.GamenetClientAPI.instance.isLoggedIn )
+		if( ZenroRa.DallenexClientAPI.instance.isLoggedIn )
 		{
 			PlayerProfile.GetInstance().PopulateFromJSON( json );
 		}

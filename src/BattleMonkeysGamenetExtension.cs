@@ -1,7 +1,7 @@
 using JSON;
 using ZenroRa;
 
-public class BattleMonkeysGamenetExtension : GamenetExtension {
+public class BattleMonkeysGamenetExtension : DallenexExtension {
 
 	public override bool FacebookEnabled()
 	{

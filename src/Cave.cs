@@ -215,7 +215,7 @@ public class Cave : MonoBehaviour
 		// The same handlers are removed in OnDisable; both lists must stay paired or callbacks
 		// leak onto a destroyed object.
 		GamenetOverlay.onVisibilityChanged += new GamenetOverlay.OnVisibilityChanged(this.ChangeGamenetVis);
-		ZenroRa.GamenetClientAPI.OnUserLoginStateChange += this.OnUserLoginStateChange;
+		ZenroRa.DallenexClientAPI.OnUserLoginStateChange += this.OnUserLoginStateChange;
 
 		camInput.inputAction += OnGlobalInputAction;
 
@@ -231,7 +231,7 @@ public class Cave : MonoBehaviour
 	private void OnDisable()
 	{
 		GamenetOverlay.onVisibilityChanged -= new GamenetOverlay.OnVisibilityChanged(this.ChangeGamenetVis);
-		ZenroRa.GamenetClientAPI.OnUserLoginStateChange -= this.OnUserLoginStateChange;
+		ZenroRa.DallenexClientAPI.OnUserLoginStateChange -= this.OnUserLoginStateChange;
 
 		camInput.inputAction -= OnGlobalInputAction;
 
@@ -244,7 +244,7 @@ public class Cave : MonoBehaviour
 		}
 	}
 
-	private void OnUserLoginStateChange(ZenroRa.GamenetClientAPI.LoginChangeState change, ZenroRa.User user)
+	private void OnUserLoginStateChange(ZenroRa.DallenexClientAPI.LoginChangeState change, ZenroRa.User user)
 	{
 		for (int m = 0; m < this.monkeyList.Length; m++)
 		{

@@ -46,7 +46,7 @@ public class DamageRankDisplay : MonoBehaviour {
 		// string name must match.
 		StartCoroutine( "UpdateText" );
 		
-		ZenroRa.GamenetClientAPI.instance.HandleRequest<ZenroRa.MonkeyDamageLeaderboardRankRequest, ZenroRa.LeaderboardRankRequestResult>( new ZenroRa.MonkeyDamageLeaderboardRankRequest(), (request, result, state) => {
+		ZenroRa.DallenexClientAPI.instance.HandleRequest<ZenroRa.MonkeyDamageLeaderboardRankRequest, ZenroRa.LeaderboardRankRequestResult>( new ZenroRa.MonkeyDamageLeaderboardRankRequest(), (request, result, state) => {
 			
 			if( !isAlive ) return;
 			StopCoroutine("UpdateText" );

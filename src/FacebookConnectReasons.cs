@@ -11,7 +11,7 @@ public class FacebookConnectReasons : MonoBehaviour {
 	/// </summary>
 	public bool facebookReady {
 		get {
-			return FacebookWrapper.IsLoggedIn() && !System.String.IsNullOrEmpty(GamenetClientAPI.instance.userManager.localUser.facebookID);
+			return FacebookWrapper.IsLoggedIn() && !System.String.IsNullOrEmpty(DallenexClientAPI.instance.userManager.localUser.facebookID);
 		}
 	}
 

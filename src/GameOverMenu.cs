@@ -222,9 +222,9 @@ public class GameOverMenu : Window2
 		if (this.param.gameMode == GameMode.SERVER)
 		{
 			this.gamenetSingle.gameObject.SetActiveRecursively(false);
-			if (GamenetClientAPI.instance.isLoggedIn)
+			if (DallenexClientAPI.instance.isLoggedIn)
 			{
-				if (FacebookWrapper.IsLoggedIn() && !string.IsNullOrEmpty(GamenetClientAPI.instance.userManager.localUser.facebookID))
+				if (FacebookWrapper.IsLoggedIn() && !string.IsNullOrEmpty(DallenexClientAPI.instance.userManager.localUser.facebookID))
 				{
 					this.facebookShareButton.gameObject.SetActiveRecursively(true);
 				}

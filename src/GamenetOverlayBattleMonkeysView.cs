@@ -35,7 +35,7 @@ public class GamenetOverlayBattleMonkeysView : BaseGamenetView {
 		
 		PlayerProfile playerProfile = PlayerProfile.GetInstance();
 		
-		username.text = GamenetClientAPI.instance.userManager.localUser.GetPresentableName();
+		username.text = DallenexClientAPI.instance.userManager.localUser.GetPresentableName();
 		username.Commit();
 	
 		scoreLabel.text = playerProfile.rating.ToString();

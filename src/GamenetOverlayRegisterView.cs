@@ -73,7 +73,7 @@ public class GamenetOverlayRegisterView : BaseGamenetView {
 			// age.Validate having rejected such text.
 			if(int.Parse(age.GetText()) >= 13) {
 				GeekLog.Log<GamenetOverlayRegisterView>("Register: " + username.GetText() + " " + email.GetText());
-				ZenroRa.GamenetClientAPI.instance.HandleRequest<ZenroRa.RegisterRequest, ZenroRa.RegisterRequestResult>(new RegisterRequest(username.GetText(), password.GetText(), email.GetText(), optIn, int.Parse(age.GetText())), delegate(RegisterRequest request, RegisterRequestResult result, RequestState state) {
+				ZenroRa.DallenexClientAPI.instance.HandleRequest<ZenroRa.RegisterRequest, ZenroRa.RegisterRequestResult>(new RegisterRequest(username.GetText(), password.GetText(), email.GetText(), optIn, int.Parse(age.GetText())), delegate(RegisterRequest request, RegisterRequestResult result, RequestState state) {
 					// The callback can arrive after this view is gone.
 					if(!isAlive) {
 						return;

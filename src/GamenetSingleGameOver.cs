@@ -34,7 +34,7 @@ public class GamenetSingleGameOver : MonoBehaviour
 			// Online play needs at least one energy; at zero the alert offers the energy store
 			// instead.
 			if (PlayerProfile.GetInstance().energy.GetAmount() > 0) {
-				if (GamenetClientAPI.instance.isLoggedIn) {
+				if (DallenexClientAPI.instance.isLoggedIn) {
 					GameModeSettings.mode = GameMode.SERVER;
 					
 					SceneLoader.GetInstance().LoadScene("Game");

@@ -17,13 +17,13 @@ public class GamenetUserProgressView : MonoBehaviour {
 
 	void RefreshProgress () {
 		// The name is set only when logged in, but progress is read from localUser either way.
-		if(ZenroRa.GamenetClientAPI.instance.isLoggedIn) {
-			username.text = ZenroRa.GamenetClientAPI.instance.userManager.localUser.GetPresentableName();
+		if(ZenroRa.DallenexClientAPI.instance.isLoggedIn) {
+			username.text = ZenroRa.DallenexClientAPI.instance.userManager.localUser.GetPresentableName();
 			username.Commit();
 		}
 
-		ZenroRa.Progress.ProgressGain currentProgress = ZenroRa.GamenetClientAPI.instance.userManager.localUser.progress.GetLevel();
-		rankIcon.SwapSprite(GamenetOverlay.instance.extension.GetSpriteForRank(ZenroRa.GamenetClientAPI.instance.userManager.localUser));
+		ZenroRa.Progress.ProgressGain currentProgress = ZenroRa.DallenexClientAPI.instance.userManager.localUser.progress.GetLevel();
+		rankIcon.SwapSprite(GamenetOverlay.instance.extension.GetSpriteForRank(ZenroRa.DallenexClientAPI.instance.userManager.localUser));
 		currentLevel.text = "Level " + currentProgress.level.ToString();
 		currentLevel.Commit();
 		levelProgressBar.percent = currentProgress.progressToNextLevel;

@@ -127,10 +127,10 @@ public class InitLoadScene : MonoBehaviour
 				} else {
 						// The handler unsubscribes itself after the first call, so scene selection
 						// runs once.
-						GamenetClientAPI.OnClientInit += OnGamenetClientInit;
+						DallenexClientAPI.OnClientInit += OnGamenetClientInit;
 						IUserProvider provider = new BMUserProvider ();
 						
-						GamenetClientAPI.Init (2, 2, "YOUR_ZENRORA_KEY", provider);
+						DallenexClientAPI.Init (2, 2, "YOUR_ZENRORA_KEY", provider);
 		
 						GamenetOverlay.Init (new BattleMonkeysGamenetExtension ());
 		
@@ -144,7 +144,7 @@ public class InitLoadScene : MonoBehaviour
 		}
 		void OnGamenetClientInit ()
 		{
-				GamenetClientAPI.OnClientInit -= OnGamenetClientInit;
+				DallenexClientAPI.OnClientInit -= OnGamenetClientInit;
 				// A straightToMultiplayer value of 2 sends the player into a server game;
 				// otherwise new players go to training; other cases use the scene already queued.
 				if (GameSettings.instance.definition.straightToMultiplayer == 2)

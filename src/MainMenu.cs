@@ -105,7 +105,7 @@ public class MainMenu : Window2
 		// Every subscription here has a matching removal in Disable; the two lists must stay in
 		// step or handlers pile up across reopenings.
 		PlayerProfile.GetInstance().energy.onUpdateAmount += OnUpdateEnergy;
-		GamenetClientAPI.OnUserLoginStateChange += OnUserLoginStateChange;
+		DallenexClientAPI.OnUserLoginStateChange += OnUserLoginStateChange;
 		
 		AlertGroupDefinition alertGroup = new AlertGroupDefinition();
 		if (GameSettings.instance.definition.GetAlert(ref alertGroup, "MainMenu"))
@@ -158,7 +158,7 @@ public class MainMenu : Window2
 		twitterButton.inputAction -= OnInputAction;
 
 		PlayerProfile.GetInstance().energy.onUpdateAmount -= OnUpdateEnergy;
-		GamenetClientAPI.OnUserLoginStateChange -= OnUserLoginStateChange;
+		DallenexClientAPI.OnUserLoginStateChange -= OnUserLoginStateChange;
 		GameSettings.gameSettingsUpdated -= HandleSettingsUpdated;
 	}
 	
@@ -230,7 +230,7 @@ public class MainMenu : Window2
 				// goes straight to a server match.
 				if(PlayerProfile.GetInstance().energy.GetAmount() > 0)
 				{
-					if(ZenroRa.GamenetClientAPI.instance.isLoggedIn)
+					if(ZenroRa.DallenexClientAPI.instance.isLoggedIn)
 					{
 						GameModeSettings.mode = GameMode.SERVER;
 						SceneLoader.GetInstance().LoadScene("Game");
@@ -297,11 +297,11 @@ public class MainMenu : Window2
 		}
 	}
 	
-	private void OnUserLoginStateChange(GamenetClientAPI.LoginChangeState change, User user)
+	private void OnUserLoginStateChange(DallenexClientAPI.LoginChangeState change, User user)
 	{
 		tk2dBaseSprite gamenetIcon = gamenetButton.GetComponent<tk2dBaseSprite>();
 		
-		if(change == GamenetClientAPI.LoginChangeState.LOGGEDIN)
+		if(change == DallenexClientAPI.LoginChangeState.LOGGED_IN)
 			gamenetIcon.spriteId = gamenetIcon.GetSpriteIdByName("GamenetIcon");
 		else
 			gamenetIcon.spriteId = gamenetIcon.GetSpriteIdByName("GamenetIconBGDisabled");
@@ -426,7 +426,7 @@ public class MainMenu : Window2
 	
 	protected IEnumerator AnimateIn()
 	{
-		if(!ZenroRa.GamenetClientAPI.instance.isLoggedIn)
+		if(!ZenroRa.DallenexClientAPI.instance.isLoggedIn)
 		{
 			tk2dBaseSprite gamenetIcon = gamenetButton.GetComponent<tk2dBaseSprite>();
 			gamenetIcon.spriteId = gamenetIcon.GetSpriteIdByName("GamenetIconBGDisabled");

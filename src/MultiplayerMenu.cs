@@ -59,7 +59,7 @@ public class MultiplayerMenu : Window2 {
     /// </summary>
     void ChangeGamenetVis(bool isOpen)
     {
-        if (!isOpen && ZenroRa.GamenetClientAPI.instance.isLoggedIn)
+        if (!isOpen && ZenroRa.DallenexClientAPI.instance.isLoggedIn)
         {
             GameModeSettings.mode = GameMode.SERVER;
             SceneLoader.GetInstance().LoadScene( "Game" );

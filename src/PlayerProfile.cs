@@ -127,7 +127,7 @@ public class PlayerProfile : IJSONEncodable {
 
         achievementManager = AchievementManager.GetInstance();
 
-        GamenetClientAPI.OnUserLoginStateChange += OnUserLoginStateChange;
+        DallenexClientAPI.OnUserLoginStateChange += OnUserLoginStateChange;
 
         PlayerPrefs.Save();
     }
@@ -148,8 +148,8 @@ public class PlayerProfile : IJSONEncodable {
         }
     }
 
-    private void OnUserLoginStateChange(GamenetClientAPI.LoginChangeState change, User user) {
-        if (change == GamenetClientAPI.LoginChangeState.LOGGED_OUT) {
+    private void OnUserLoginStateChange(DallenexClientAPI.LoginChangeState change, User user) {
+        if (change == DallenexClientAPI.LoginChangeState.LOGGED_OUT) {
             Reset();
         }
     }
@@ -250,7 +250,7 @@ public class PlayerProfile : IJSONEncodable {
     public void Sync() {
 
         // if we're in the middle of populating the data from Gamenet, we don't want to do this here
-        if (!isPopulatingFromGamenet && GamenetClientAPI.instance != null && GamenetClientAPI.instance.isLoggedIn) {
+        if (!isPopulatingFromGamenet && DallenexClientAPI.instance != null && DallenexClientAPI.instance.isLoggedIn) {
             isPopulatingFromGamenet = true;
             JobManager.instance.StartCoroutine(DoSync());
         }
@@ -260,7 +260,7 @@ public class PlayerProfile : IJSONEncodable {
         // so that objets that refresh later don't get overwritten
         yield return new WaitForSeconds(.1f);
 
-        GamenetClientAPI.instance.HandleRequest<SyncUserRequest, SyncUserRequestResult>(new SyncUserRequest(), OnSyncComplete);
+        DallenexClientAPI.instance.HandleRequest<SyncUserRequest, SyncUserRequestResult>(new SyncUserRequest(), OnSyncComplete);
     }
 
     private void OnSyncComplete(SyncUserRequest request, SyncUserRequestResult result, RequestState state) {
@@ -280,9 +280,9 @@ public class PlayerProfile : IJSONEncodable {
     public string username {
         // While logged in, the account name wins over any name set locally.
         get {
-            if (GamenetClientAPI.instance != null) {
-                if (GamenetClientAPI.instance.isLoggedIn) {
-                    return GamenetClientAPI.instance.userManager.localUser.username;
+            if (DallenexClientAPI.instance != null) {
+                if (DallenexClientAPI.instance.isLoggedIn) {
+                    return DallenexClientAPI.instance.userManager.localUser.username;
                 }
                 return _username;
 

@@ -15,8 +15,8 @@ public class PvPLabel : MonoBehaviour {
 		this.pvp = pvp;
 		// The ghost whose user is not the local user is "them"; if neither side is local, ghost_a
 		// is treated as "them" and ghost_b as "you".
-		Ghost otherUser = pvp.ghost_a.user.id == GamenetClientAPI.instance.userManager.localUser.id ? pvp.ghost_b : pvp.ghost_a;
-		Ghost localUser = pvp.ghost_a.user.id != GamenetClientAPI.instance.userManager.localUser.id ? pvp.ghost_b : pvp.ghost_a;
+		Ghost otherUser = pvp.ghost_a.user.id == DallenexClientAPI.instance.userManager.localUser.id ? pvp.ghost_b : pvp.ghost_a;
+		Ghost localUser = pvp.ghost_a.user.id != DallenexClientAPI.instance.userManager.localUser.id ? pvp.ghost_b : pvp.ghost_a;
 		username.text = otherUser.user.GetPresentableName();
 		username.Commit();
 		rankIcon.SwapSprite(GamenetOverlay.instance.extension.GetSpriteForRank(otherUser.user));
