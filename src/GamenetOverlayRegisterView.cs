@@ -78,7 +78,7 @@ public class GamenetOverlayRegisterView : BaseGamenetView {
 					if(!isAlive) {
 						return;
 					}
-					if(state.result == RequestState.Result.FAILED) {
+					if(state.result == RequestState.Result.ERROR) {
 						GamenetOverlay.ShowAlert(state.error.description);
 					} else {
 						overlay.ShowDefaultView();

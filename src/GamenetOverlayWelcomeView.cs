@@ -63,7 +63,7 @@ public class GamenetOverlayWelcomeView : BaseGamenetView {
 			// An empty RegisterRequest is sent for a guest account. The loader is hidden whether
 			// or not the request fails.
 			client.HandleRequest<RegisterRequest, RegisterRequestResult>(new RegisterRequest(), delegate(RegisterRequest request, RegisterRequestResult result, RequestState state) {
-				if(state.result == RequestState.Result.FAILED) {
+				if(state.result == RequestState.Result.ERROR) {
 					GamenetOverlay.ShowAlert("Account creation failed..");
 				}
 				overlay.HideLoader();
