@@ -7,7 +7,7 @@ using UnityEngine.SocialPlatforms;
 namespace ZenroRa
 {
 	[Serializable]
-	public class User : Hive.IJSONEncodable, Hive.IJSONEntity
+	public class User : IJSONEncodable, IJSONEntity
 	{
 		public string username{
 			get{ return _username; }
@@ -19,7 +19,7 @@ namespace ZenroRa
 		
 		public Progress progress = new Progress();
 
-		public virtual void PopulateFromJSON(Hive.JSONWrapper json)
+		public virtual void PopulateFromJSON(JSONWrapper json)
 		{	
 			// Fields absent from the JSON are reset to null, or to -1 for id. This does not apply
 			// to facebookID and progress.
