@@ -35,7 +35,7 @@ public class AchievementTrophy : MonoBehaviour {
 	
 	private void OnInputAction( InputElement target, InputElement.InputAction action, IInput input )
 	{
-		if(action == InputElement.InputAction.Down && target == inputElement)
+		if(action == InputElement.InputAction.DOWN && target == inputElement)
 		{
 			// Cleared only when the overlay calls closeFunc.
 			if(!isWindowOpen && isAvailable) {

@@ -34,7 +34,7 @@ public class ChoosePurchaseMenu : Window2 {
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if(action == InputElement.InputAction.CLICK)
+		if(action == InputElement.InputAction.UP)
 		{
 			if(target == coinButton)
 			{

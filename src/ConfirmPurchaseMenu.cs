@@ -41,7 +41,7 @@ public class ConfirmPurchaseMenu : Window2 {
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if(action == InputElement.InputAction.CLICK)
+		if(action == InputElement.InputAction.UP)
 		{
 			if(target == yesButton)
 			{

@@ -127,7 +127,7 @@ public class GameOverMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.PRESS)
+		if (action == InputElement.InputAction.UP)
 		{
 			if (target == this.playAgainButton)
 			{

@@ -16,7 +16,7 @@ public class GamenetMultiGameOverUnreg : MonoBehaviour {
 	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
 		// Only the release on the register button opens the registration view.
-		if( InputElement.InputAction.INPUT_UP == action && target == regButton )
+		if( InputElement.InputAction.UP == action && target == regButton )
 		{
 			GamenetOverlay.Open();
 			GamenetOverlay.instance.ShowView<GamenetOverlayRegisterView>();

@@ -29,7 +29,7 @@ public class GamenetSingleGameOver : MonoBehaviour
 	
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SINGLE_TAP && target == regButton) {
+		if (action == InputElement.InputAction.UP && target == regButton) {
 			
 			// Online play needs at least one energy; at zero the alert offers the energy store
 			// instead.

@@ -87,7 +87,7 @@ public class GetEnergyMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.PRESS)
+		if (action == InputElement.InputAction.UP)
 		{
 			if (target == this.backButton)
 			{

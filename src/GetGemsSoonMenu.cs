@@ -55,7 +55,7 @@ public class GetGemsSoonMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.PRESS && target == this.backButton)
+		if (action == InputElement.InputAction.UP && target == this.backButton)
 		{
 			this.GoBack();
 		}

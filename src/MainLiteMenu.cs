@@ -138,7 +138,7 @@ public class MainLiteMenu : Window2
 	
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if(action == InputElement.InputAction.SELECT)
+		if(action == InputElement.InputAction.UP)
 		{
 			if (target == singlePlayerButton)
 			{

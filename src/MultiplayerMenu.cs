@@ -80,7 +80,7 @@ public class MultiplayerMenu : Window2 {
 
 
     void OnInputAction(InputElement target, InputElement.InputAction action, IInput input) {
-		if ( action == InputElement.InputAction.CLICK ) {
+		if ( action == InputElement.InputAction.UP ) {
             Debug.Log("OnInputAction");
 			if (target == backButton) {
 				GoBack();

@@ -47,7 +47,7 @@ public class MultiplayerNameMenu : Window2 {
 	
 	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input) {
         Debug.Log("SinglePlayerMenu.OnInputAction  action:" + action);
-		if ( action == InputElement.InputAction.CLICK ) {
+		if ( action == InputElement.InputAction.UP ) {
 			Debug.Log("---target:" + target);
 			if (target == backButton) {
 				// Returns to whichever window was open before, not to a fixed menu.

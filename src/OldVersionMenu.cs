@@ -27,7 +27,7 @@ public class OldVersionMenu : Window2
 
     void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
     {
-        if (action == InputElement.InputAction.CLICK)
+        if (action == InputElement.InputAction.UP)
         {
             if (target == okButton)
             {

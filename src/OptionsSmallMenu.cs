@@ -62,7 +62,7 @@ public class OptionsSmallMenu : Window2 {
 	}
 
 	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input) {
-		if ( action == InputElement.InputAction.CLICK ) {
+		if ( action == InputElement.InputAction.UP ) {
 			if (target == backButton) {
 				GoBack();
 			} else if (target == trainingButton) {

@@ -32,7 +32,7 @@ public class PurchaseButton : MonoBehaviour {
 	
 	private void HandleInputAction (InputElement element, InputElement.InputAction action, IInput input)
 	{
-		if (action != InputElement.InputAction.Down)
+		if (action != InputElement.InputAction.DOWN)
 			return;
 
 		if (!isPurchasing && PurchaseManager.PurchaseProduct (new Purchase (IAPManager.GetIAP (type))))

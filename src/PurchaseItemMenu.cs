@@ -132,7 +132,7 @@ public class PurchaseItemMenu : Window2 {
     }
 
 	void OnInputAction(InputElement target, InputElement.InputAction action, IInput input) {
-		if (action == InputElement.InputAction.CLICK) {
+		if (action == InputElement.InputAction.UP) {
 			if (target == backButton) {
 				GoBack();
 			} else if (target == getGemsButton) {

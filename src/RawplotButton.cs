@@ -23,7 +23,7 @@ public class RawplotButton : RawPlotBehaviour {
 	
 	void HandleInputAction (InputElement element, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.up) {
+		if (action == InputElement.InputAction.UP) {
 			Rawplot.Track(definition);
 			Destroy(this);
 		}

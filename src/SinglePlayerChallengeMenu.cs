@@ -56,7 +56,7 @@ public class SinglePlayerChallengeMenu : Window2 {
 	
 	private void OnInputAction (InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action != InputElement.InputAction.Down)
+		if (action != InputElement.InputAction.DOWN)
 			return;
 
 		if (target == backButton)

@@ -48,7 +48,7 @@ public class SinglePlayerMenu : Window2 {
 	
 	private void OnInputAction (InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action != InputElement.InputAction.Down)
+		if (action != InputElement.InputAction.DOWN)
 			return;
 
 		if (target == backButton)

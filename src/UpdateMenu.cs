@@ -19,7 +19,7 @@ public class UpdateMenu : Window2 {
 	}
 	
 	private void OnInputAction (InputElement target, InputElement.InputAction action, IInput input) {
-		if (action != InputElement.InputAction.Down)
+		if (action != InputElement.InputAction.DOWN)
 			return;
 
 		if (target == cancelButton) {
