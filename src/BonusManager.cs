@@ -208,7 +208,7 @@ public class BonusManager : MonoBehaviour
 		// The hint appears only in single-player mode, for the local player, when hints are
 		// enabled in both the game definition and the player prefs, and when the per-bonus
 		// "shownHint<id>" flag is still 0. This code never sets that flag.
-		if (mode == GameMode.SINGLE && bonusInfo != null && p.isMe &&
+		if (mode == GameMode.LOCAL && bonusInfo != null && p.isMe &&
 			GameSettings.instance.definition.areHintsEnabled &&
 		    PlayerPrefs.GetInt("hintsOn", 1) == 1 &&
 			PlayerPrefs.GetInt("shownHint" + bonusInfo.id, 0) == 0)

@@ -239,7 +239,7 @@ public class GameOverMenu : Window2
 				this.gamenetMultiLoggedIn.gameObject.SetActiveRecursively(false);
 			}
 		}
-		else if (this.param.gameMode == GameMode.SINGLEPLAYER)
+		else if (this.param.gameMode == GameMode.LOCAL)
 		{
 			this.gamenetSingle.gameObject.SetActiveRecursively(true);
 			this.gamenetMultiUnreg.gameObject.SetActiveRecursively(false);
