@@ -211,7 +211,7 @@ public class Tile : MonoBehaviour {
 	#region Flash
 	
 	/// <summary>
-	/// Blinks every 0.5 s between SELECTABLE and EMPTY until input is disabled, and leaves the last
+	/// Blinks every 0.5 s between SELECTABLE and FLASH_1 until input is disabled, and leaves the last
 	/// colour showing.
 	/// </summary>
 	public IEnumerator Flash()
@@ -219,7 +219,7 @@ public class Tile : MonoBehaviour {
 		int count = 0;
 		while (this.inputElement.enabled)
 		{
-			curSideCol = (count % 2 == 0) ? TileSideType.SELECTABLE : TileSideType.EMPTY;
+			curSideCol = (count % 2 == 0) ? TileSideType.SELECTABLE : TileSideType.FLASH_1;
 			RefreshSides();
 			count++;
 			yield return new WaitForSeconds(0.5f);
@@ -228,7 +228,7 @@ public class Tile : MonoBehaviour {
 	
 	public void Flash2(int count)
 	{
-		curSideCol = (count % 2 == 0) ? TileSideType.SELECTABLE : TileSideType.POSSIBLE;
+		curSideCol = (count % 2 == 0) ? TileSideType.SELECTABLE : TileSideType.FLASH_2;
 		RefreshSides();
 	}
 	
