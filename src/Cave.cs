@@ -320,7 +320,7 @@ public class Cave : MonoBehaviour
 		{
 			if (action == InputElement.InputAction.DOWN)
 			{
-				if (WindowManager2.GetInstance().GetState() == WindowManager2.State.READY && WindowManager2.GetInstance().currentWindow != null)
+				if (WindowManager2.GetInstance().GetState() == WindowManagerState.IDLE && WindowManager2.GetInstance().currentWindow != null)
 				{
 					// Swipes are only tracked when a main menu window is settled and open.
 					if (WindowManager2.GetInstance().currentWindow.name == "MainMenu" || WindowManager2.GetInstance().currentWindow.name == "MainLiteMenu")

@@ -183,7 +183,7 @@ public class WindowManager2 : MonoBehaviour {
 			yield return null;
 		}
 		currentWindows.Add(currentWindow);
-		SetState (WindowManagerState.INIT);
+		SetState (WindowManagerState.OPENING);
 		currentWindow.transform.parent = transform;
 		Vector3 pos = currentWindow.transform.localPosition;
 		pos.z = -1 - (currentWindows.Count-1) * 2;
