@@ -332,7 +332,7 @@ public class PurchaseItemMenu : Window2 {
                 outfitItems.Add(addon);
                 // A head addon picks the looking-up reaction; this relies on every addon id
                 // resolving to an AddonItem.
-                if(addon.parentNode == AddonNode.HEAD)
+                if(addon.parentNode == BodyPart.HEAD)
                     isHeadItem = true;
             }
 

@@ -70,7 +70,7 @@ public class ScoreboardPlayer : MonoBehaviour
 			var addonItem = player.character.mainOutfit.addons[i];
 			// Only hat addons with a real id are copied onto the head; an id of -1 marks an empty
 			// slot.
-			if (addonItem.id != -1 && addonItem.parentNode == ParentNode.hat)
+			if (addonItem.id != -1 && addonItem.parentNode == BodyPart.HEAD)
 			{
 				var addonObj = Instantiate(addonItem.prefab) as GameObject;
 				// The addon goes on the Scoreboard layer so that it renders with the scoreboard

@@ -55,7 +55,7 @@ public class Vanish : TurnBonus {
         targetPlayer.character.soundManager.PlayClip(BonusManager.GetInstance().vanishSound);
 		targetPlayer.AddBonus(queue);
 		
-		BMQualityManager.Level currentLevel = BMQualityManager.GetLevel();
+		int currentLevel = BMQualityManager.GetLevel();
 		int level = BMQualityManager.LevelFromQuality(currentLevel);
 		
 		GameObject vanishEffectTemp;
