@@ -61,6 +61,12 @@ public static class GeekLog
         Log<T>( string.Format( message, param ) );
         }
 
+    public static void Log(Type type, object obj, params object[] param)
+        {
+        if ( !Debug.isDebugBuild || hide.Contains( type ) || ( ( focus.Count > 0 ) && !focus.Contains( type ) ) ) return;
+        Debug.Log( type + ": " + ( param.Length > 0 ? string.Format( obj.ToString(), param ) : obj ) );
+        }
+
     #region Warnings
     public static void LogWarning<T>(object obj)
         {
