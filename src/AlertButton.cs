@@ -18,9 +18,9 @@ public class AlertButton : IJSONEntity {
 	/// </summary>
 	public bool voidAlert = false;
     public void PopulateFromJSON(JSONWrapper json) {
-        json.Get<string>("text",ref this.text);
+        json.Get("text",ref this.text);
         json.Get<RemoteAction>("actions",ref this.actions);
         json.Get<RawplotItem>("tracking",ref this.tracking);
-		json.Get<bool>("voidAlert",ref this.voidAlert);
+		json.Get("voidAlert",ref this.voidAlert);
     }
 }

@@ -56,31 +56,31 @@ public class AlertDefinition : IJSONEntity {
     }
 
     public void PopulateFromJSON(JSONWrapper json) {
-        json.Get<string>("name",ref this.name);
-        json.Get<int>("priority",ref this.priority);
-        json.Get<string>("title",ref this.title);
-        json.Get<string>("body",ref this.body);
+        json.Get("name",ref this.name);
+        json.Get("priority",ref this.priority);
+        json.Get("title",ref this.title);
+        json.Get("body",ref this.body);
         json.Get<AlertButton>("buttons",ref this.buttons);
         json.Get<RawplotItem>("tracking",ref this.impressionTracking);
-        json.Get<string>("version",ref this.version);
-        json.Get<bool>("enabled", ref this.enabled);
-        json.Get<string>("type",ref this.type);
+        json.Get("version",ref this.version);
+        json.Get("enabled", ref this.enabled);
+        json.Get("type",ref this.type);
         // impression count
-        if(!json.Get<int>("count", ref this.count)){
+        if(!json.Get("count", ref this.count)){
             this.count = GameSettings.instance.definition.defaultAlertMaxCount;   
         }
         
         // default criteria
-        var impressionValue = GameSettings.instance.definition.defaultImpressionAlertCount;
+        int impressionValue = GameSettings.instance.definition.defaultImpressionAlertCount;
         
         // Alerts always get an ImpressionCriteria, keyed by name without version. A criteria.count
         // in the JSON overrides the default count.
         this.criteria = new ImpressionCriteria {requiredCount = impressionValue, name = this.name};
         // overwrite with criteria if there.
         var criteria = new JSONWrapper();
-        if(json.Get<JSONWrapper>("criteria",ref criteria))
+        if(json.Get("criteria",ref criteria))
         {
-            criteria.Get<int>("count",ref impressionValue);
+            criteria.Get("count",ref impressionValue);
             this.criteria = new ImpressionCriteria {requiredCount = impressionValue, name = this.name};
         }
     }

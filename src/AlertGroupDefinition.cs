@@ -44,7 +44,7 @@ public class AlertGroupDefinition : IJSONEntity {
     }
 
     public void PopulateFromJSON(JSONWrapper json) {
-        json.Get<string>("name",ref this.name);
+        json.Get("name",ref this.name);
         json.Get<AlertDefinition>("alertDefinitions",ref this.alertDefinitions);
     }
 }
