@@ -1257,7 +1257,7 @@ public class BMonkey : MonoBehaviour {
 							isShowMouth = false;
 						}
 						
-						Texture2D	tex1 = closet.GetTextureByName((int)monkeyType, item.textureName);
+						Texture	tex1 = closet.GetTextureByName((int)monkeyType, item.textureName);
 						
 						debugStr += "item.textureName:"+item.textureName+", tex1:"+tex1+", item.isTextureLo:"+item.isTextureLo+"\n";
 						
