@@ -201,7 +201,7 @@ public class BananaBombs : Bonus
 		{
 			bananaImpactPrefab = BonusManager.GetInstance().bananaImpactEffect;
 		}
-		var bananaImpact = Instantiate(bananaImpactPrefab) as GameObject;
+		var bananaImpact = Object.Instantiate(bananaImpactPrefab) as GameObject;
 		bananaImpact.transform.position = targetPlayer.character.head.transform.position;
 		
 		if ( targetPlayer.HasValidShield() == true)

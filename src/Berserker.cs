@@ -85,7 +85,7 @@ public class Berserker : TurnBonus
 		{
 			berserkerEffectPrefab = BonusManager.GetInstance().berserkerEffect;
 		}
-		var berserkerEffect = Instantiate(berserkerEffectPrefab) as GameObject;
+		var berserkerEffect = Object.Instantiate(berserkerEffectPrefab) as GameObject;
 		berserkerEffect.audio.pitch = character.audioPitch;
       	berserkerEffect.transform.position = character.transform.position;
 

@@ -125,7 +125,7 @@ public class Shockwave : Bonus {
 			shockwaveBuildPrefab = BonusManager.GetInstance().shockwaveBuildEffect;
 		}
 		
-		shockwaveBuild = Instantiate(shockwaveBuildPrefab) as GameObject;
+		shockwaveBuild = Object.Instantiate(shockwaveBuildPrefab) as GameObject;
 		shockwaveBuild.transform.parent = hand;
 		// The prefab's world position and rotation are reused as offsets relative to the hand.
 		shockwaveBuild.transform.localPosition = shockwaveBuildPrefab.transform.position;
@@ -158,7 +158,7 @@ public class Shockwave : Bonus {
 	/// per-opponent job has finished.
 	/// </summary>
 	public static void ShowStrikeEffects(){
-		Destroy(shockwaveBuild);
+		Object.Destroy(shockwaveBuild);
 		int qual = BMQualityManager.LevelFromQuality(BMQualityManager.GetLevel());
 		GameObject shockwaveStrikePrefab;
 		if (qual < 2){
@@ -166,7 +166,7 @@ public class Shockwave : Bonus {
 		} else {
 			shockwaveStrikePrefab = BonusManager.GetInstance().shockwaveStrikeEffect;
 		}
-		GameObject shockwaveStrike = Instantiate(shockwaveStrikePrefab) as GameObject;
+		GameObject shockwaveStrike = Object.Instantiate(shockwaveStrikePrefab) as GameObject;
 		shockwaveStrike.transform.position = striker.character.transform.position + striker.character.transform.forward*.4f;
 
 		JobCollection jC = new JobCollection();

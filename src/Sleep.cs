@@ -88,12 +88,12 @@ public class Sleep : TurnBonus {
 		} else {
 			sleepBuildPrefab = BonusManager.GetInstance().sleepBuildEffect;
 		}
-      sleepBuild1 = Instantiate(sleepBuildPrefab) as GameObject;
+      sleepBuild1 = Object.Instantiate(sleepBuildPrefab) as GameObject;
       sleepBuild1.transform.parent = p.character.leftHand;
       sleepBuild1.transform.localPosition = sleepBuildPrefab.transform.position;
       sleepBuild1.transform.localRotation = sleepBuildPrefab.transform.rotation;
       
-		sleepBuild2 = Instantiate(sleepBuildPrefab) as GameObject;
+		sleepBuild2 = Object.Instantiate(sleepBuildPrefab) as GameObject;
       sleepBuild2.transform.parent = p.character.rightHand;
       sleepBuild2.transform.localPosition = sleepBuildPrefab.transform.position;
       sleepBuild2.transform.localRotation = sleepBuildPrefab.transform.rotation;
@@ -112,10 +112,10 @@ public class Sleep : TurnBonus {
       GameObject dazeEffect = null;
 
       if (sleepBuild1 != null) {
-         Destroy(sleepBuild1);
+         Object.Destroy(sleepBuild1);
       }
       if (sleepBuild2 != null) {
-         Destroy(sleepBuild2);
+         Object.Destroy(sleepBuild2);
       }
       // A target already asleep gets no second visual. The new bonus then holds a null effect,
       // while the turns are still added.
@@ -129,7 +129,7 @@ public class Sleep : TurnBonus {
 				sleepEffectPrefab = BonusManager.GetInstance().sleepEffect;
 			}
 
-         dazeEffect = Instantiate(sleepEffectPrefab) as GameObject;
+         dazeEffect = Object.Instantiate(sleepEffectPrefab) as GameObject;
          dazeEffect.transform.parent = targetPlayer.character.spine.transform;
          dazeEffect.transform.localPosition = sleepEffectPrefab.transform.position;
          dazeEffect.transform.rotation = sleepEffectPrefab.transform.rotation;
@@ -140,6 +140,6 @@ public class Sleep : TurnBonus {
    }
    
    public static void RemoveEffect(Sleep bonus){
-      Destroy(bonus.effect);
+      Object.Destroy(bonus.effect);
    }
 }

@@ -157,7 +157,7 @@ public class Smackdown : Bonus {
 			buildEffectObjTemp = BonusManager.GetInstance().smackdownBuildEffect;
 		}
 		
-		smackdownBuild = Instantiate(buildEffectObjTemp) as GameObject; 
+		smackdownBuild = Object.Instantiate(buildEffectObjTemp) as GameObject; 
         smackdownBuild.transform.parent = leftHand;
 		smackdownBuild.transform.localPosition = buildEffectObjTemp.transform.position;
 		smackdownBuild.transform.localRotation = buildEffectObjTemp.transform.rotation;
@@ -175,7 +175,7 @@ public class Smackdown : Bonus {
 	/// </summary>
 	public static void ShowStrikeEffects(){
 		
-		Destroy(smackdownBuild);
+		Object.Destroy(smackdownBuild);
 		
 		strikeTargetPlayer.character.EnablePersonalCamera();
 
@@ -188,7 +188,7 @@ public class Smackdown : Bonus {
 			strikeEffectTemp = BonusManager.GetInstance().smackdownStrikeEffect;
 		}
 		
-		GameObject smackdownStrikeObj = Instantiate(strikeEffectTemp) as GameObject; 
+		GameObject smackdownStrikeObj = Object.Instantiate(strikeEffectTemp) as GameObject; 
 		smackdownStrikeObj.transform.position = strikeTargetPlayer.character.transform.position + (strikeTargetPlayer.character.transform.forward*0.4f);
 				
 		JobCollection jobList = new JobCollection();

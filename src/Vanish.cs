@@ -64,7 +64,7 @@ public class Vanish : TurnBonus {
 		} else {
 			vanishEffectTemp = BonusManager.GetInstance().vanishEffect;
 		}
-		GameObject vanishEffectObj = Instantiate(vanishEffectTemp) as GameObject; 
+		GameObject vanishEffectObj = Object.Instantiate(vanishEffectTemp) as GameObject; 
 		vanishEffectObj.transform.position = character.transform.position;
 		
 	}
