@@ -16,4 +16,9 @@ public partial class SingleReward : IJSONEncodable, IJSONEntity {
 		json.Get("amount3", ref amount3);
 		json.Get("amount4", ref amount4);
 	}
+
+	public string ConvertToJSON()
+	{
+		return string.Empty;
+	}
 }
