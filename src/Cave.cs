@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// Selects which list the cave screen shows, the monkeys or the achievements.
+/// </summary>
 public enum CaveView
 {
 	MONKEYS,

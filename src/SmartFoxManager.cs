@@ -239,6 +239,9 @@ public class SmartFoxManager : MonoBehaviour {
 	}
 }
 
+/// <summary>
+/// Chooses which server a connection targets.
+/// </summary>
 public enum ServerMode{
 	Local,
 	Dev,

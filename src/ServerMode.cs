@@ -1,8 +1,0 @@
-/// <summary>
-/// Chooses which server a connection targets.
-/// </summary>
-public enum ServerMode {
-	Local,
-	Dev,
-	Server
-}
