@@ -1,5 +1,4 @@
 using UnityEngine;
-using SmartFoxClientAPI.Data;
 
 /// <summary>
 /// Holds animation items configured in the Inspector.

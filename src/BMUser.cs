@@ -1,4 +1,3 @@
-using JSON;
 
 public class BMUser : ZenroRa.User {
 

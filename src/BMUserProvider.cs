@@ -1,4 +1,3 @@
-using JSON;
 using ZenroRa;
 
 public class BMUserProvider : IUserProvider {

@@ -1,4 +1,3 @@
-using Hive;
 
 /// <summary>
 /// Sharing texts for Facebook. The field defaults apply until JSON supplies values.

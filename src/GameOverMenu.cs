@@ -1,4 +1,3 @@
-using Gamenet;
 using ZenroRa;
 using System;
 using System.Collections;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using JSON;
 
 /// <summary>
 /// One fighter in a match: board position, health, timed bonuses and the on-screen character,

@@ -1,5 +1,4 @@
 using System;
-using SmartFoxAPI;
 using UnityEngine;
 
 /// <summary>

@@ -1,14 +1,6 @@
-using HashStrings;
-using JSON;
 using System;
-using GameSize;
 using UnityEngine;
-using Commands;
-using AlnoTec;
 using ZenroRa;
-using SolbeTix;
-using AlnoTec.TweenUtils;
-using AlnoTec.Animations;
 
 public class GamenetMultiGameOverReg : MonoBehaviour {
 	

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZenroRa;
-using AlnoTec.StringUtils;
 
 public class GamenetOverlayBattleMonkeysView : BaseGamenetView {
 	public tk2dTextMesh username;

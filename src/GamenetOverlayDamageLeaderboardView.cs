@@ -1,8 +1,5 @@
 using ZenroRa;
 using System.Security.Cryptography;
-using HashStrings;
-using AlnoTec.StringUtils;
-using AlnoTec;
 
 public class GamenetOverlayDamageLeaderboardView : GamenetOverlayLeaderboardView {
 	

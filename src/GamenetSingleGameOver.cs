@@ -1,8 +1,5 @@
 using UnityEngine;
 using ZenroRa;
-using PlayerProfileAPI;
-using p31.playerprofile;
-using P31RestKit;
 
 public class GamenetSingleGameOver : MonoBehaviour
 {

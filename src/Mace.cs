@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using P31RestKit;
 
 /// <summary>
 /// Mace bonus: for its turns, the holder strikes each visible opponent on the eight tiles around

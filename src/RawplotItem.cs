@@ -1,4 +1,3 @@
-using P31RestKit;
 
 /// <summary>
 /// A tracking event: an item needs both IDs set (not -1) and enabled to be sent; px6 to px9 are

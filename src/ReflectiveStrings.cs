@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using P31RestKit;
 
 /** @brief A container used for building dynamic strings.              */
 /** 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using P31RestKit;
 
 public class RegenShield : TurnBonus
 {

@@ -4,7 +4,6 @@ using Sfs2X.Core;
 using Sfs2X.Requests;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
-using Sfs2X.Util;
 
 /// <summary>
 /// Base client wrapper: owns the SmartFox instance, pumps its events and tracks the joined game

@@ -1,6 +1,4 @@
-using SmartFoxAPI;
 using UnityEngine;
-using p31.global;
 
 namespace ZenroRa
 {
