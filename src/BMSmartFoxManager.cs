@@ -255,9 +255,7 @@ public class BMSmartFoxManager : SmartFoxManager {
 		case "gO":
 			if(onMultiGameOver != null)
 			{
-				// Keys are read in delegate order, so "iLR" lands in finalPosition and "fP" in
-				// isLowestRankedWin; keep both lists in step when changing either.
-				onMultiGameOver(param.GetInt("oR"), param.GetInt("nR"), param.GetInt("nS"), param.GetInt("iLR"), param.GetInt("fP"), param.GetInt("xp"), param.GetInt("co"), param.GetInt("pM"), param.GetInt("ge"));
+				onMultiGameOver(param.GetInt("oR"), param.GetInt("nR"), param.GetInt("nS"), param.GetInt("fP"), param.GetInt("iLR"), param.GetInt("xp"), param.GetInt("co"), param.GetInt("pM"), param.GetInt("ge"));
 			}
 			break;
 		case "gA":
