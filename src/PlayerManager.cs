@@ -54,7 +54,7 @@ public class PlayerManager {
     /// the given difficulty.
     /// </summary>
     public void CreateLocalPlayers(Arena arena, AIIntelligence ai) {
-        int myPlayerId = UnityEngine.Random.Range(0, NetConsts.MAX_PLAYERS-1);
+        int myPlayerId = UnityEngine.Random.Range(0, NetConsts.MAX_PLAYERS);
         int count = 1;
         this.arena = arena;
         for (int i = 0; i < NetConsts.MAX_PLAYERS; ++i) {
