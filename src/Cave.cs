@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// Selects which list the cave screen shows, the monkeys or the achievements.
+/// </summary>
 public enum CaveView
 {
 	MONKEYS,
@@ -215,7 +218,7 @@ public class Cave : MonoBehaviour
 		// The same handlers are removed in OnDisable; both lists must stay paired or callbacks
 		// leak onto a destroyed object.
 		GamenetOverlay.onVisibilityChanged += new GamenetOverlay.OnVisibilityChanged(this.ChangeGamenetVis);
-		ZenroRa.GamenetClientAPI.OnUserLoginStateChange += this.OnUserLoginStateChange;
+		ZenroRa.DallenexClientAPI.OnUserLoginStateChange += this.OnUserLoginStateChange;
 
 		camInput.inputAction += OnGlobalInputAction;
 
@@ -231,7 +234,7 @@ public class Cave : MonoBehaviour
 	private void OnDisable()
 	{
 		GamenetOverlay.onVisibilityChanged -= new GamenetOverlay.OnVisibilityChanged(this.ChangeGamenetVis);
-		ZenroRa.GamenetClientAPI.OnUserLoginStateChange -= this.OnUserLoginStateChange;
+		ZenroRa.DallenexClientAPI.OnUserLoginStateChange -= this.OnUserLoginStateChange;
 
 		camInput.inputAction -= OnGlobalInputAction;
 
@@ -244,7 +247,7 @@ public class Cave : MonoBehaviour
 		}
 	}
 
-	private void OnUserLoginStateChange(ZenroRa.GamenetClientAPI.LoginChangeState change, ZenroRa.User user)
+	private void OnUserLoginStateChange(ZenroRa.DallenexClientAPI.LoginChangeState change, ZenroRa.User user)
 	{
 		for (int m = 0; m < this.monkeyList.Length; m++)
 		{
@@ -320,7 +323,7 @@ public class Cave : MonoBehaviour
 		{
 			if (action == InputElement.InputAction.DOWN)
 			{
-				if (WindowManager2.GetInstance().GetState() == WindowManager2.State.READY && WindowManager2.GetInstance().currentWindow != null)
+				if (WindowManager2.GetInstance().GetState() == WindowManagerState.IDLE && WindowManager2.GetInstance().currentWindow != null)
 				{
 					// Swipes are only tracked when a main menu window is settled and open.
 					if (WindowManager2.GetInstance().currentWindow.name == "MainMenu" || WindowManager2.GetInstance().currentWindow.name == "MainLiteMenu")

@@ -1,4 +1,3 @@
-using Gamenet;
 using ZenroRa;
 using System;
 using System.Collections;
@@ -127,7 +126,7 @@ public class GameOverMenu : Window2
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.PRESS)
+		if (action == InputElement.InputAction.UP)
 		{
 			if (target == this.playAgainButton)
 			{
@@ -222,9 +221,9 @@ public class GameOverMenu : Window2
 		if (this.param.gameMode == GameMode.SERVER)
 		{
 			this.gamenetSingle.gameObject.SetActiveRecursively(false);
-			if (GamenetClientAPI.instance.isLoggedIn)
+			if (DallenexClientAPI.instance.isLoggedIn)
 			{
-				if (FacebookWrapper.IsLoggedIn() && !string.IsNullOrEmpty(GamenetClientAPI.instance.userManager.localUser.facebookID))
+				if (FacebookWrapper.IsLoggedIn() && !string.IsNullOrEmpty(DallenexClientAPI.instance.userManager.localUser.facebookID))
 				{
 					this.facebookShareButton.gameObject.SetActiveRecursively(true);
 				}
@@ -239,7 +238,7 @@ public class GameOverMenu : Window2
 				this.gamenetMultiLoggedIn.gameObject.SetActiveRecursively(false);
 			}
 		}
-		else if (this.param.gameMode == GameMode.SINGLEPLAYER)
+		else if (this.param.gameMode == GameMode.LOCAL)
 		{
 			this.gamenetSingle.gameObject.SetActiveRecursively(true);
 			this.gamenetMultiUnreg.gameObject.SetActiveRecursively(false);
