@@ -1,0 +1,57 @@
+// The start: does Unity's part and no more. It registers the server stand-ins, loads the first
+// scene, runs frames, and hands the player's input to the game, one command a line on standard
+// input: "tap NAME" (a touch down and up on the active InputElement whose GameObject is NAME),
+// "wait SECONDS" (that much game time), "show" (the active text meshes: the screen), "quit".
+using System;
+using System.Globalization;
+using UnityEngine;
+
+static class Program
+{
+	static void Main ()
+	{
+		Servers.SettingsServer.Register ();
+		// The account server and the SmartFox game server stand-ins register here.
+
+		Application.LoadLevel ("InitLoadScene");
+		Engine.Step ();
+		string line;
+		while ((line = Console.ReadLine ()) != null) {
+			string[] words = line.Trim ().Split (new char[] { ' ' }, 2);
+			string arg = words.Length > 1 ? words [1].Trim () : "";
+			switch (words [0]) {
+			case "tap":
+				Tap (arg);
+				break;
+			case "wait":
+				Engine.RunSeconds (float.Parse (arg, CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				foreach (tk2dTextMesh mesh in Object.FindObjectsOfType (typeof(tk2dTextMesh)))
+					if (mesh.text != "") Console.WriteLine ("[" + mesh.name + "] " + mesh.text.Replace ("\n", " / "));
+				break;
+			case "quit":
+				return;
+			case "":
+				break;
+			default:
+				Console.WriteLine ("? tap NAME | wait SECONDS | show | quit");
+				break;
+			}
+		}
+		Engine.RunSeconds (5f);
+	}
+
+	static void Tap (string name)
+	{
+		foreach (InputElement element in Object.FindObjectsOfType (typeof(InputElement)))
+			if (element.name == name && element.enabled) {
+				IInput input = new MouseInput (0, null);
+				element.OnNewInput (input);
+				element.OnInputUp (input);
+				Engine.Step ();
+				return;
+			}
+		Console.WriteLine ("no active " + name);
+	}
+}
