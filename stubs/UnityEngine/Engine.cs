@@ -99,7 +99,11 @@ namespace UnityEngine
 			frameCount = 0;
 			Random.rng = new System.Random (1);
 			Exceptions.Clear ();
+			if (resetting != null) resetting ();
 		}
+
+		/// <summary>The plug-in stand-ins clear the state a test gave them here.</summary>
+		internal static event Action resetting;
 
 		internal static void Later (Action action) { endOfFrame.Add (action); }
 

@@ -151,6 +151,8 @@ namespace UnityEngine
 		public bool emit = true;
 	}
 
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
 	public class GUIText : Behaviour
 	{
 		public string text = "";
