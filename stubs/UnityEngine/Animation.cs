@@ -54,6 +54,7 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> states = new List<AnimationState> ();
 		public WrapMode wrapMode;
+		public AnimationClip clip;
 
 		public AnimationState this [string name] {
 			get {
@@ -75,6 +76,8 @@ namespace UnityEngine
 
 		public bool IsPlaying (string name) { return this [name].enabled; }
 
+		public bool Play () { return clip != null && Play (clip.name); }
+
 		public bool Play (string name)
 		{
 			foreach (AnimationState s in states) if (s.name != name) Stop (s);
@@ -86,7 +89,7 @@ namespace UnityEngine
 
 		public void CrossFade (string name, float fadeLength) { Play (name); }
 
-		public void Blend (string name, float targetWeight, float fadeLength) { Start (this [name]); }
+		public void Blend (string name, float targetWeight = 1f, float fadeLength = 0.3f) { Start (this [name]); }
 
 		static void Start (AnimationState s)
 		{

@@ -132,6 +132,8 @@ namespace UnityEngine
 				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
 		}
 
+		public void BroadcastMessage (string methodName) { BroadcastMessage (methodName, null, SendMessageOptions.RequireReceiver); }
+
 		public void BroadcastMessage (string methodName, object parameter, SendMessageOptions options)
 		{
 			SendMessage (methodName, parameter, SendMessageOptions.DontRequireReceiver);

@@ -93,6 +93,8 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer {}
 
+	public class SkinnedMeshRenderer : Renderer {}
+
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;

@@ -74,6 +74,8 @@ namespace UnityEngine
 
 		public void Normalize () { this = normalized; }
 
+		public void Scale (Vector3 scale) { this = Scale (this, scale); }
+
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
