@@ -54,6 +54,7 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> states = new List<AnimationState> ();
 		public WrapMode wrapMode;
+		public AnimationClip clip;
 
 		public AnimationState this [string name] {
 			get {
@@ -75,6 +76,14 @@ namespace UnityEngine
 
 		public bool IsPlaying (string name) { return this [name].enabled; }
 
+		/// <summary>Plays the default clip (else the first state); false when there is none.</summary>
+		public bool Play ()
+		{
+			if (clip == null && states.Count == 0) return false;
+			if (clip != null && !states.Exists (s => s.name == clip.name)) AddClip (clip, clip.name);
+			return Play (clip != null ? clip.name : states [0].name);
+		}
+
 		public bool Play (string name)
 		{
 			foreach (AnimationState s in states) if (s.name != name) Stop (s);
@@ -86,14 +95,12 @@ namespace UnityEngine
 
 		public void CrossFade (string name, float fadeLength) { Play (name); }
 
+		public void Blend (string name) { Start (this [name]); }
+
 		public void Blend (string name, float targetWeight, float fadeLength) { Start (this [name]); }
 
-		static void Start (AnimationState s)
-		{
-			if (s.enabled) return;
-			s.enabled = true;
-			s.time = 0f;
-		}
+		/// <summary>Plays from the state's time, which Stop and the end of a Once clip rewind.</summary>
+		static void Start (AnimationState s) { s.enabled = true; }
 
 		public void Stop ()
 		{

@@ -93,6 +93,7 @@ namespace UnityEngine
 			awaitingAwake.Clear ();
 			buildDepth = 0;
 			Resources.Clear ();
+			Application.levels.Clear ();
 			PlayerPrefs.Reset (keepSavedPrefs);
 			time = realtime = 0f;
 			timeScale = 1f;

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Resources: what the project's Resources folder would hold.
+// Stand-in for the Unity engine's Resources: what the project's Resources folder would hold,
+// built on first load (see Assets) and kept until Engine.Reset.
 using System;
 using System.Collections.Generic;
 
@@ -10,12 +11,16 @@ namespace UnityEngine
 
 		public static Object Load (string path) { return Load (path, typeof(Object)); }
 
+		/// <summary>The asset at the path, the same object each time: a prefab (Assets.Prefab) when
+		/// a GameObject or any object is asked for, else a blank asset of that type.</summary>
 		public static Object Load (string path, Type systemTypeInstance)
 		{
+			bool prefab = systemTypeInstance.IsAssignableFrom (typeof(GameObject));
+			string key = path + "|" + (prefab ? "GameObject" : systemTypeInstance.Name);
 			Object asset;
-			if (!loaded.TryGetValue (path + "|" + systemTypeInstance.Name, out asset)) {
-				asset = Assets.Make (path, systemTypeInstance);
-				loaded [path + "|" + systemTypeInstance.Name] = asset;
+			if (!loaded.TryGetValue (key, out asset)) {
+				asset = prefab ? Assets.Prefab (path) : Assets.Blank (path.Substring (path.LastIndexOf ('/') + 1), systemTypeInstance);
+				loaded [key] = asset;
 			}
 			return asset;
 		}
