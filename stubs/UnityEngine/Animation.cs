@@ -76,13 +76,7 @@ namespace UnityEngine
 
 		public bool IsPlaying (string name) { return this [name].enabled; }
 
-		/// <summary>Plays the default clip (else the first state); false when there is none.</summary>
-		public bool Play ()
-		{
-			if (clip == null && states.Count == 0) return false;
-			if (clip != null && !states.Exists (s => s.name == clip.name)) AddClip (clip, clip.name);
-			return Play (clip != null ? clip.name : states [0].name);
-		}
+		public bool Play () { return clip != null && Play (clip.name); }
 
 		public bool Play (string name)
 		{
@@ -95,9 +89,7 @@ namespace UnityEngine
 
 		public void CrossFade (string name, float fadeLength) { Play (name); }
 
-		public void Blend (string name) { Start (this [name]); }
-
-		public void Blend (string name, float targetWeight, float fadeLength) { Start (this [name]); }
+		public void Blend (string name, float targetWeight = 1f, float fadeLength = 0.3f) { Start (this [name]); }
 
 		/// <summary>Plays from the state's time, which Stop and the end of a Once clip rewind.</summary>
 		static void Start (AnimationState s) { s.enabled = true; }
