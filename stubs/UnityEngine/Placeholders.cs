@@ -153,12 +153,12 @@ namespace UnityEngine
 			return child;
 		}
 
-		/// <summary>Fills the game's components on the object and the objects below it.</summary>
+		/// <summary>Fills the components on the object and the objects below it.</summary>
 		static void FillTree (GameObject go, int depth, List<Type> chain)
 		{
 			List<Transform> children = go.transform.Children ();
 			foreach (Component c in go.components.ToArray ())
-				if (c.GetType ().Namespace != "UnityEngine" && !chain.Contains (c.GetType ())) {
+				if (!chain.Contains (c.GetType ())) {
 					chain.Add (c.GetType ());
 					Fill (c, go, depth, chain);
 					chain.Remove (c.GetType ());
@@ -168,7 +168,7 @@ namespace UnityEngine
 
 		static void Fill (object target, GameObject holder, int depth, List<Type> chain)
 		{
-			for (Type t = target.GetType (); t != null && t != typeof(object) && t.Namespace != "UnityEngine"; t = t.BaseType)
+			for (Type t = target.GetType (); t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields (Fields))
 					if (Serialization.IsSerialized (f)) {
 						object v = f.GetValue (target);
