@@ -2,7 +2,7 @@
 // that keep their sprite id, colour and scale and draw nothing.
 using UnityEngine;
 
-[RequireComponent(typeof(MeshRenderer))]
+[RequireComponent(typeof(MeshRenderer), typeof(MeshFilter))]
 public class tk2dBaseSprite : MonoBehaviour
 {
 	public int spriteId;

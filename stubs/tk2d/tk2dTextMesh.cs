@@ -2,7 +2,7 @@
 // the text and its settings, and what was last committed, and draw nothing.
 using UnityEngine;
 
-[RequireComponent(typeof(MeshRenderer))]
+[RequireComponent(typeof(MeshRenderer), typeof(MeshFilter))]
 public class tk2dTextMesh : MonoBehaviour
 {
 	public string text = "";
