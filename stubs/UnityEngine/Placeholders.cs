@@ -51,10 +51,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Adds the script and the components src/Resources/<dataName>.json gives the object.</summary>
+		/// <summary>Adds the script (if any) and the components src/Resources/<dataName>.json gives the object.</summary>
 		internal static void AddScript (GameObject go, Type script, string dataName)
 		{
-			go.AddComponent (script);
+			if (script != null) go.AddComponent (script);
 			string path = Path.Combine (AppContext.BaseDirectory, "Resources", dataName + ".json");
 			if (File.Exists (path)) AddComponents (go, Parse (File.ReadAllText (path)), null);
 		}
@@ -92,7 +92,7 @@ namespace UnityEngine
 		/// <summary>A JSON value as a field of that type: a string names an asset (one of the
 		/// bundle's, else a blank one) or, for a GameObject or Component, the object at that path
 		/// below the holder ("" the holder itself); an object gives a GameObject or Component field
-		/// a child with those components, else the class or struct's field values.</summary>
+		/// a child with those components, else the field values of the asset, class or struct.</summary>
 		static object Read (JsonElement v, Type t, string name, GameObject holder, IDictionary<string, Object> assets)
 		{
 			if (v.ValueKind == JsonValueKind.Null) return null;
@@ -124,12 +124,12 @@ namespace UnityEngine
 				}
 				return t == typeof(GameObject) ? go : (object)go.GetComponent (t);
 			}
+			object target;
 			if (typeof(Object).IsAssignableFrom (t)) {
 				Object asset;
-				if (assets != null && assets.TryGetValue (v.GetString (), out asset) && t.IsInstanceOfType (asset)) return asset;
-				return Assets.Blank (v.GetString (), t);
-			}
-			object target = New (t);
+				if (v.ValueKind != JsonValueKind.Object) return assets != null && assets.TryGetValue (v.GetString (), out asset) && t.IsInstanceOfType (asset) ? asset : Assets.Blank (v.GetString (), t);
+				target = Assets.Blank (name, t);
+			} else target = New (t);
 			Write (target, v, holder, assets);
 			return target;
 		}

@@ -12,15 +12,15 @@ namespace UnityEngine
 		public static Object Load (string path) { return Load (path, typeof(Object)); }
 
 		/// <summary>The asset at the path, the same object each time: a prefab (Assets.Prefab) when
-		/// a GameObject or any object is asked for, else a blank asset of that type.</summary>
+		/// a GameObject is asked for, or any object where Assets.Listed names no other type; else
+		/// a blank asset of that type.</summary>
 		public static Object Load (string path, Type systemTypeInstance)
 		{
-			bool prefab = systemTypeInstance.IsAssignableFrom (typeof(GameObject));
-			string key = path + "|" + (prefab ? "GameObject" : systemTypeInstance.Name);
+			Type type = systemTypeInstance == typeof(Object) ? Assets.Listed (path) ?? typeof(GameObject) : systemTypeInstance;
 			Object asset;
-			if (!loaded.TryGetValue (key, out asset)) {
-				asset = prefab ? Assets.Prefab (path) : Assets.Blank (path.Substring (path.LastIndexOf ('/') + 1), systemTypeInstance);
-				loaded [key] = asset;
+			if (!loaded.TryGetValue (path + "|" + type.Name, out asset)) {
+				asset = type == typeof(GameObject) ? Assets.Prefab (path) : Assets.Blank (path.Substring (path.LastIndexOf ('/') + 1), type);
+				loaded [path + "|" + type.Name] = asset;
 			}
 			return asset;
 		}
