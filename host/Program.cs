@@ -5,6 +5,7 @@
 using System;
 using System.Globalization;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 static class Program
 {

@@ -1,10 +1,11 @@
-// Stand-in for the game's settings server and the host of its character packs, at the host of
+// Stand-in for the game's settings server, which also hosts the character packs, at the host of
 // GameSettings.apiLocation. The settings POST (apiLocation + gameName) is answered with the
 // settings data file shipped with the game (Resources/Server/GameSettings.json); a pack URL
-// (allMonkeySettings[].url: packs/<platform>/<Name>.unity3d) with that character's pack
-// (Resources/Server/Packs/<Name>.json), as the AssetBundle stand-in reads it.
+// (allMonkeySettings[].url, packs/<platform>/<Name>.unity3d) with that character's pack
+// (Resources/Server/Packs/<Name>.json), in the form the AssetBundle stand-in reads.
 using System;
 using System.IO;
+using UnityEngine;
 
 namespace Servers
 {
@@ -12,17 +13,18 @@ namespace Servers
 	{
 		public const string Host = "settings.example";
 
-		static string Data (string file)
+		public static void Register ()
 		{
-			return Path.Combine (AppContext.BaseDirectory, "Resources", "Server", file);
+			WWW.RegisterServer (Host, Answer);
 		}
 
-		/// <summary>The body for the URL, or null where the server has nothing there.</summary>
-		public static byte[] Answer (string url)
+		static WWW.Response Answer (WWW.Request request)
 		{
-			string path = new Uri (url).AbsolutePath;
-			string file = path.StartsWith ("/packs/") ? Data (Path.Combine ("Packs", Path.GetFileNameWithoutExtension (path) + ".json")) : Data ("GameSettings.json");
-			return File.Exists (file) ? File.ReadAllBytes (file) : null;
+			string path = new Uri (request.url).AbsolutePath;
+			string file = path.StartsWith ("/packs/") ? Path.Combine ("Packs", Path.GetFileNameWithoutExtension (path) + ".json") : "GameSettings.json";
+			file = Path.Combine (AppContext.BaseDirectory, "Resources", "Server", file);
+			if (!File.Exists (file)) return new WWW.Response { error = "404 Not Found" };
+			return new WWW.Response { bytes = File.ReadAllBytes (file) };
 		}
 	}
 }
