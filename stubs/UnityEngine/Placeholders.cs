@@ -1,6 +1,7 @@
 // Stand-in for what the Unity editor saved in scenes and prefabs. A placeholder object is built
 // for a script; the data file src/Resources/<name>.json, where there is one, is written over it
-// (a GameObject is a JSON object of component class name -> that component's field values); then
+// (a GameObject is a JSON object of component class name -> that component's field values, and
+// "GameObject" -> the object's own fields, such as its tag); then
 // every serialized field still null is filled the way Unity's serializer fills it: a GameObject or
 // Component field gets a child named after the field (carrying that component), an asset field a
 // blank asset, a [Serializable] class a new instance, an array or List stays as long as it is
@@ -69,6 +70,10 @@ namespace UnityEngine
 		internal static void AddComponents (GameObject go, JsonElement components, IDictionary<string, Object> assets)
 		{
 			foreach (JsonProperty p in components.EnumerateObject ()) {
+				if (p.Name == "GameObject") {
+					Write (go, p.Value, go, assets);
+					continue;
+				}
 				Type type = GameType (p.Name, typeof(Component), true);
 				if (type == null) {
 					Debug.LogWarning ("No component class " + p.Name);
@@ -91,8 +96,9 @@ namespace UnityEngine
 
 		/// <summary>A JSON value as a field of that type: a string names an asset (one of the
 		/// bundle's, else a blank one) or, for a GameObject or Component, the object at that path
-		/// below the holder ("" the holder itself); an object gives a GameObject or Component field
-		/// a child with those components, else the field values of the asset, class or struct.</summary>
+		/// below the holder ("" the holder itself; the component added there if it has none yet); an
+		/// object gives a GameObject or Component field a child with those components, else the
+		/// field values of the asset, class or struct.</summary>
 		static object Read (JsonElement v, Type t, string name, GameObject holder, IDictionary<string, Object> assets)
 		{
 			if (v.ValueKind == JsonValueKind.Null) return null;
@@ -117,11 +123,9 @@ namespace UnityEngine
 					Transform found = v.GetString () == "" ? holder.transform : holder.transform.Find (v.GetString ());
 					if (found == null) return null;
 					go = found.gameObject;
-				} else {
-					go = Child (holder, name);
-					if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
-					AddComponents (go, v, assets);
-				}
+				} else go = Child (holder, name);
+				if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
+				if (v.ValueKind != JsonValueKind.String) AddComponents (go, v, assets);
 				return t == typeof(GameObject) ? go : (object)go.GetComponent (t);
 			}
 			object target;
