@@ -12,7 +12,8 @@ static class Program
 	static void Main ()
 	{
 		Servers.SettingsServer.Register ();
-		// The account server and the SmartFox game server stand-ins register here.
+		// The account server registers here; the SmartFox client reaches its game server stand-in
+		// at this machine's address, with no registration.
 
 		Application.LoadLevel ("InitLoadScene");
 		Engine.Step ();
@@ -29,7 +30,7 @@ static class Program
 				break;
 			case "show":
 				foreach (tk2dTextMesh mesh in Object.FindObjectsOfType (typeof(tk2dTextMesh)))
-					if (mesh.text != "") Console.WriteLine ("[" + mesh.name + "] " + mesh.text.Replace ("\n", " / "));
+					if (mesh.committedText != "") Console.WriteLine ("[" + mesh.name + "] " + mesh.committedText.Replace ("\n", " / "));
 				break;
 			case "quit":
 				return;
