@@ -1,0 +1,5 @@
+/// <summary>
+/// The achievement just completed.
+/// </summary>
+public class AchievementAlertMenuParams : AchievementInfoMenuParams {
+}
