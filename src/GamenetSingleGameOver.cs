@@ -1,8 +1,5 @@
 using UnityEngine;
 using ZenroRa;
-using PlayerProfileAPI;
-using p31.playerprofile;
-using P31RestKit;
 
 public class GamenetSingleGameOver : MonoBehaviour
 {
@@ -29,12 +26,12 @@ public class GamenetSingleGameOver : MonoBehaviour
 	
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
 	{
-		if (action == InputElement.InputAction.SINGLE_TAP && target == regButton) {
+		if (action == InputElement.InputAction.UP && target == regButton) {
 			
 			// Online play needs at least one energy; at zero the alert offers the energy store
 			// instead.
 			if (PlayerProfile.GetInstance().energy.GetAmount() > 0) {
-				if (GamenetClientAPI.instance.isLoggedIn) {
+				if (DallenexClientAPI.instance.isLoggedIn) {
 					GameModeSettings.mode = GameMode.SERVER;
 					
 					SceneLoader.GetInstance().LoadScene("Game");
