@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZenroRa;
-using AlnoTec.StringUtils;
 
 public class GamenetOverlayBattleMonkeysView : BaseGamenetView {
 	public tk2dTextMesh username;
@@ -35,7 +34,7 @@ public class GamenetOverlayBattleMonkeysView : BaseGamenetView {
 		
 		PlayerProfile playerProfile = PlayerProfile.GetInstance();
 		
-		username.text = GamenetClientAPI.instance.userManager.localUser.GetPresentableName();
+		username.text = DallenexClientAPI.instance.userManager.localUser.GetPresentableName();
 		username.Commit();
 	
 		scoreLabel.text = playerProfile.rating.ToString();

@@ -55,7 +55,7 @@ public class Vanish : TurnBonus {
         targetPlayer.character.soundManager.PlayClip(BonusManager.GetInstance().vanishSound);
 		targetPlayer.AddBonus(queue);
 		
-		BMQualityManager.Level currentLevel = BMQualityManager.GetLevel();
+		int currentLevel = BMQualityManager.GetLevel();
 		int level = BMQualityManager.LevelFromQuality(currentLevel);
 		
 		GameObject vanishEffectTemp;
@@ -64,7 +64,7 @@ public class Vanish : TurnBonus {
 		} else {
 			vanishEffectTemp = BonusManager.GetInstance().vanishEffect;
 		}
-		GameObject vanishEffectObj = Instantiate(vanishEffectTemp) as GameObject; 
+		GameObject vanishEffectObj = Object.Instantiate(vanishEffectTemp) as GameObject; 
 		vanishEffectObj.transform.position = character.transform.position;
 		
 	}
