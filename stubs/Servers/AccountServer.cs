@@ -4,15 +4,19 @@
 // request's own fields) with the JSON the client reads: "requestID" echoed, "time", "session"
 // {sessionKey, user} to ping, register, login and sync when a user is logged in, "error"
 // {code, desc} on failure, and the command's own fields. The signature ("key") is not checked.
+// Register puts a new, empty one at the client's host (for the host program and the tests).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
+using UnityEngine;
 
 namespace Servers
 {
 	public class AccountServer
 	{
+		public const string Host = "api.scoreboard.example";
+
 		/// <summary>The boards, each named by the command that lists it; its rank command adds "rank".</summary>
 		public static readonly string[] Boards = { "leaderboard", "bmdamage" };
 
@@ -27,13 +31,21 @@ namespace Servers
 		readonly Dictionary<string, Account> sessions = new Dictionary<string, Account> ();
 		readonly Dictionary<string, Dictionary<Account, float>> scores = new Dictionary<string, Dictionary<Account, float>> ();
 
+		/// <summary>Sends the client's requests to a new, empty server and returns it.</summary>
+		public static AccountServer Register ()
+		{
+			AccountServer server = new AccountServer ();
+			WWW.RegisterServer (Host, request => new WWW.Response { text = server.Handle (request.fields) });
+			return server;
+		}
+
 		/// <summary>Records a user's score on a board ("exp" holds experience), as a game's end would.</summary>
 		public void SetScore (string board, string username, float score)
 		{
 			Board (board) [accounts.Find (a => a.username == username)] = score;
 		}
 
-		public string Handle (string url, Dictionary<string, string> form)
+		public string Handle (Dictionary<string, string> form)
 		{
 			var reply = new Dictionary<string, object> ();
 			reply ["requestID"] = int.Parse (Field (form, "requestID") ?? "-1");
