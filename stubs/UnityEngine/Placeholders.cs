@@ -91,7 +91,8 @@ namespace UnityEngine
 
 		/// <summary>A JSON value as a field of that type: a string names an asset (one of the
 		/// bundle's, else a blank one) or, for a GameObject or Component, the object at that path
-		/// below the holder ("" the holder itself); an object gives a GameObject or Component field
+		/// below the holder ("" the holder itself; missing objects on the path are made, and the
+		/// component put on the last); an object gives a GameObject or Component field
 		/// a child with those components, else the field values of the asset, class or struct.</summary>
 		static object Read (JsonElement v, Type t, string name, GameObject holder, IDictionary<string, Object> assets)
 		{
@@ -114,9 +115,10 @@ namespace UnityEngine
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom (t)) {
 				GameObject go;
 				if (v.ValueKind == JsonValueKind.String) {
-					Transform found = v.GetString () == "" ? holder.transform : holder.transform.Find (v.GetString ());
-					if (found == null) return null;
-					go = found.gameObject;
+					go = holder;
+					foreach (string part in v.GetString ().Split (new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+						go = go.transform.Find (part) != null ? go.transform.Find (part).gameObject : Child (go, part);
+					if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
 				} else {
 					go = Child (holder, name);
 					if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
