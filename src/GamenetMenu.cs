@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The overlay's row of view buttons. Each button is named after the view it shows and is shown
-/// for the login state its type names.
+/// The overlay's row of view buttons (GamenetButtons with the icon given). Each is named after the
+/// view it shows and is shown for the login state its type names.
 /// </summary>
 public class GamenetMenu : MonoBehaviour
 {
@@ -17,8 +17,9 @@ public class GamenetMenu : MonoBehaviour
 		GameObject button = new GameObject(view);
 		button.transform.parent = transform;
 		button.AddComponent<GeekSprite>().SwapSprite(icon);
+		button.AddComponent<GamenetButton>();
 		
-		InputElement input = button.AddComponent<InputElement>();
+		InputElement input = button.GetComponent<InputElement>();
 		input.inputAction += HandleInputAction;
 		buttons.Add(input);
 		types.Add(type);
