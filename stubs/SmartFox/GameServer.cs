@@ -79,7 +79,7 @@ namespace Sfs2X
 			}
 			name = userName;
 			if (!ratings.ContainsKey (name)) ratings [name] = 0;
-			client.Dispatch (SFSEvent.LOGIN, "user", new User (name));
+			client.Dispatch (SFSEvent.LOGIN, "success", true, "user", new User (name));
 			client.Dispatch (SFSEvent.ROOM_JOIN, "room", new Room (true));
 
 			SFSObject waiting = new SFSObject ();
