@@ -93,6 +93,8 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer {}
 
+	public class SkinnedMeshRenderer : Renderer {}
+
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
@@ -150,6 +152,8 @@ namespace UnityEngine
 	{
 		public bool emit = true;
 	}
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class GUIText : Behaviour
 	{
