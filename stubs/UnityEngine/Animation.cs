@@ -91,12 +91,8 @@ namespace UnityEngine
 
 		public void Blend (string name, float targetWeight = 1f, float fadeLength = 0.3f) { Start (this [name]); }
 
-		static void Start (AnimationState s)
-		{
-			if (s.enabled) return;
-			s.enabled = true;
-			s.time = 0f;
-		}
+		/// <summary>Plays from the state's time, which Stop and the end of a Once clip rewind.</summary>
+		static void Start (AnimationState s) { s.enabled = true; }
 
 		public void Stop ()
 		{
