@@ -12,8 +12,8 @@ static class Program
 	static void Main ()
 	{
 		Servers.SettingsServer.Register ();
-		// The account server registers here; the SmartFox client reaches its game server stand-in
-		// at this machine's address, with no registration.
+		Servers.AccountServer.Register ();
+		// The SmartFox client reaches its game server stand-in at this machine's address.
 
 		Application.LoadLevel ("InitLoadScene");
 		Engine.Step ();

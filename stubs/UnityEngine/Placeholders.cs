@@ -96,9 +96,9 @@ namespace UnityEngine
 
 		/// <summary>A JSON value as a field of that type: a string names an asset (one of the
 		/// bundle's, else a blank one) or, for a GameObject or Component, the object at that path
-		/// below the holder ("" the holder itself; the component added there if it has none yet); an
-		/// object gives a GameObject or Component field a child with those components, else the
-		/// field values of the asset, class or struct.</summary>
+		/// below the holder ("" the holder itself; missing objects on the path are made, and the
+		/// component put on the last); an object gives a GameObject or Component field
+		/// a child with those components, else the field values of the asset, class or struct.</summary>
 		static object Read (JsonElement v, Type t, string name, GameObject holder, IDictionary<string, Object> assets)
 		{
 			if (v.ValueKind == JsonValueKind.Null) return null;
@@ -120,12 +120,15 @@ namespace UnityEngine
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom (t)) {
 				GameObject go;
 				if (v.ValueKind == JsonValueKind.String) {
-					Transform found = v.GetString () == "" ? holder.transform : holder.transform.Find (v.GetString ());
-					if (found == null) return null;
-					go = found.gameObject;
-				} else go = Child (holder, name);
-				if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
-				if (v.ValueKind != JsonValueKind.String) AddComponents (go, v, assets);
+					go = holder;
+					foreach (string part in v.GetString ().Split (new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+						go = go.transform.Find (part) != null ? go.transform.Find (part).gameObject : Child (go, part);
+					if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
+				} else {
+					go = Child (holder, name);
+					if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
+					AddComponents (go, v, assets);
+				}
 				return t == typeof(GameObject) ? go : (object)go.GetComponent (t);
 			}
 			object target;
