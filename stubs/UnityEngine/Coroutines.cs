@@ -22,6 +22,7 @@ namespace UnityEngine
 		internal readonly System.Collections.Generic.Stack<System.Collections.IEnumerator> stack = new System.Collections.Generic.Stack<System.Collections.IEnumerator> ();
 		internal object waitingOn;
 		internal float resumeAt;
+		internal int frame;
 		internal bool done;
 	}
 

@@ -244,6 +244,7 @@ namespace UnityEngine
 
 		static void Advance (Coroutine c)
 		{
+			c.frame = frameCount;
 			while (c.stack.Count > 0) {
 				IEnumerator e = c.stack.Peek ();
 				bool more;
@@ -268,6 +269,14 @@ namespace UnityEngine
 				return;
 			}
 			c.done = true;
+			// A coroutine waiting on this one goes on at once, as in Unity.
+			foreach (Coroutine w in coroutines.ToArray ())
+				if (!w.done && w.waitingOn == (object)c && Alive (w)) Advance (w);
+		}
+
+		static bool Alive (Coroutine c)
+		{
+			return !c.owner.destroyed && c.owner.gameObject.active && !c.owner.gameObject.destroyed;
 		}
 
 		static bool Ready (Coroutine c, bool atEndOfFrame)
@@ -286,11 +295,12 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in coroutines.ToArray ()) {
 				if (c.done) continue;
-				if (c.owner.destroyed || !c.owner.gameObject.active || c.owner.gameObject.destroyed) {
+				if (!Alive (c)) {
 					c.done = true;
 					continue;
 				}
-				if (Ready (c, atEndOfFrame)) Advance (c);
+				// One that already ran this frame (just started, or resumed) waits for the next.
+				if ((atEndOfFrame || c.frame != frameCount) && Ready (c, atEndOfFrame)) Advance (c);
 			}
 			coroutines.RemoveAll (c => c.done);
 		}
