@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using Servers;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4 unlocking a monkey, J9 the daily bonus and J13 remote alerts: from a trained start
-/// that ends in the Cave with MainMenu open, through WindowManager2 and the real windows.</summary>
+/// <summary>J4 unlocking a monkey, J5 customising, J6 buying an item, J9 the daily bonus and J13
+/// remote alerts: from a trained start that ends in the Cave with MainMenu open, through
+/// WindowManager2 and the real windows.</summary>
 public class WindowJobTests : GameTest
 {
 	static WindowManager2 Windows { get { return WindowManager2.GetInstance (); } }
@@ -13,8 +17,9 @@ public class WindowJobTests : GameTest
 
 	static void Tap (InputElement element)
 	{
-		element.OnNewInput (null);
-		element.OnInputUp (null);
+		IInput input = new MouseInput (0, null);
+		element.OnNewInput (input);
+		element.OnInputUp (input);
 	}
 
 	/// <summary>Waits until the window is open, then a frame more, as a player's tap comes later.</summary>
@@ -40,6 +45,14 @@ public class WindowJobTests : GameTest
 		Tap (menu.optionsButton);
 		Tap (Open<OptionsSmallMenu> (Windows).backButton);
 		return Open<MainMenu> (Windows);
+	}
+
+	/// <summary>The CustomiseMenu row on show with that title.</summary>
+	static CustomisableItemDisplay Row (string title)
+	{
+		foreach (CustomisableItemDisplay row in UnityEngine.Object.FindObjectsOfType (typeof(CustomisableItemDisplay)))
+			if (row.titleMain != null && row.titleMain.text == title || row.titleLocked != null && row.titleLocked.text == title) return row;
+		return null;
 	}
 
 	static int Total ()
@@ -115,6 +128,76 @@ public class WindowJobTests : GameTest
 		Assert.Equal (coins + 100, Profile.coins.GetAmount ());
 		Assert.Null (AlertWindows.currentWindow);
 		Assert.True (Alerts.CanTriggerAlerts ());
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
+	public void NewPackIsLoadedOnRequestAndTheChosenOwnedOutfitIsWornAndSaved ()
+	{
+		MainMenu menu = StartInCave ();
+		// The player owns the monkey's Ninja outfit; the settings now name version 2 of the
+		// monkey's pack, in which the Ninja is called Samurai.
+		Profile.AddAvailableCustomisableItems (new List<CustomisableItem> { Jungle.GetInstance ().wardrobe.GetCustomiseableItemById (11) });
+		string files = Path.Combine (AppContext.BaseDirectory, "Resources", "Server");
+		WWW.RegisterServer (SettingsServer.Host, request => new WWW.Response { text = request.url.Contains ("/Monkey.")
+			? File.ReadAllText (Path.Combine (files, "Packs", "Monkey.json")).Replace ("\"Ninja\"", "\"Samurai\"")
+			: File.ReadAllText (Path.Combine (files, "GameSettings.json")).Replace ("\"c\": 0, \"v\": 1", "\"c\": 0, \"v\": 2") });
+		GameSettings.instance.RefreshGameSettings (); // as MainMenu does when they are stale
+		AlertMenu ask = Open<AlertMenu> (AlertWindows);
+		Assert.Equal ("Download new monkey outfits?", ask.bodyText.text);
+		Tap (ask.yesButton);
+		AlertMenu done = Open<AlertMenu> (AlertWindows);
+		Assert.Equal ("Outfits updated!", done.bodyText.text);
+		Tap (done.okButton);
+
+		Tap (menu.customiseButton);
+		CustomiseMenu customise = Open<CustomiseMenu> (Windows);
+		Assert.True (Row ("PIRATE").padlock != null && Row ("SAMURAI").padlock == null);
+		Assert.Null (Row ("NINJA"));
+		Tap (customise.animationsTabButton.inputElement);
+		Assert.NotNull (Row ("DANCE"));
+		Assert.Null (Row ("PIRATE"));
+		Tap (customise.clothingTabButton.inputElement);
+		Tap (Row ("SAMURAI").inputButton);
+		Engine.RunSeconds (1);
+		Outfit worn = Cave.GetInstance ().GetCurrentMonkey ().mainOutfit;
+		Assert.Equal ("Ninja Suit", worn.torsoItems [0].name);
+		Assert.Equal (worn.GetData (), new MonkeyProfile (0, 3, 0).outfit.GetData ());
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
+	public void LockedItemIsBoughtOnceAtTheSettingsPriceAndShortOfCoinsNothingIsSpent ()
+	{
+		MainMenu menu = StartInCave ();
+		Profile.monkeys [1].Unlock ();
+		Tap (menu.rightSelectButton);
+		Engine.RunSeconds (1);
+		Tap (menu.customiseButton);
+		Open<CustomiseMenu> (Windows);
+		int coins = Profile.coins.GetAmount (), gems = Profile.gems.GetAmount ();
+		Tap (Row ("NINJA").inputButton);
+		PurchaseItemMenu purchase = Open<PurchaseItemMenu> (Windows);
+		Assert.True (purchase.buyButton1.cost.val > coins);
+		Tap (purchase.buyButton1.inputElement);
+		Tap (Open<AlertNotEnoughCoinsMenu> (AlertWindows).okButton);
+		Engine.RunSeconds (1);
+		Assert.Equal (coins, Profile.coins.GetAmount ());
+
+		Tap (purchase.backButton);
+		Open<CustomiseMenu> (Windows);
+		// The settings' itemCosts override the pack's 300 coins.
+		Assert.Equal ("200", Row ("PIRATE").coinPrice.text);
+		Tap (Row ("PIRATE").inputButton);
+		purchase = Open<PurchaseItemMenu> (Windows);
+		Tap (purchase.buyButton.inputElement);
+		Tap (Open<ConfirmPurchaseMenu> (AlertWindows).yesButton);
+		Engine.RunSeconds (1);
+		Assert.Equal (coins - 200, Profile.coins.GetAmount ());
+		Assert.Equal (gems, Profile.gems.GetAmount ());
+		Assert.Equal (new List<int> { 110 }, Profile.availableCustomisableItemIds);
+		Assert.False (Jungle.GetInstance ().wardrobe.GetCustomiseableItemById (110).isLocked);
+		Assert.True (purchase.purchasedLabel.gameObject.active);
 		Assert.Empty (Engine.Exceptions);
 	}
 }
