@@ -170,8 +170,8 @@ namespace UnityEngine
 		{
 			for (Type t = target.GetType (); t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields (Fields))
-					// A field hidden from the inspector is one no editor could have wired.
-					if (Serialization.IsSerialized (f) && !f.IsDefined (typeof(HideInInspector), false)) {
+					// An object field hidden from the inspector is one no editor could have wired.
+					if (Serialization.IsSerialized (f) && !(f.IsDefined (typeof(HideInInspector), false) && typeof(Object).IsAssignableFrom (ElementType (f.FieldType) ?? f.FieldType))) {
 						object v = f.GetValue (target);
 						object filled = FillValue (v, f.FieldType, f.Name, holder, depth, chain);
 						if (filled != v) f.SetValue (target, filled);
