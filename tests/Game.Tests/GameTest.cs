@@ -26,8 +26,8 @@ public abstract class GameTest
 		foreach (KeyValuePair<FieldInfo, object> s in statics) {
 			object v = s.Value;
 			if (v is ICollection && !(v is Array)) {
-				if (s.Key.IsInitOnly) v.GetType ().GetMethod ("Clear", Type.EmptyTypes).Invoke (v, null);
-				else s.Key.SetValue (null, Activator.CreateInstance (v.GetType ()));
+				v.GetType ().GetMethod ("Clear", Type.EmptyTypes).Invoke (v, null);
+				if (!s.Key.IsInitOnly) s.Key.SetValue (null, v);
 			} else if (!s.Key.IsInitOnly) {
 				s.Key.SetValue (null, v is Array ? ((Array)v).Clone () : v);
 			}
