@@ -1,6 +1,7 @@
 // Stand-in for what the Unity editor saved in scenes and prefabs. A placeholder object is built
 // for a script; the data file src/Resources/<name>.json, where there is one, is written over it
-// (a GameObject is a JSON object of component class name -> that component's field values); then
+// (a GameObject is a JSON object of component class name -> that component's field values, and
+// "GameObject" -> the object's own fields, such as its tag); then
 // every serialized field still null is filled the way Unity's serializer fills it: a GameObject or
 // Component field gets a child named after the field (carrying that component), an asset field a
 // blank asset, a [Serializable] class a new instance, an array or List stays as long as it is
@@ -69,6 +70,10 @@ namespace UnityEngine
 		internal static void AddComponents (GameObject go, JsonElement components, IDictionary<string, Object> assets)
 		{
 			foreach (JsonProperty p in components.EnumerateObject ()) {
+				if (p.Name == "GameObject") {
+					Write (go, p.Value, go, assets);
+					continue;
+				}
 				Type type = GameType (p.Name, typeof(Component), true);
 				if (type == null) {
 					Debug.LogWarning ("No component class " + p.Name);
