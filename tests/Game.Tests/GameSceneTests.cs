@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Matches in the "Game" scene, played to their end with the local player's taps.</summary>
+public class GameSceneTests : GameTest
+{
+	/// <summary>The settings from the settings server, as at the start, and the scene loaded.</summary>
+	static void LoadGame (GameMode mode)
+	{
+		Jungle.GetInstance ();
+		Servers.SettingsServer.Register ();
+		Assert.True (Engine.RunUntil (() => GameSettings.instance.definition.xpLevels [1].xpRequired > 0, 300));
+		PlayerPrefs.SetInt ("hintsOn", 0);
+		GameModeSettings.mode = mode;
+		GameModeSettings.currentAILevel = Jungle.GetInstance ().aiLevels [0];
+		Application.LoadLevel ("Game");
+	}
+
+	static void Tap (InputElement element)
+	{
+		element.OnNewInput (null);
+		element.OnInputUp (null);
+	}
+
+	/// <summary>Each turn taps one of the tiles lit for the local player (the one pick likes, else
+	/// the last), until a window opens.</summary>
+	static Window2 PlayToTheEnd (Func<Move, bool> pick)
+	{
+		Engine.Step ();
+		Arena arena = ((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena;
+		bool tapped = false;
+		for (int frame = 0; frame < 20000 && WindowManager2.GetInstance ().GetState () != WindowManagerState.IDLE; frame++) {
+			List<Tile> lit = new List<Tile> ();
+			foreach (Tile tile in arena.tiles)
+				if (tile != null && tile.inputElement.enabled) lit.Add (tile);
+			// After a choice only the chosen tile stays lit.
+			if (lit.Count <= 1) tapped = false;
+			else if (!tapped) {
+				tapped = true;
+				Tap ((lit.Find (t => pick (t.GetPos ())) ?? lit [lit.Count - 1]).inputElement);
+			}
+			Engine.Step ();
+		}
+		Assert.Empty (Engine.Exceptions);
+		return WindowManager2.GetInstance ().currentWindow;
+	}
+
+	[Fact]
+	public void MatchAgainstTheAIEndsInGameOverWithThatLevelsRewardsAfterTheLevelUp ()
+	{
+		LoadGame (GameMode.LOCAL);
+		MonkeyProfile monkey = BMGameSettings.GetInstance ().GetCurrentAvailableMonkey ();
+		monkey.xp = 99;
+		int coins = PlayerProfile.GetInstance ().coins.GetAmount ();
+
+		MonkeyLevelUpMenu levelUp = Assert.IsType<MonkeyLevelUpMenu> (PlayToTheEnd (m => false));
+		Tap (levelUp.okButton);
+		Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 300));
+		Engine.RunSeconds (2f);
+
+		int pos = GamePlayer.me.finalPosition;
+		SingleReward reward = GameSettings.instance.definition.singleRewards [0];
+		Assert.Equal (new[] { reward.amount1, reward.amount2, reward.amount3, reward.amount4 } [pos - 1], PlayerProfile.GetInstance ().coins.GetAmount () - coins);
+		Assert.Equal (99 + GameModeSettings.currentAILevel.xpRewards [pos - 1], monkey.xp);
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TrainingEndsInTrainingCompleteAndIsStored ()
+	{
+		LoadGame (GameMode.TRAINING);
+		// The training board drops its lightning where a jump to (3, 2) lands.
+		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (m => m.x == 3 && m.y == 2));
+		Assert.Equal (1, PlayerPrefs.GetInt ("trainingComplete", 0));
+	}
+
+	[Fact]
+	public void LiteMatchEndsInGameOverLitePayingNoCoins ()
+	{
+		LoadGame (GameMode.LOCAL);
+		Jungle.GetInstance ().isLite = true;
+		int coins = PlayerProfile.GetInstance ().coins.GetAmount ();
+		Assert.IsType<GameOverLiteMenu> (PlayToTheEnd (m => false));
+		Engine.RunSeconds (2f);
+		Assert.Equal (coins, PlayerProfile.GetInstance ().coins.GetAmount ());
+	}
+}
