@@ -32,6 +32,7 @@ public class GameScene : MonoBehaviour {
 	IEnumerator Start() {
 		Time.timeScale = 1;
 		mode = GameModeSettings.mode;
+		// The players are matched to the profile afresh; the last match's one must not linger.
 		GamePlayer.me = null;
 		Messenger.addListener(GameMessageType.OnActionComplete, OnActionComplete);
 		scoreboard.onTimerComplete += OnSelectionTimeUp;
