@@ -354,6 +354,8 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null) {
 				foreach (Transform child in go.transform.Children ()) DestroyNow (child.gameObject);
+				// As in Unity, every component gets OnDisable while its neighbours are still there.
+				go.active = false;
 				foreach (Component c in go.components.ToArray ()) DestroyComponent (c);
 				go.destroyed = true;
 				go.transform.SetParentOnly (null);

@@ -33,4 +33,28 @@ public abstract class GameTest
 			}
 		}
 	}
+
+	protected static void Tap (InputElement element)
+	{
+		element.OnNewInput (null);
+		element.OnInputUp (null);
+	}
+
+	/// <summary>Waits until the window is open, then a frame more, as a player's tap comes later.</summary>
+	protected static T Open<T> (WindowManager2 windows) where T : Window2
+	{
+		Assert.True (Engine.RunUntil (() => windows.currentWindow is T && windows.GetState () == WindowManagerState.IDLE, 300));
+		Engine.Step ();
+		return (T)windows.currentWindow;
+	}
+
+	/// <summary>A trained start, which ends in the Cave with MainMenu open.</summary>
+	protected static MainMenu StartInCave ()
+	{
+		Servers.SettingsServer.Register ();
+		PlayerPrefs.SetInt ("trainingComplete", 1);
+		Application.LoadLevel ("InitLoadScene");
+		Assert.True (Engine.RunUntil (() => UnityEngine.Object.FindObjectOfType (typeof(MainMenu)) != null, 600));
+		return Open<MainMenu> (WindowManager2.GetInstance ());
+	}
 }

@@ -3,18 +3,6 @@ using Xunit;
 
 public class OptionsTests : GameTest
 {
-	static void Tap (InputElement element)
-	{
-		element.OnNewInput (null);
-		element.OnInputUp (null);
-	}
-
-	static T Open<T> (WindowManager2 windows) where T : Window2
-	{
-		Assert.True (Engine.RunUntil (() => windows.currentWindow is T && windows.GetState () == WindowManagerState.IDLE, 300));
-		return (T)windows.currentWindow;
-	}
-
 	[Fact]
 	public void SoundTogglesInOptionsAreStored ()
 	{

@@ -11,29 +11,6 @@ public class WindowJobTests : GameTest
 	static GameSettingsDefinition Settings { get { return GameSettings.instance.definition; } }
 	static PlayerProfile Profile { get { return PlayerProfile.GetInstance (); } }
 
-	static void Tap (InputElement element)
-	{
-		element.OnNewInput (null);
-		element.OnInputUp (null);
-	}
-
-	/// <summary>Waits until the window is open, then a frame more, as a player's tap comes later.</summary>
-	static T Open<T> (WindowManager2 windows) where T : Window2
-	{
-		Assert.True (Engine.RunUntil (() => windows.currentWindow is T && windows.GetState () == WindowManagerState.IDLE, 300));
-		Engine.Step ();
-		return (T)windows.currentWindow;
-	}
-
-	static MainMenu StartInCave ()
-	{
-		Servers.SettingsServer.Register ();
-		PlayerPrefs.SetInt ("trainingComplete", 1);
-		Application.LoadLevel ("InitLoadScene");
-		Assert.True (Engine.RunUntil (() => UnityEngine.Object.FindObjectOfType (typeof(MainMenu)) != null, 600));
-		return Open<MainMenu> (Windows);
-	}
-
 	/// <summary>Out to the options and back, which opens MainMenu again.</summary>
 	static MainMenu Reopen (MainMenu menu)
 	{
