@@ -19,12 +19,6 @@ public class GameSceneTests : GameTest
 		Application.LoadLevel ("Game");
 	}
 
-	static void Tap (InputElement element)
-	{
-		element.OnNewInput (null);
-		element.OnInputUp (null);
-	}
-
 	/// <summary>Each turn taps one of the tiles lit for the local player (the one pick likes, else
 	/// the last), until a window opens.</summary>
 	static Window2 PlayToTheEnd (Func<Move, bool> pick)
