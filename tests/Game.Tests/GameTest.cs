@@ -36,8 +36,9 @@ public abstract class GameTest
 
 	protected static void Tap (InputElement element)
 	{
-		element.OnNewInput (null);
-		element.OnInputUp (null);
+		IInput input = new MouseInput (0, null);
+		element.OnNewInput (input);
+		element.OnInputUp (input);
 	}
 
 	/// <summary>Waits until the window is open, then a frame more, as a player's tap comes later.</summary>
