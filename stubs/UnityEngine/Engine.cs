@@ -354,9 +354,9 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null) {
 				foreach (Transform child in go.transform.Children ()) DestroyNow (child.gameObject);
-				// As in Unity, every component gets OnDisable while its neighbours are still there.
-				go.active = false;
-				foreach (Component c in go.components.ToArray ()) DestroyComponent (c);
+				Component[] all = go.components.ToArray ();
+				foreach (Component c in all) Disable (c);
+				foreach (Component c in all) DestroyComponent (c);
 				go.destroyed = true;
 				go.transform.SetParentOnly (null);
 				objects.Remove (go);
@@ -375,11 +375,21 @@ namespace UnityEngine
 			obj.destroyed = true;
 		}
 
+		/// <summary>A destroyed object's components are all disabled before any is destroyed.</summary>
+		static void Disable (Component c)
+		{
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null && mb.awoken && !c.destroyed && mb.isEnabled && mb.gameObject.active) {
+				mb.isEnabled = false;
+				Call (mb, "OnDisable");
+			}
+		}
+
 		static void DestroyComponent (Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && mb.awoken && !c.destroyed) {
-				if (mb.isEnabled && mb.gameObject.active) Call (mb, "OnDisable");
+				Disable (c);
 				Call (mb, "OnDestroy");
 				StopCoroutines (mb, null);
 			}
