@@ -8,12 +8,6 @@ using ZenroRa;
 /// against the account server stand-in.</summary>
 public class AccountTests : GameTest
 {
-	static void Tap (InputElement element)
-	{
-		element.OnNewInput (null);
-		element.OnInputUp (null);
-	}
-
 	static T View<T> () where T : BaseGamenetView
 	{
 		return GamenetOverlay.instance.GetComponentInChildren<T> ();
