@@ -1,12 +1,12 @@
 // Stand-in for what the Unity editor saved in scenes and prefabs. A placeholder object is built
 // for a script; the data file src/Resources/<name>.json, where there is one, is written over it
 // (a GameObject is a JSON object of component class name -> that component's field values, and
-// "GameObject" -> the object's own fields, such as its tag); then
-// every serialized field still null is filled the way Unity's serializer fills it: a GameObject or
-// Component field gets a child named after the field (carrying that component), an asset field a
-// blank asset, a [Serializable] class a new instance, an array or List stays as long as it is
-// (null: empty) with each element filled, a string "". A type already being filled further up is
-// left null, and filling stops 6 levels down. Awake and OnEnable run once the whole graph is built.
+// "GameObject" -> the object's own fields, such as its tag); then every serialized field still
+// null is filled the way Unity's serializer fills it: a GameObject or Component field gets a child
+// named after the field (carrying that component), an asset field a blank asset, a [Serializable]
+// class a new instance, an array or List stays as long as it is (null: empty) with each element
+// filled, a string "". A type already being filled further up is left null, and filling stops 6
+// levels down. Awake and OnEnable run once the whole graph is built.
 using System;
 using System.Collections;
 using System.Collections.Generic;
