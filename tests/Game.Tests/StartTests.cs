@@ -21,8 +21,8 @@ public class StartTests : GameTest
 	{
 		Application.LoadLevel ("InitLoadScene");
 		Engine.Step ();
-		Assert.True (Engine.RunUntil (() => !Opened<InitLoadScene> (), 300));
-		Assert.Equal ("Game", SceneLoader.GetInstance ().queueScene);
+		Assert.True (Engine.RunUntil (Opened<GameScene>, 300));
+		Assert.False (Opened<InitLoadScene> ());
 		Assert.Equal (GameMode.TRAINING, GameModeSettings.mode);
 		foreach (MonkeyType monkey in System.Enum.GetValues (typeof(MonkeyType)))
 			Assert.Equal (3, Jungle.GetInstance ().wardrobe.GetOutfits (monkey).Count);
