@@ -34,6 +34,7 @@ static class Program
 					if (mesh.committedText != "") Console.WriteLine ("[" + mesh.name + "] " + mesh.committedText.Replace ("\n", " / "));
 				break;
 			case "quit":
+				Application.Quit ();
 				return;
 			case "":
 				break;
@@ -43,6 +44,7 @@ static class Program
 			}
 		}
 		Engine.RunSeconds (5f);
+		Application.Quit ();
 	}
 
 	static void Tap (string name)

@@ -47,7 +47,13 @@ namespace UnityEngine
 			Debug.Log ("Application.OpenURL: " + url);
 		}
 
-		public static void Quit () { Debug.Log ("Application.Quit"); }
+		/// <summary>As Unity quits: OnApplicationQuit to every object, PlayerPrefs written to disk.</summary>
+		public static void Quit ()
+		{
+			Debug.Log ("Application.Quit");
+			Engine.Broadcast ("OnApplicationQuit", null);
+			PlayerPrefs.Save ();
+		}
 	}
 
 	public static class Time

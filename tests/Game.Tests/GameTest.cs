@@ -15,7 +15,13 @@ public abstract class GameTest
 
 	protected GameTest ()
 	{
-		Engine.Reset ();
+		Restart (false);
+	}
+
+	/// <summary>As a new process starts; keepSavedPrefs keeps the saved PlayerPrefs file, as a restart does.</summary>
+	protected static void Restart (bool keepSavedPrefs)
+	{
+		Engine.Reset (keepSavedPrefs);
 		if (statics == null) {
 			statics = new List<KeyValuePair<FieldInfo, object>> ();
 			foreach (Type t in typeof (Currency).Assembly.GetTypes ())
