@@ -72,6 +72,85 @@ public class GameSceneTests : GameTest
 	}
 
 	[Fact]
+	public void TrainingsAchievementAlertsUnlocksItsItemsAndShowsOnTheTrophyWallAfterARestart ()
+	{
+		Servers.SettingsServer.Register ();
+		Application.LoadLevel ("InitLoadScene");
+		Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(GameScene)) != null, 600));
+		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (m => m.x == 3 && m.y == 2));
+		AchievementAlertMenu alert = Open<AchievementAlertMenu> (WindowManager2.GetInstance ("AchievementAlerts"));
+		Assert.Equal ("Training Done", alert.nameText.text);
+		// The monkey's "Trainee" outfit costs this achievement.
+		Assert.Contains (12, PlayerProfile.GetInstance ().availableCustomisableItemIds);
+
+		Application.Quit ();
+		Restart (true);
+		Tap (StartInCave ().achievementsButton);
+		AchievementTrophy[] trophies = Open<AchievementsMenu> (WindowManager2.GetInstance ()).GetComponentsInChildren<AchievementTrophy> ();
+		Material black = AchievementHolder.GetInstance ().blackMaterial;
+		Assert.NotSame (black, trophies [(int)AchievementType.TRAINING_COMPLETE].renderer.sharedMaterial);
+		Assert.Same (black, trophies [(int)AchievementType.FIRST_WIN].renderer.sharedMaterial);
+		Assert.Contains (12, PlayerProfile.GetInstance ().availableCustomisableItemIds);
+		Tap (trophies [0].GetComponent<InputElement> ());
+		Assert.Equal ("Training Done", Open<AchievementInfoMenu> (WindowManager2.GetInstance ("Alerts")).nameText.text);
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ThreeServerWinsInARowRecordTheFirstHotStreak ()
+	{
+		int turns = Sfs2X.GameServer.turns;
+		Sfs2X.GameServer.turns = 0;
+		try {
+			Servers.AccountServer.Register ();
+			MainMenu menu = StartInCave ();
+			// The game server keeps streaks by name; a guest logs in under a new random name each match.
+			ZenroRa.DallenexClientAPI.instance.Register ("ape", "pw", "ape@example.com");
+			Engine.Run (5);
+			Tap (menu.multiplayerButton);
+			GameOverMenu over = null;
+			for (int win = 1; win <= 3; win++) {
+				Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu && WindowManager2.GetInstance ().currentWindow != over, 600));
+				over = Open<GameOverMenu> (WindowManager2.GetInstance ());
+				Assert.Equal (win == 3, AchievementManager.GetInstance ().GetAchievement (AchievementType.HOT_STREAK_1).IsComplete ());
+				Tap (over.playAgainButton);
+			}
+			Assert.Empty (Engine.Exceptions);
+		} finally {
+			Sfs2X.GameServer.turns = turns;
+		}
+	}
+
+	[Fact]
+	public void LiteCaveOpensMainLiteMenuWhichAllowsADaysMultiplayerMatches ()
+	{
+		int turns = Sfs2X.GameServer.turns;
+		Sfs2X.GameServer.turns = 0;
+		try {
+			Jungle.GetInstance ().isLite = true;
+			// Yesterday's matches were used up.
+			PlayerPrefs.SetString ("mpDate", DateTime.UtcNow.Date.AddDays (-1).ToString ());
+			PlayerPrefs.SetInt ("mpLeft", 0);
+			Servers.SettingsServer.Register ();
+			PlayerPrefs.SetInt ("trainingComplete", 1);
+			Application.LoadLevel ("InitLoadScene");
+			for (int match = 1; ; match++) {
+				Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(MainLiteMenu)) != null, 600));
+				Tap (Open<MainLiteMenu> (WindowManager2.GetInstance ()).multiplayerButton);
+				int left = GameSettings.instance.definition.multiplayerLiteCount - match;
+				if (left < 0) break;
+				Assert.Equal (left, PlayerPrefs.GetInt ("mpLeft"));
+				Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(GameOverLiteMenu)) != null, 600));
+				Tap (Open<GameOverLiteMenu> (WindowManager2.GetInstance ()).mainMenuButton);
+			}
+			Assert.StartsWith ("Your monkey is tired out!", Open<AlertMenu> (WindowManager2.GetInstance ("Alerts")).bodyText.text);
+			Assert.Empty (Engine.Exceptions);
+		} finally {
+			Sfs2X.GameServer.turns = turns;
+		}
+	}
+
+	[Fact]
 	public void LiteMatchEndsInGameOverLitePayingNoCoins ()
 	{
 		LoadGame (GameMode.LOCAL);
