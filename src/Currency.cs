@@ -32,7 +32,7 @@ public class Currency
 
     public bool CanSpend(int spendAmount)
     {
-        return spendAmount <= amount;
+        return spendAmount <= GetAmount();
     }
 
     public bool SpendAmount(int spendAmount)
@@ -42,7 +42,7 @@ public class Currency
     
     public bool SpendAmount(int spendAmount, bool isForceSpend)
     {
-        if(spendAmount <= amount
+        if(spendAmount <= GetAmount()
             || isForceSpend)
         {
             int oldAmount = amount;
@@ -61,7 +61,7 @@ public class Currency
 
     public void AddAmount(int addAmount)
     {
-        int oldAmount = amount;
+        int oldAmount = GetAmount();
         amount += addAmount;
         CommitAmount(oldAmount, false);
     }

@@ -69,6 +69,9 @@ public class GameSceneTests : GameTest
 		// The training board drops its lightning where a jump to (3, 2) lands.
 		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (m => m.x == 3 && m.y == 2));
 		Assert.Equal (1, PlayerPrefs.GetInt ("trainingComplete", 0));
+		// The reward goes on top of the starting coins, which nothing has read yet.
+		Engine.RunSeconds (1f);
+		Assert.Equal ((int)GameSettings.instance.definition.startCoins + 100, PlayerProfile.GetInstance ().coins.GetAmount ());
 	}
 
 	[Fact]
