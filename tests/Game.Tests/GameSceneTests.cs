@@ -63,6 +63,21 @@ public class GameSceneTests : GameTest
 	}
 
 	[Fact]
+	public void TheLocalPlayerCanBeSeatedInEverySlot ()
+	{
+		LoadGame (GameMode.LOCAL);
+		Engine.Run (2);
+		Arena arena = ((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena;
+		HashSet<int> seats = new HashSet<int> ();
+		for (int i = 0; i < 24; i++) {
+			PlayerManager players = new PlayerManager ();
+			players.CreateLocalPlayers (arena, GameModeSettings.currentAILevel.ai);
+			seats.Add (players.playerList.FindIndex (p => !p.isAI));
+		}
+		Assert.Equal (new HashSet<int> { 0, 1, 2, 3 }, seats);
+	}
+
+	[Fact]
 	public void TrainingEndsInTrainingCompleteAndIsStored ()
 	{
 		LoadGame (GameMode.TRAINING);
