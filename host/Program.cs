@@ -1,7 +1,8 @@
 // The start: does Unity's part and no more. It registers the server stand-ins, loads the first
 // scene, runs frames, and hands the player's input to the game, one command a line on standard
-// input: "tap NAME" (a touch down and up on the active InputElement whose GameObject is NAME),
-// "wait SECONDS" (that much game time), "show" (the active text meshes: the screen), "quit".
+// input: "tap NAME [N]" (a touch down and up on the (Nth) active InputElement whose GameObject is
+// NAME, or "parent/child"), "wait SECONDS" (that much game time), "show" (the active text meshes:
+// the screen), "quit".
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -39,7 +40,7 @@ static class Program
 			case "":
 				break;
 			default:
-				Console.WriteLine ("? tap NAME | wait SECONDS | show | quit");
+				Console.WriteLine ("? tap NAME [N] | wait SECONDS | show | quit");
 				break;
 			}
 		}
@@ -47,16 +48,29 @@ static class Program
 		Application.Quit ();
 	}
 
-	static void Tap (string name)
+	/// <summary>"NAME" or "NAME N": the Nth (from 1) of the active elements so named, in the
+	/// order they were made (list rows and board tiles share a name); NAME may be "parent/child".</summary>
+	static void Tap (string arg)
 	{
+		string[] words = arg.Split (' ');
+		string[] path = words [0].Split ('/');
+		int skip = words.Length > 1 ? int.Parse (words [1]) - 1 : 0;
 		foreach (InputElement element in Object.FindObjectsOfType (typeof(InputElement)))
-			if (element.name == name && element.enabled) {
+			if (Named (element.transform, path) && element.enabled && skip-- == 0) {
 				IInput input = new MouseInput (0, null);
 				element.OnNewInput (input);
 				element.OnInputUp (input);
 				Engine.Step ();
 				return;
 			}
-		Console.WriteLine ("no active " + name);
+		Console.WriteLine ("no active " + arg);
+	}
+
+	/// <summary>Whether the object is named the path's last part, its parent the one before, and so on.</summary>
+	static bool Named (Transform t, string[] path)
+	{
+		for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+			if (t == null || t.name != path [i]) return false;
+		return true;
 	}
 }
