@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute;
+		public bool loop;
 
 		public bool isPlaying { get { return false; } }
 		public void Play () {}

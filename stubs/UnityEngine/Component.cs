@@ -67,17 +67,11 @@ namespace UnityEngine
 
 		public void StopCoroutine (string methodName) { Engine.StopCoroutines (this, methodName); }
 
-		public void StopAllCoroutines () { Engine.StopCoroutines (this, null); }
-
-		public void Invoke (string methodName, float time) { Engine.Invoke (this, methodName, time, -1f); }
-
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { Engine.Invoke (this, methodName, time, repeatRate); }
+		public void Invoke (string methodName, float time) { Engine.Invoke (this, methodName, time); }
 
 		public void CancelInvoke () { Engine.CancelInvoke (this, null); }
 
 		public void CancelInvoke (string methodName) { Engine.CancelInvoke (this, methodName); }
-
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	/// <summary>Finds and calls the message methods (Awake, Update, SendMessage targets...)

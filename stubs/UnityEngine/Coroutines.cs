@@ -12,8 +12,6 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction {}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction {}
-
 	/// <summary>A running coroutine; yielding it waits until it has finished.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{

@@ -31,7 +31,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour target;
 			public string method;
-			public float at, repeat;
+			public float at;
 		}
 
 		/// <summary>Runs one frame.</summary>
@@ -311,9 +311,9 @@ namespace UnityEngine
 				if (c.owner == (object)owner && (name == null || c.methodName == name)) c.done = true;
 		}
 
-		internal static void Invoke (MonoBehaviour target, string method, float delay, float repeat)
+		internal static void Invoke (MonoBehaviour target, string method, float delay)
 		{
-			invokes.Add (new Invocation { target = target, method = method, at = time + delay, repeat = repeat });
+			invokes.Add (new Invocation { target = target, method = method, at = time + delay });
 		}
 
 		internal static void CancelInvoke (MonoBehaviour target, string method)
@@ -329,8 +329,7 @@ namespace UnityEngine
 					continue;
 				}
 				if (time < i.at - 1e-5f || !i.target.gameObject.active) continue;
-				if (i.repeat > 0f) i.at += i.repeat;
-				else invokes.Remove (i);
+				invokes.Remove (i);
 				Messages.Send (i.target, i.method, null);
 			}
 		}

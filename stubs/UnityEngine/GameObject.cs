@@ -140,8 +140,6 @@ namespace UnityEngine
 			foreach (Transform child in transform.Children ()) child.gameObject.BroadcastMessage (methodName, parameter, options);
 		}
 
-		public bool CompareTag (string t) { return tag == t; }
-
 		public static GameObject Find (string name)
 		{
 			if (name.Contains ("/")) {

@@ -11,12 +11,8 @@ namespace UnityEngine
 	{
 		internal bool destroyed;
 		private string objectName = "";
-		static int nextId = 1;
-		readonly int id = nextId++;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-
-		public int GetInstanceID () { return id; }
 
 		internal static bool IsNull (Object o) { return (object)o == null || o.destroyed; }
 

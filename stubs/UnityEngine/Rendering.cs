@@ -17,16 +17,8 @@ namespace UnityEngine
 		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
-		readonly Dictionary<string, object> properties = new Dictionary<string, object> ();
 
 		public Material (Shader shader) { this.shader = shader; }
-		public Material (Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; properties = new Dictionary<string, object> (source.properties); }
-
-		public void SetColor (string propertyName, Color value) { properties [propertyName] = value; if (propertyName == "_Color") color = value; }
-		public Color GetColor (string propertyName) { object v; return properties.TryGetValue (propertyName, out v) ? (Color)v : propertyName == "_Color" ? color : Color.white; }
-		public void SetTexture (string propertyName, Texture value) { properties [propertyName] = value; if (propertyName == "_MainTex") mainTexture = value; }
-		public Texture GetTexture (string propertyName) { object v; return properties.TryGetValue (propertyName, out v) ? (Texture)v : propertyName == "_MainTex" ? mainTexture : null; }
-		public void SetFloat (string propertyName, float value) { properties [propertyName] = value; }
 	}
 
 	public class Texture : Object
@@ -73,7 +65,6 @@ namespace UnityEngine
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
-		public int[] triangles = new int[0];
 		public Bounds bounds;
 
 		public void RecalculateBounds ()
@@ -144,7 +135,6 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
 		public Color color = Color.white;
 	}
 

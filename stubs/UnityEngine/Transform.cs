@@ -19,10 +19,6 @@ namespace UnityEngine
 
 		public IEnumerator GetEnumerator () { return Children ().GetEnumerator (); }
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild (int index) { return children [index]; }
-
 		public Transform parent {
 			get { return parentTransform; }
 			set {
@@ -131,19 +127,6 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
-		}
-
-		public Transform FindChild (string name) { return Find (name); }
-
-		public bool IsChildOf (Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform) if (t == p) return true;
-			return false;
-		}
-
-		public void DetachChildren ()
-		{
-			foreach (Transform c in Children ()) c.parent = null;
 		}
 	}
 }
