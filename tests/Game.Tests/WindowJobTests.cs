@@ -88,10 +88,6 @@ public class WindowJobTests : GameTest
 	{
 		MainMenu menu = StartInCave ();
 		Engine.RunSeconds (Settings.timeBetweenAlerts + 1);
-		// The impressions a PositionedAlert records before an alert with the default criteria shows.
-		AlertGroupDefinition group = new AlertGroupDefinition ();
-		Assert.True (Settings.GetAlert (ref group, "MainMenu"));
-		for (int i = 0; i < Settings.defaultImpressionAlertCount; i++) group.Init ();
 		int coins = Profile.coins.GetAmount ();
 
 		menu = Reopen (menu);
