@@ -118,17 +118,14 @@ namespace UnityEngine
 				return list;
 			}
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom (t)) {
-				GameObject go;
-				if (v.ValueKind == JsonValueKind.String) {
-					go = holder;
-					foreach (string part in v.GetString ().Split (new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-						go = go.transform.Find (part) != null ? go.transform.Find (part).gameObject : Child (go, part);
-					if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
-				} else {
-					go = Child (holder, name);
-					if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
-					AddComponents (go, v, assets);
-				}
+				GameObject go = v.ValueKind == JsonValueKind.String ? holder : Child (holder, name);
+				if (v.ValueKind == JsonValueKind.String)
+					foreach (string part in v.GetString ().Split (new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries)) {
+						Transform found = go.transform.Find (part);
+						go = found != null ? found.gameObject : Child (go, part);
+					}
+				if (t != typeof(GameObject) && go.GetComponent (t) == null) go.AddComponent (t);
+				if (v.ValueKind != JsonValueKind.String) AddComponents (go, v, assets);
 				return t == typeof(GameObject) ? go : (object)go.GetComponent (t);
 			}
 			object target;

@@ -56,12 +56,9 @@ public class StartTests : GameTest
 	[Fact]
 	public void TrainedStartEndsInTheCaveWhichPlacesTheProfilesMonkeysAndPlaysTheIntroOnce ()
 	{
-		PlayerPrefs.SetInt ("trainingComplete", 1);
-		Application.LoadLevel ("InitLoadScene");
-		Assert.True (Engine.RunUntil (Opened<MainMenu>, 600));
+		MainMenu menu = StartInCave ();
 		Assert.Equal (1, PlayerPrefs.GetInt ("doneCaveIntro"));
 		Engine.RunSeconds (1);
-		MainMenu menu = (MainMenu)Object.FindObjectOfType (typeof(MainMenu));
 		Assert.Equal ("5", menu.energyAmount.text);
 		Assert.Equal ("MONKEY", menu.monkeyInfoPanel.titleLabel.text);
 
