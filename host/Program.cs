@@ -1,8 +1,8 @@
 // The start: does Unity's part and no more. It registers the server stand-ins, loads the first
 // scene, runs frames, and hands the player's input to the game, one command a line on standard
 // input: "tap NAME [N]" (a touch down and up on the (Nth) active InputElement whose GameObject is
-// NAME, or "parent/child"), "wait SECONDS" (that much game time), "show" (the active text meshes:
-// the screen), "quit".
+// NAME, or "parent/child"), "type TEXT" (the keys TEXT for one frame), "wait SECONDS" (that much
+// game time), "show" (the active text meshes: the screen), "quit".
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -27,6 +27,11 @@ static class Program
 			case "tap":
 				Tap (arg);
 				break;
+			case "type":
+				Input.inputString = arg;
+				Engine.Step ();
+				Input.inputString = "";
+				break;
 			case "wait":
 				Engine.RunSeconds (float.Parse (arg, CultureInfo.InvariantCulture));
 				break;
@@ -40,7 +45,7 @@ static class Program
 			case "":
 				break;
 			default:
-				Console.WriteLine ("? tap NAME [N] | wait SECONDS | show | quit");
+				Console.WriteLine ("? tap NAME [N] | type TEXT | wait SECONDS | show | quit");
 				break;
 			}
 		}

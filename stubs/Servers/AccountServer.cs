@@ -34,15 +34,19 @@ namespace Servers
 		/// <summary>Sends the client's requests to a new, empty server and returns it.</summary>
 		public static AccountServer Register ()
 		{
-			AccountServer server = new AccountServer ();
+			AccountServer server = registered = new AccountServer ();
 			WWW.RegisterServer (Host, request => new WWW.Response { text = server.Handle (request.fields) });
 			return server;
 		}
 
-		/// <summary>Records a user's score on a board ("exp" holds experience), as a game's end would.</summary>
+		/// <summary>The server the client's requests reach, for the game server's boards.</summary>
+		internal static AccountServer registered;
+
+		/// <summary>Records a user's score on a board ("exp" holds experience), as a game's end would; no account, no score.</summary>
 		public void SetScore (string board, string username, float score)
 		{
-			Board (board) [accounts.Find (a => a.username == username)] = score;
+			Account account = accounts.Find (a => a.username == username);
+			if (account != null) Board (board) [account] = score;
 		}
 
 		public string Handle (Dictionary<string, string> form)

@@ -2,7 +2,8 @@
 // the SmartFox client stand-in. It plays no game rules: it accepts the zone login (refusing a
 // client whose serverVersion is not its own), seats the player in a game room with idle seats,
 // relays the player's moves turn by turn with an unchanged, empty board and no play-out, and ends
-// the match after a set number of turns or when the player quits, keeping ratings per name.
+// the match after a set number of turns or when the player quits, keeping ratings per name and
+// putting a registered player's rating on the account server's world board.
 using System.Collections.Generic;
 using Sfs2X.Core;
 using Sfs2X.Entities;
@@ -121,6 +122,7 @@ namespace Sfs2X
 			int oldRating = ratings [name];
 			bool won = position == 1;
 			ratings [name] = Mathf.Max (0, oldRating + (won ? RATING_STEP : -RATING_STEP));
+			if (Servers.AccountServer.registered != null) Servers.AccountServer.registered.SetScore ("leaderboard", name, ratings [name]);
 			int streak;
 			streaks.TryGetValue (name, out streak);
 			streaks [name] = streak = won ? streak + 1 : 0;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Application, Time, Screen, Input (no device: nothing is
-// pressed; the host hands taps to the game directly), SystemInfo and QualitySettings.
+// pressed; the host hands taps to the game directly, and typed keys through inputString), SystemInfo and QualitySettings.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -90,18 +90,28 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp (int button) { return false; }
 		public static bool GetKey (KeyCode key) { return false; }
 		public static bool GetKeyUp (KeyCode key) { return false; }
-		public static string inputString { get { return ""; } }
+		/// <summary>The keys typed this frame (the host sets them for one frame); they reach the open on-screen keyboard too.</summary>
+		public static string inputString {
+			get { return typed; }
+			set { typed = value; if (TouchScreenKeyboard.open != null) TouchScreenKeyboard.open.text += value; }
+		}
+		static string typed = "";
 	}
 
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad }
 
-	/// <summary>The on-screen keyboard: nothing is typed on it; `done` stays false.</summary>
+	/// <summary>The on-screen keyboard: one is open at a time, so opening one is done with the last; typed keys reach its text.</summary>
 	public class TouchScreenKeyboard
 	{
+		internal static TouchScreenKeyboard open;
 		public string text = "";
 		public bool done;
 
-		public static TouchScreenKeyboard Open (string text, TouchScreenKeyboardType keyboardType) { return new TouchScreenKeyboard { text = text }; }
+		public static TouchScreenKeyboard Open (string text, TouchScreenKeyboardType keyboardType)
+		{
+			if (open != null) open.done = true;
+			return open = new TouchScreenKeyboard { text = text };
+		}
 	}
 
 	public static class SystemInfo

@@ -81,9 +81,22 @@ public class AccountTests : GameTest
 		Assert.Equal ("Username already taken", GamenetOverlay.instance.alert.text);
 		Assert.Equal ("bob", DallenexClientAPI.instance.userManager.localUser.username);
 
-		server.SetScore ("leaderboard", "bob", 100);
+		// bob's row comes from the rating of a server match he plays.
 		server.SetScore ("leaderboard", "ann", 300);
 		server.SetScore ("leaderboard", "cat", 200);
+		Tap (GamenetOverlay.instance.closeButton);
+		int turns = Sfs2X.GameServer.turns;
+		Sfs2X.GameServer.turns = 0;
+		try {
+			Tap (((MainMenu)WindowManager2.GetInstance ().currentWindow).multiplayerButton);
+			Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 600));
+			Tap (Open<GameOverMenu> (WindowManager2.GetInstance ()).mainMenuButton);
+		} finally {
+			Sfs2X.GameServer.turns = turns;
+		}
+		Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(MainMenu)) != null, 600));
+		Tap (Open<MainMenu> (WindowManager2.GetInstance ()).gamenetButton);
+		Engine.Run (2);
 		TapMenu<GamenetOverlayLeaderboardView> ();
 		Engine.Run (5);
 		LeaderboardLabel[] rows = View<GamenetOverlayLeaderboardView> ().list.GetComponentsInChildren<LeaderboardLabel> ();
