@@ -5,8 +5,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Root script of the "Game" scene: sets the board and the players up for the chosen mode, plays
-/// the intro, runs each turn (selection, moves, battle-offs, maces, poison, tile bonuses) and opens
-/// the end windows. Every step that posts OnActionComplete is waited on before the next one.
+/// the intro, runs each turn (selection, moves, battle-offs, maces, poison, tile bonuses), records
+/// the local player's match achievements and opens the end windows. Every step that posts
+/// OnActionComplete is waited on before the next one.
 /// </summary>
 public class GameScene : MonoBehaviour {
 
@@ -28,6 +29,15 @@ public class GameScene : MonoBehaviour {
 	private bool isActionPending;
 	private bool isTurnRunning;
 	private GameOverMenuParams serverResult;
+
+	// What the match tells of the local player's achievements, recorded queued for GameOverMenu.
+	private int turn;
+	private GamePlayer striker;
+	private BonusType strikeWeapon;
+	private int strikeKills;
+	private AchievementType? lastKillWin;
+	private int lowestHealth = 100;
+	private int hiddenTurns;
 
 	IEnumerator Start() {
 		Time.timeScale = 1;
@@ -114,6 +124,12 @@ public class GameScene : MonoBehaviour {
 		yield return null;
 		List<GamePlayer> players = playerManager.playerList;
 		scoreboard.SetPlayers(players);
+		foreach (GamePlayer p in players) {
+			p.die += OnPlayerDie;
+		}
+		if (GamePlayer.me != null) {
+			GamePlayer.me.updateHealth += delegate(int health) { lowestHealth = Mathf.Min(lowestHealth, health); };
+		}
 		if (mode != GameMode.TRAINING) {
 			playerManager.HidePlayerBodies();
 			playerManager.EnableIntroCameras();
@@ -195,6 +211,7 @@ public class GameScene : MonoBehaviour {
 	//----------------------------------------------------
 
 	private IEnumerator LocalTurn() {
+		turn++;
 		arena.PrepareToMoveTilesDownLocal();
 		if (mode == GameMode.TRAINING) {
 			playerManager.ApplyTrainingMoves(pendingMove);
@@ -211,10 +228,12 @@ public class GameScene : MonoBehaviour {
 		GamePlayer p;
 		while ((p = playerManager.playerList.Find(delegate(GamePlayer o) { return o.HasBonus(BonusType.MACE) && !o.isCheckedMace; })) != null) {
 			p.isCheckedMace = true;
+			Strike(p, BonusType.MACE);
 			yield return StartCoroutine(Act(delegate() { Mace.ApplyPreLocal(p, new List<GamePlayer>(playerManager.playerList), arena); }));
 		}
 		while ((p = playerManager.playerList.Find(delegate(GamePlayer o) { return o.HasBonus(BonusType.POISON) && !o.isCheckedPoison; })) != null) {
 			p.isCheckedPoison = true;
+			Strike(playerManager.playerByIdList[((Poison)p.GetBonus(BonusType.POISON)).strikerId], BonusType.POISON);
 			yield return StartCoroutine(Act(delegate() { Poison.ApplyPreLocal(p, (Poison)p.GetBonus(BonusType.POISON)); }));
 		}
 		// Sleepers get their tile's bonus too.
@@ -224,7 +243,7 @@ public class GameScene : MonoBehaviour {
 				yield return StartCoroutine(TakeBonus(player, bonus.type, null));
 			}
 		}
-		playerManager.DecrementBonuses();
+		DecrementBonuses();
 		// A sleeper holds its Sleep pose (OnSleepLoop stops the clip), so it never counts as still.
 		while (!playerManager.AreAllPlayersStill() && !playerManager.playerList.Exists(delegate(GamePlayer o) { return o.HasBonus(BonusType.SLEEP); })) {
 			yield return null;
@@ -247,6 +266,7 @@ public class GameScene : MonoBehaviour {
 	/// covers a turn in which nobody jumped.
 	/// </summary>
 	private IEnumerator Moves() {
+		Strike(null, BonusType.EMPTY);
 		playerManager.ValidateMoves();
 		yield return StartCoroutine(Act(delegate() { playerManager.ActivateMoves(arena); }));
 		arena.MoveTilesDown();
@@ -259,6 +279,7 @@ public class GameScene : MonoBehaviour {
 	/// </summary>
 	private IEnumerator TakeBonus(GamePlayer p, BonusType type, ServerMoveData moveData) {
 		BonusManager bm = BonusManager.GetInstance();
+		Strike(p, type);
 		arena.tiles[p.x, p.y].Reset();
 		bm.UpdateBonusLabel(type);
 		List<GamePlayer> players = new List<GamePlayer>(playerManager.playerList);
@@ -310,6 +331,10 @@ public class GameScene : MonoBehaviour {
 			foreach (Coroutine die in dice) {
 				yield return die;
 			}
+			foreach (BattleOffData d in group) {
+				if (d.player == GamePlayer.me && mode != GameMode.TRAINING) CountBattleOff(d == winner);
+			}
+			Strike(winner.player, BonusType.EMPTY);
 			BMonkey character = winner.player.character;
 			foreach (BattleOffData d in group) {
 				if (d == winner) continue;
@@ -360,6 +385,7 @@ public class GameScene : MonoBehaviour {
 	/// battle-off "playerId,seat,roll", a resync entry the GetDebugData form.
 	/// </summary>
 	private IEnumerator ServerTurn(int[] board, string[] moves, string[] playout, string[] battleOffs, string[] debugData) {
+		turn++;
 		isTurnRunning = true;
 		isSelecting = false;
 		arena.DisableAllTiles(false);
@@ -381,14 +407,17 @@ public class GameScene : MonoBehaviour {
 			GamePlayer p = playerManager.playerByIdList[md.playerId];
 			List<GamePlayer> players = new List<GamePlayer>(playerManager.playerList);
 			if (md.bonusId == (int)BonusType.MACE_PRE) {
+				Strike(p, BonusType.MACE);
 				yield return StartCoroutine(Act(delegate() { Mace.ApplyPreFromServer(p, players, arena, md); }));
 			} else if (md.bonusId == (int)BonusType.POISON_PRE) {
+				// A replayed tick credits no one.
+				Strike(null, BonusType.POISON);
 				yield return StartCoroutine(Act(delegate() { Poison.ApplyPreFromServer(p, md); }));
 			} else {
 				yield return StartCoroutine(TakeBonus(p, (BonusType)md.bonusId, md));
 			}
 		}
-		playerManager.DecrementBonuses();
+		DecrementBonuses();
 		foreach (string entry in debugData) {
 			playerManager.playerByIdList[int.Parse(entry.Split(',')[0])].ValidateServerData(entry);
 		}
@@ -461,6 +490,9 @@ public class GameScene : MonoBehaviour {
 				result.coins = new int[] { rewards[lvl].amount1, rewards[lvl].amount2, rewards[lvl].amount3, rewards[lvl].amount4 }[pos - 1];
 			}
 		}
+		if (result.pos == 1) {
+			RecordWin(me);
+		}
 		result.monkeyTexture = me.character.mainTexture;
 
 		MonkeyProfile played = BMGameSettings.GetInstance().GetCurrentAvailableMonkey();
@@ -482,6 +514,105 @@ public class GameScene : MonoBehaviour {
 			});
 		} else {
 			wm.OpenWindow(window, param);
+		}
+	}
+
+	//----------------------------------------------------
+	// ACHIEVEMENTS
+	//----------------------------------------------------
+
+	/// <summary>
+	/// Queued, so GameOverMenu shows them; training records none, as it ends in TrainingCompleteMenu.
+	/// </summary>
+	private void Record(AchievementType type) {
+		if (mode != GameMode.TRAINING) {
+			AchievementManager.GetInstance().RecordAchievement(type, true);
+		}
+	}
+
+	/// <summary>
+	/// A step in which striker acts with weapon begins, so a death in it is striker's kill.
+	/// </summary>
+	private void Strike(GamePlayer striker, BonusType weapon) {
+		this.striker = striker;
+		strikeWeapon = weapon;
+		strikeKills = 0;
+	}
+
+	/// <summary>
+	/// The local player's kills in one move, and whether the match's last kill is theirs, with
+	/// which weapon.
+	/// </summary>
+	private void OnPlayerDie(GamePlayer doomed) {
+		GamePlayer me = GamePlayer.me;
+		lastKillWin = null;
+		if (doomed == me && turn == 1) {
+			Record(AchievementType.EARLY_BATH);
+		}
+		if (striker != me || doomed == me) return;
+		strikeKills++;
+		Record(strikeKills == 1 ? AchievementType.FIRST_KILL : strikeKills == 2 ? AchievementType.DOUBLE_KILL : AchievementType.TRIPLE_KILL);
+		lastKillWin = WeaponWin(strikeWeapon, me.character.monkeyType);
+	}
+
+	private static AchievementType? WeaponWin(BonusType weapon, MonkeyType monkey) {
+		switch (weapon) {
+		case BonusType.SHOCKWAVE: return AchievementType.SHOCKWAVE_WIN;
+		case BonusType.SHOTGUN: return AchievementType.SHOTGUN_WIN;
+		case BonusType.MACE: return AchievementType.MACE_WIN;
+		case BonusType.LIGHTNING: return AchievementType.LIGHTNING_WIN;
+		case BonusType.METEOR: return AchievementType.METEOR_WIN;
+		case BonusType.SPECIAL:
+			// The special weapon is the monkey's own, as BonusManager.ApplyBonus picks it.
+			if (monkey == MonkeyType.CHIMP) return AchievementType.BANANA_BOMBS_WIN;
+			if (monkey == MonkeyType.GORILLA) return AchievementType.GATLING_GUN_WIN;
+			if (monkey == MonkeyType.BABOON) return AchievementType.SMACKDOWN_WIN;
+			break;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The local player's battle-offs in a row, kept across matches: won above zero, lost below.
+	/// </summary>
+	private void CountBattleOff(bool won) {
+		DefaultedPlayerPrefInt streak = new DefaultedPlayerPrefInt("battleOffStreak", 0);
+		streak.current = won ? Mathf.Max(streak, 0) + 1 : Mathf.Min(streak, 0) - 1;
+		if (streak >= 5) {
+			Record(AchievementType.LUCKY_STREAK);
+		} else if (streak <= -5) {
+			Record(AchievementType.UNLUCKY_STREAK);
+		}
+	}
+
+	/// <summary>
+	/// Counts the local player's turns in hiding, then takes a turn off every bonus.
+	/// </summary>
+	private void DecrementBonuses() {
+		hiddenTurns = IsAlive(GamePlayer.me) && GamePlayer.me.HasBonus(BonusType.VANISH) ? hiddenTurns + 1 : 0;
+		if (hiddenTurns >= 10) {
+			Record(AchievementType.NINJA);
+		}
+		playerManager.DecrementBonuses();
+	}
+
+	private void RecordWin(GamePlayer me) {
+		// Below 5% of the full 100 health.
+		if (lowestHealth < 5) {
+			Record(AchievementType.COMEBACK_KING);
+		}
+		if (me.healthAdded == 0) {
+			Record(AchievementType.SURVIVOR);
+		}
+		int higher = 0;
+		foreach (GamePlayer o in playerManager.playerByIdList) {
+			if (o != null && o != me && o.rank != null && me.rank != null && o.rank.id > me.rank.id) higher++;
+		}
+		if (higher >= 3) {
+			Record(AchievementType.UNDERDOG);
+		}
+		if (lastKillWin != null) {
+			Record(lastKillWin.Value);
 		}
 	}
 }

@@ -21,7 +21,7 @@ public class GameSceneTests : GameTest
 
 	/// <summary>Each turn taps one of the tiles lit for the local player (the one pick likes, else
 	/// the last), until a window opens.</summary>
-	static Window2 PlayToTheEnd (Func<Move, bool> pick)
+	static Window2 PlayToTheEnd (Predicate<Tile> pick)
 	{
 		Engine.Step ();
 		Arena arena = ((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena;
@@ -34,7 +34,7 @@ public class GameSceneTests : GameTest
 			if (lit.Count <= 1) tapped = false;
 			else if (!tapped) {
 				tapped = true;
-				Tap ((lit.Find (t => pick (t.GetPos ())) ?? lit [lit.Count - 1]).inputElement);
+				Tap ((lit.Find (pick) ?? lit [lit.Count - 1]).inputElement);
 			}
 			Engine.Step ();
 		}
@@ -50,7 +50,7 @@ public class GameSceneTests : GameTest
 		monkey.xp = 99;
 		int coins = PlayerProfile.GetInstance ().coins.GetAmount ();
 
-		MonkeyLevelUpMenu levelUp = Assert.IsType<MonkeyLevelUpMenu> (PlayToTheEnd (m => false));
+		MonkeyLevelUpMenu levelUp = Assert.IsType<MonkeyLevelUpMenu> (PlayToTheEnd (t => false));
 		Tap (levelUp.okButton);
 		Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 300));
 		Engine.RunSeconds (2f);
@@ -60,6 +60,16 @@ public class GameSceneTests : GameTest
 		Assert.Equal (new[] { reward.amount1, reward.amount2, reward.amount3, reward.amount4 } [pos - 1], PlayerProfile.GetInstance ().coins.GetAmount () - coins);
 		Assert.Equal (99 + GameModeSettings.currentAILevel.xpRewards [pos - 1], monkey.xp);
 		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
+	public void KillsInAMatchAreRecordedAndAlertedAtGameOver ()
+	{
+		LoadGame (GameMode.LOCAL);
+		// Jumping for poison where there is some, the player finishes an opponent off in a battle-off.
+		Assert.IsType<GameOverMenu> (PlayToTheEnd (t => t.bonus != null && t.bonus.type == BonusType.POISON));
+		Assert.True (AchievementManager.GetInstance ().GetAchievement (AchievementType.FIRST_KILL).IsComplete ());
+		Assert.Equal ("First Kill", Open<AchievementAlertMenu> (WindowManager2.GetInstance ("AchievementAlerts")).nameText.text);
 	}
 
 	[Fact]
@@ -82,7 +92,7 @@ public class GameSceneTests : GameTest
 	{
 		LoadGame (GameMode.TRAINING);
 		// The training board drops its lightning where a jump to (3, 2) lands.
-		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (m => m.x == 3 && m.y == 2));
+		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (t => t.GetPos ().x == 3 && t.GetPos ().y == 2));
 		Assert.Equal (1, PlayerPrefs.GetInt ("trainingComplete", 0));
 		// The reward goes on top of the starting coins, which nothing has read yet.
 		Engine.RunSeconds (1f);
@@ -95,7 +105,7 @@ public class GameSceneTests : GameTest
 		Servers.SettingsServer.Register ();
 		Application.LoadLevel ("InitLoadScene");
 		Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(GameScene)) != null, 600));
-		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (m => m.x == 3 && m.y == 2));
+		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (t => t.GetPos ().x == 3 && t.GetPos ().y == 2));
 		AchievementAlertMenu alert = Open<AchievementAlertMenu> (WindowManager2.GetInstance ("AchievementAlerts"));
 		Assert.Equal ("Training Done", alert.nameText.text);
 		// The monkey's "Trainee" outfit costs this achievement.
@@ -174,7 +184,7 @@ public class GameSceneTests : GameTest
 		LoadGame (GameMode.LOCAL);
 		Jungle.GetInstance ().isLite = true;
 		int coins = PlayerProfile.GetInstance ().coins.GetAmount ();
-		Assert.IsType<GameOverLiteMenu> (PlayToTheEnd (m => false));
+		Assert.IsType<GameOverLiteMenu> (PlayToTheEnd (t => false));
 		Engine.RunSeconds (2f);
 		Assert.Equal (coins, PlayerProfile.GetInstance ().coins.GetAmount ());
 	}
