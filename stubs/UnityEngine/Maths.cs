@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Mathf, Random (seeded, so a run repeats), Color, Rect and Bounds.
+// Stand-in for the Unity engine: Mathf, Random (seeded from the clock at the start as Unity's is;
+// Engine.Reset gives it a fixed seed, so a test repeats), Color, Rect and Bounds.
 using System;
 
 namespace UnityEngine
@@ -30,7 +31,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		internal static System.Random rng = new System.Random (1);
+		internal static System.Random rng = new System.Random (Environment.TickCount);
 
 		/// <summary>Between min and max, both included.</summary>
 		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }

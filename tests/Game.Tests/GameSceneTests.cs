@@ -7,18 +7,6 @@ using Object = UnityEngine.Object;
 /// <summary>Matches in the "Game" scene, played to their end with the local player's taps.</summary>
 public class GameSceneTests : GameTest
 {
-	/// <summary>The settings from the settings server, as at the start, and the scene loaded.</summary>
-	static void LoadGame (GameMode mode)
-	{
-		Jungle.GetInstance ();
-		Servers.SettingsServer.Register ();
-		Assert.True (Engine.RunUntil (() => GameSettings.instance.definition.xpLevels [1].xpRequired > 0, 300));
-		PlayerPrefs.SetInt ("hintsOn", 0);
-		GameModeSettings.mode = mode;
-		GameModeSettings.currentAILevel = Jungle.GetInstance ().aiLevels [0];
-		Application.LoadLevel ("Game");
-	}
-
 	/// <summary>Each turn taps one of the tiles lit for the local player (the one pick likes, else
 	/// the last), until a window opens.</summary>
 	static Window2 PlayToTheEnd (Predicate<Tile> pick)

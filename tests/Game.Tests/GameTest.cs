@@ -64,4 +64,17 @@ public abstract class GameTest
 		Assert.True (Engine.RunUntil (() => UnityEngine.Object.FindObjectOfType (typeof(MainMenu)) != null, 600));
 		return Open<MainMenu> (WindowManager2.GetInstance ());
 	}
+
+	/// <summary>The settings from the settings server, as at the start, and the scene loaded.</summary>
+	protected static void LoadGame (GameMode mode)
+	{
+		Jungle.GetInstance ();
+		Servers.SettingsServer.Register ();
+		GameSettings.Init ();
+		Assert.True (Engine.RunUntil (() => PlayerPrefs.GetString ("GameSettings_RawSettingsJSON") != "", 300));
+		PlayerPrefs.SetInt ("hintsOn", 0);
+		GameModeSettings.mode = mode;
+		GameModeSettings.currentAILevel = Jungle.GetInstance ().aiLevels [0];
+		Application.LoadLevel ("Game");
+	}
 }

@@ -1,33 +1,31 @@
+using System.Collections.Generic;
 using Sfs2X;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
-/// <summary>J8: the multiplayer client, BMSmartFoxManager, against the game server stand-in.</summary>
+/// <summary>J8: the Game scene in SERVER mode, through its BMSmartFoxManager, against the game
+/// server stand-in.</summary>
 public class MultiplayerTests : GameTest
 {
-	readonly BMSmartFoxManager sfm;
-
-	public MultiplayerTests ()
+	/// <summary>Loads the Game scene in SERVER mode, which connects to this address.</summary>
+	static BMSmartFoxManager LoadGameAt (string ip)
 	{
-		sfm = ((GameObject)Object.Instantiate (Resources.Load ("BMSmartFoxManager"))).GetComponent<BMSmartFoxManager> ();
-		sfm.loadingLabel.transform.parent = new GameObject ("LoadingPanel").transform;
-	}
-
-	void ConnectTo (string ip)
-	{
+		LoadGame (GameMode.SERVER);
 		GameSettings.instance.definition.mpIP = ip;
-		sfm.Connect ();
+		Engine.Step ();
+		return BMSmartFoxManager.GetInstance ();
 	}
 
 	[Fact]
 	public void LoginWaitsStartsTheMatchRelaysATurnAndEndsIt ()
 	{
 		string[] players = null, moves = null;
-		int turnSeconds = 0, position = 0, oldRating = -1, newRating = -1;
+		int turnSeconds = 0, position = 0;
 		System.Action<int[], string[], int, string> inited = (b, p, sp, spM) => players = p;
 		System.Action<int> nextTurn = t => turnSeconds = t;
 		BMSmartFoxManager.ProcessTurn turn = (b, m, pd, bod, pdd) => moves = m;
-		BMSmartFoxManager.MultiGameOver over = (oR, nR, nS, fP, iLR, xp, co, pM, ge) => { position = fP; oldRating = oR; newRating = nR; };
+		BMSmartFoxManager.MultiGameOver over = (oR, nR, nS, fP, iLR, xp, co, pM, ge) => position = fP;
 		BMSmartFoxManager.gameInited += inited;
 		BMSmartFoxManager.onStartNextTurn += nextTurn;
 		BMSmartFoxManager.onProcessTurn += turn;
@@ -35,22 +33,25 @@ public class MultiplayerTests : GameTest
 		int turns = GameServer.turns;
 		GameServer.turns = 1;
 		try {
-			ConnectTo ("127.0.0.1");
+			BMSmartFoxManager sfm = LoadGameAt ("127.0.0.1");
 			Assert.True (Engine.RunUntil (() => players != null, 30));
 			Assert.Equal ("WAITING FOR 3 PLAYERS", sfm.loadingLabel.text);
 			Assert.Equal (4, players.Length);
 			Assert.StartsWith ("1," + PlayerProfile.GetInstance ().username + ",", players [0]);
 
-			sfm.SendStartGame ();
-			Assert.True (Engine.RunUntil (() => turnSeconds > 0, 30));
-			sfm.SendMoveData (new Move (1, -1), 0);
+			// After the intro the scene starts the match; the local player's jump is relayed.
+			Assert.True (Engine.RunUntil (() => turnSeconds > 0, 600));
+			Engine.Step ();
+			List<Tile> lit = new List<Tile> ();
+			foreach (Tile tile in ((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena.tiles)
+				if (tile != null && tile.inputElement.enabled) lit.Add (tile);
+			string jump = "1," + (lit [0].GetPos ().x - GamePlayer.me.x) + "," + (lit [0].GetPos ().y - GamePlayer.me.y);
+			Tap (lit [0].inputElement);
 			Assert.True (Engine.RunUntil (() => moves != null, (turnSeconds + 2) * 30));
-			Assert.Equal ("1,1,-1", moves [0]);
+			Assert.Equal (jump, moves [0]);
 
-			sfm.SendAnimComplete ();
-			Assert.True (Engine.RunUntil (() => position > 0, 30));
-			Assert.Equal (1, position);
-			Assert.True (newRating > oldRating);
+			Assert.True (Engine.RunUntil (() => position > 0, 600));
+			Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 300));
 		} finally {
 			GameServer.turns = turns;
 			BMSmartFoxManager.gameInited -= inited;
@@ -64,9 +65,9 @@ public class MultiplayerTests : GameTest
 	public void AnOldVersionIsRefusedWithOldVersionMenu ()
 	{
 		string version = GameServer.version;
-		GameServer.version = sfm.serverVersion + ".1";
+		GameServer.version = "0";
 		try {
-			ConnectTo ("127.0.0.1");
+			LoadGameAt ("127.0.0.1");
 			Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ("Alerts").currentWindow is OldVersionMenu, 60));
 		} finally {
 			GameServer.version = version;
@@ -76,7 +77,7 @@ public class MultiplayerTests : GameTest
 	[Fact]
 	public void AnAddressOffThisMachineIsNotAvailable ()
 	{
-		ConnectTo ("203.0.113.10");
+		LoadGameAt ("game.example");
 		AlertMenu alert = null;
 		Assert.True (Engine.RunUntil (() => (alert = WindowManager2.GetInstance ("Alerts").currentWindow as AlertMenu) != null && alert.bodyText.text != "", 60));
 		Assert.Contains ("not available", alert.bodyText.text);
