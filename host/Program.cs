@@ -15,7 +15,6 @@ static class Program
 		Servers.SettingsServer.Register ();
 		Servers.AccountServer.Register ();
 		Servers.OffersServer.Register ();
-		// The SmartFox client reaches its game server stand-in at this machine's address.
 
 		Application.LoadLevel ("InitLoadScene");
 		Engine.Step ();

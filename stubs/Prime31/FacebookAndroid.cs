@@ -1,10 +1,8 @@
 // Stand-in for Prime31's Android Facebook plug-in (FacebookAndroid, FacebookManager, Facebook,
-// Prime31.HTTPVerb): sign-in never succeeds, so login raises the failed event and the session is never
-// valid, unless a test's own call (SetSignedInUser) gives a signed-in user; then login succeeds and the
-// graph answers "me" with that user and an empty friend list. Nothing is shown. Results arrive at the
+// Prime31.HTTPVerb): sign-in never succeeds, so login raises the failed event, the session is never
+// valid and the graph answers every request with an error. Nothing is shown. Results arrive at the
 // end of a frame.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,23 +13,6 @@ namespace Prime31
 
 public static class FacebookAndroid
 {
-	internal static Hashtable user;
-	static bool loggedIn;
-
-	static FacebookAndroid()
-	{
-		Engine.resetting += () => {
-			user = null;
-			loggedIn = false;
-		};
-	}
-
-	/// <summary>For tests only: the next login signs in as this user.</summary>
-	public static void SetSignedInUser(string id, string name, string email)
-	{
-		user = new Hashtable { { "id", id }, { "name", name }, { "email", email } };
-	}
-
 	public static void init(string appId)
 	{
 		Debug.Log("FacebookAndroid.init( " + appId + " )");
@@ -39,26 +20,21 @@ public static class FacebookAndroid
 
 	public static bool isSessionValid()
 	{
-		return loggedIn;
+		return false;
 	}
 
 	public static string getAccessToken()
 	{
-		return loggedIn ? "token-" + user["id"] : string.Empty;
+		return string.Empty;
 	}
 
 	public static void loginWithRequestedPermissions(string[] permissions)
 	{
-		loggedIn = user != null;
-		Engine.Later(() => {
-			if (!loggedIn) FacebookManager.Raise(FacebookManager.loginFailedEvent, "sign-in is not available");
-			else if (FacebookManager.loginSucceededEvent != null) FacebookManager.loginSucceededEvent();
-		});
+		Engine.Later(() => FacebookManager.Raise(FacebookManager.loginFailedEvent, "sign-in is not available"));
 	}
 
 	public static void logout()
 	{
-		loggedIn = false;
 	}
 
 	public static void showDialog(string dialogType, Dictionary<string, string> parameters)
@@ -91,17 +67,13 @@ public class Facebook
 {
 	public static readonly Facebook instance = new Facebook();
 
-	/// <summary>Answers "me" with the signed-in user; anything else, or no session, with an error.</summary>
 	public void graphRequest(string graphPath, Prime31.HTTPVerb httpMethod, Action<string, object> completionHandler)
 	{
-		bool me = FacebookAndroid.isSessionValid() && graphPath == "me";
-		Hashtable answer = me ? new Hashtable(FacebookAndroid.user) : null;
-		Engine.Later(() => completionHandler(me ? null : "no session for " + graphPath, answer));
+		Engine.Later(() => completionHandler("no session for " + graphPath, null));
 	}
 
 	public void getFriends(Action<string, object> completionHandler)
 	{
-		bool valid = FacebookAndroid.isSessionValid();
-		Engine.Later(() => completionHandler(valid ? null : "no session", valid ? new Hashtable { { "data", new ArrayList() } } : null));
+		Engine.Later(() => completionHandler("no session", null));
 	}
 }

@@ -17,9 +17,17 @@ namespace Sfs2X
 	{
 		public static string version = "0.1.0";
 		public static int turns = 10;
-		public static int turnSeconds = 5;
-		public static readonly Dictionary<string, int> ratings = new Dictionary<string, int> ();
+		static int turnSeconds = 5;
+		static readonly Dictionary<string, int> ratings = new Dictionary<string, int> ();
 		static readonly Dictionary<string, int> streaks = new Dictionary<string, int> ();
+
+		static GameServer ()
+		{
+			Engine.resetting += () => {
+				ratings.Clear ();
+				streaks.Clear ();
+			};
+		}
 
 		const int SEATS = 4, BOARD_WIDTH = 13, INIT_ROWS = 3, HEALTH = 100, RATING_STEP = 10;
 		static readonly int[,] START = { { 0, 4 }, { 4, 5 }, { 8, 5 }, { 12, 4 } };

@@ -1,29 +1,20 @@
 // Stand-in for the Tapjoy offers plug-in for Android (TapjoyPluginAndroid): connecting succeeds, the
-// offer wall shows nothing, and points are answered from the stand-in's own balance, which is 0 unless
-// a test's own call (AwardTapPoints) adds some. Results go back at the end of a frame by SendMessage to
-// the callback handler object, as the plug-in's messages do.
+// offer wall shows nothing, so no points are earned, and points are answered from the stand-in's own
+// balance, which stays 0. Results go back at the end of a frame by SendMessage to the callback
+// handler object, as the plug-in's messages do.
 using UnityEngine;
 
 public static class TapjoyPluginAndroid
 {
 	static string handler = "";
 	static int points;
-	static bool notifyEarned;
 
 	static TapjoyPluginAndroid()
 	{
 		Engine.resetting += () => {
 			handler = "";
 			points = 0;
-			notifyEarned = false;
 		};
-	}
-
-	/// <summary>For tests only: the user earns points from an offer.</summary>
-	public static void AwardTapPoints(int amount)
-	{
-		points += amount;
-		if (notifyEarned) Send("CurrencyEarned", amount.ToString());
 	}
 
 	static void Send(string method, string message)
@@ -54,7 +45,6 @@ public static class TapjoyPluginAndroid
 
 	public static void SetEarnedPointsNotifier()
 	{
-		notifyEarned = true;
 	}
 
 	public static void ShowOffers()

@@ -23,9 +23,6 @@ namespace UnityEngine
 
 	public static partial class Application
 	{
-		/// <summary>The URLs the game asked the device to open, newest last.</summary>
-		public static readonly List<string> OpenedURLs = new List<string> ();
-
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
@@ -42,7 +39,6 @@ namespace UnityEngine
 
 		public static void OpenURL (string url)
 		{
-			OpenedURLs.Add (url);
 			Debug.Log ("Application.OpenURL: " + url);
 		}
 

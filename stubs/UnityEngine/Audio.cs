@@ -9,8 +9,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop;
+		public float pitch = 1f;
 
 		public bool isPlaying { get { return false; } }
 		public void Play () {}

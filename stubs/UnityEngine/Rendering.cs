@@ -64,7 +64,6 @@ namespace UnityEngine
 	{
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
 		public Bounds bounds;
 
 		public void RecalculateBounds ()

@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync (string name) { return Load (name, false, true); }
 
-		public static void LoadLevelAdditive (string name) { Load (name, true); }
-
 		public static AsyncOperation LoadLevelAdditiveAsync (string name) { return Load (name, true, true); }
 
 		static AsyncOperation Load (string name, bool additive, bool async = false)

@@ -23,11 +23,11 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		/// <summary>What a stand-in server is handed: the URL, "GET" or "POST", the form's fields
-		/// (a repeated field: its last value; empty for a GET) and the url-encoded body.</summary>
+		/// <summary>What a stand-in server is handed: the URL, the form's fields (a repeated field:
+		/// its last value; empty with no form) and the url-encoded body.</summary>
 		public sealed class Request
 		{
-			public string url, method;
+			public string url;
 			public Dictionary<string, string> fields = new Dictionary<string, string> ();
 			public byte[] body;
 		}
@@ -60,7 +60,7 @@ namespace UnityEngine
 		public WWW (string url, WWWForm form)
 		{
 			this.url = url;
-			Request request = new Request { url = url, method = form == null ? "GET" : "POST" };
+			Request request = new Request { url = url };
 			if (form != null) {
 				List<string> pairs = new List<string> ();
 				foreach (KeyValuePair<string, string> f in form.fields) {
