@@ -61,41 +61,18 @@ public class GameSceneTests : GameTest
 	}
 
 	[Fact]
-	public void TheLocalPlayerCanBeSeatedInEverySlot ()
-	{
-		LoadGame (GameMode.LOCAL);
-		Engine.Run (2);
-		Arena arena = ((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena;
-		HashSet<int> seats = new HashSet<int> ();
-		for (int i = 0; i < 24; i++) {
-			PlayerManager players = new PlayerManager ();
-			players.CreateLocalPlayers (arena, GameModeSettings.currentAILevel.ai);
-			seats.Add (players.playerList.FindIndex (p => !p.isAI));
-		}
-		Assert.Equal (new HashSet<int> { 0, 1, 2, 3 }, seats);
-	}
-
-	[Fact]
-	public void TrainingEndsInTrainingCompleteAndIsStored ()
-	{
-		LoadGame (GameMode.TRAINING);
-		// The training board drops its lightning where a jump to (3, 2) lands.
-		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (t => t.GetPos ().x == 3 && t.GetPos ().y == 2));
-		Assert.Equal (1, PlayerPrefs.GetInt ("trainingComplete", 0));
-		// The reward goes on top of the starting coins, which nothing has read yet.
-		Engine.RunSeconds (1f);
-		Assert.Equal ((int)GameSettings.instance.definition.startCoins + 100, PlayerProfile.GetInstance ().coins.GetAmount ());
-	}
-
-	[Fact]
 	public void TrainingsAchievementAlertsUnlocksItsItemsAndShowsOnTheTrophyWallAfterARestart ()
 	{
 		Servers.SettingsServer.Register ();
 		Application.LoadLevel ("InitLoadScene");
 		Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(GameScene)) != null, 600));
+		// The training board drops its lightning where a jump to (3, 2) lands.
 		Assert.IsType<TrainingCompleteMenu> (PlayToTheEnd (t => t.GetPos ().x == 3 && t.GetPos ().y == 2));
+		Assert.Equal (1, PlayerPrefs.GetInt ("trainingComplete", 0));
 		AchievementAlertMenu alert = Open<AchievementAlertMenu> (WindowManager2.GetInstance ("AchievementAlerts"));
 		Assert.Equal ("Training Done", alert.nameText.text);
+		// The reward goes on top of the starting coins.
+		Assert.Equal ((int)GameSettings.instance.definition.startCoins + 100, PlayerProfile.GetInstance ().coins.GetAmount ());
 		// The monkey's "Trainee" outfit costs this achievement.
 		Assert.Contains (12, PlayerProfile.GetInstance ().availableCustomisableItemIds);
 

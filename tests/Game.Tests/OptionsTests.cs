@@ -6,11 +6,8 @@ public class OptionsTests : GameTest
 	[Fact]
 	public void SoundTogglesInOptionsAreStored ()
 	{
-		ZenroRa.DallenexClientAPI.Init (2, 2, "YOUR_ZENRORA_KEY", new BMUserProvider ());
-		WindowManager2 windows = WindowManager2.GetInstance ();
-		windows.OpenWindow ("MainMenu");
-		Tap (Open<MainMenu> (windows).optionsButton);
-		OptionsSmallMenu options = Open<OptionsSmallMenu> (windows);
+		Tap (StartInCave ().optionsButton);
+		OptionsSmallMenu options = Open<OptionsSmallMenu> (WindowManager2.GetInstance ());
 
 		Tap (options.soundOffButton);
 		Engine.Step ();
