@@ -15,8 +15,12 @@ namespace Sfs2X
 {
 	public class GameServer
 	{
-		public static string version = "0.1.0";
-		public static int turns = 10;
+		const string VERSION = "0.1.0";
+		const int TURNS = 10;
+
+		/// <summary>A test may change these; Engine.Reset puts them back.</summary>
+		public static string version = VERSION;
+		public static int turns = TURNS;
 		static int turnSeconds = 5;
 		static readonly Dictionary<string, int> ratings = new Dictionary<string, int> ();
 		static readonly Dictionary<string, int> streaks = new Dictionary<string, int> ();
@@ -24,6 +28,8 @@ namespace Sfs2X
 		static GameServer ()
 		{
 			Engine.resetting += () => {
+				version = VERSION;
+				turns = TURNS;
 				ratings.Clear ();
 				streaks.Clear ();
 			};

@@ -85,15 +85,10 @@ public class AccountTests : GameTest
 		server.SetScore ("leaderboard", "ann", 300);
 		server.SetScore ("leaderboard", "cat", 200);
 		Tap (GamenetOverlay.instance.closeButton);
-		int turns = Sfs2X.GameServer.turns;
 		Sfs2X.GameServer.turns = 0;
-		try {
-			Tap (((MainMenu)WindowManager2.GetInstance ().currentWindow).multiplayerButton);
-			Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 600));
-			Tap (Open<GameOverMenu> (WindowManager2.GetInstance ()).mainMenuButton);
-		} finally {
-			Sfs2X.GameServer.turns = turns;
-		}
+		Tap (((MainMenu)WindowManager2.GetInstance ().currentWindow).multiplayerButton);
+		Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 600));
+		Tap (Open<GameOverMenu> (WindowManager2.GetInstance ()).mainMenuButton);
 		Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(MainMenu)) != null, 600));
 		Tap (Open<MainMenu> (WindowManager2.GetInstance ()).gamenetButton);
 		Engine.Run (2);

@@ -15,9 +15,7 @@ public class GameSceneTests : GameTest
 		Arena arena = ((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena;
 		bool tapped = false;
 		for (int frame = 0; frame < 20000 && WindowManager2.GetInstance ().GetState () != WindowManagerState.IDLE; frame++) {
-			List<Tile> lit = new List<Tile> ();
-			foreach (Tile tile in arena.tiles)
-				if (tile != null && tile.inputElement.enabled) lit.Add (tile);
+			List<Tile> lit = LitTiles (arena);
 			// After a choice only the chosen tile stays lit.
 			if (lit.Count <= 1) tapped = false;
 			else if (!tapped) {
@@ -92,55 +90,45 @@ public class GameSceneTests : GameTest
 	[Fact]
 	public void ThreeServerWinsInARowRecordTheFirstHotStreak ()
 	{
-		int turns = Sfs2X.GameServer.turns;
 		Sfs2X.GameServer.turns = 0;
-		try {
-			Servers.AccountServer.Register ();
-			MainMenu menu = StartInCave ();
-			// The game server keeps streaks by name; a guest logs in under a new random name each match.
-			ZenroRa.DallenexClientAPI.instance.Register ("ape", "pw", "ape@example.com");
-			Engine.Run (5);
-			Tap (menu.multiplayerButton);
-			GameOverMenu over = null;
-			for (int win = 1; win <= 3; win++) {
-				Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu && WindowManager2.GetInstance ().currentWindow != over, 600));
-				over = Open<GameOverMenu> (WindowManager2.GetInstance ());
-				Assert.Equal (win == 3, AchievementManager.GetInstance ().GetAchievement (AchievementType.HOT_STREAK_1).IsComplete ());
-				Tap (over.playAgainButton);
-			}
-			Assert.Empty (Engine.Exceptions);
-		} finally {
-			Sfs2X.GameServer.turns = turns;
+		Servers.AccountServer.Register ();
+		MainMenu menu = StartInCave ();
+		// The game server keeps streaks by name; a guest logs in under a new random name each match.
+		ZenroRa.DallenexClientAPI.instance.Register ("ape", "pw", "ape@example.com");
+		Engine.Run (5);
+		Tap (menu.multiplayerButton);
+		GameOverMenu over = null;
+		for (int win = 1; win <= 3; win++) {
+			Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu && WindowManager2.GetInstance ().currentWindow != over, 600));
+			over = Open<GameOverMenu> (WindowManager2.GetInstance ());
+			Assert.Equal (win == 3, AchievementManager.GetInstance ().GetAchievement (AchievementType.HOT_STREAK_1).IsComplete ());
+			Tap (over.playAgainButton);
 		}
+		Assert.Empty (Engine.Exceptions);
 	}
 
 	[Fact]
 	public void LiteCaveOpensMainLiteMenuWhichAllowsADaysMultiplayerMatches ()
 	{
-		int turns = Sfs2X.GameServer.turns;
 		Sfs2X.GameServer.turns = 0;
-		try {
-			Jungle.GetInstance ().isLite = true;
-			// Yesterday's matches were used up.
-			PlayerPrefs.SetString ("mpDate", DateTime.UtcNow.Date.AddDays (-1).ToString ());
-			PlayerPrefs.SetInt ("mpLeft", 0);
-			Servers.SettingsServer.Register ();
-			PlayerPrefs.SetInt ("trainingComplete", 1);
-			Application.LoadLevel ("InitLoadScene");
-			for (int match = 1; ; match++) {
-				Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(MainLiteMenu)) != null, 600));
-				Tap (Open<MainLiteMenu> (WindowManager2.GetInstance ()).multiplayerButton);
-				int left = GameSettings.instance.definition.multiplayerLiteCount - match;
-				if (left < 0) break;
-				Assert.Equal (left, PlayerPrefs.GetInt ("mpLeft"));
-				Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(GameOverLiteMenu)) != null, 600));
-				Tap (Open<GameOverLiteMenu> (WindowManager2.GetInstance ()).mainMenuButton);
-			}
-			Assert.StartsWith ("Your monkey is tired out!", Open<AlertMenu> (WindowManager2.GetInstance ("Alerts")).bodyText.text);
-			Assert.Empty (Engine.Exceptions);
-		} finally {
-			Sfs2X.GameServer.turns = turns;
+		Jungle.GetInstance ().isLite = true;
+		// Yesterday's matches were used up.
+		PlayerPrefs.SetString ("mpDate", DateTime.UtcNow.Date.AddDays (-1).ToString ());
+		PlayerPrefs.SetInt ("mpLeft", 0);
+		Servers.SettingsServer.Register ();
+		PlayerPrefs.SetInt ("trainingComplete", 1);
+		Application.LoadLevel ("InitLoadScene");
+		for (int match = 1; ; match++) {
+			Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(MainLiteMenu)) != null, 600));
+			Tap (Open<MainLiteMenu> (WindowManager2.GetInstance ()).multiplayerButton);
+			int left = GameSettings.instance.definition.multiplayerLiteCount - match;
+			if (left < 0) break;
+			Assert.Equal (left, PlayerPrefs.GetInt ("mpLeft"));
+			Assert.True (Engine.RunUntil (() => Object.FindObjectOfType (typeof(GameOverLiteMenu)) != null, 600));
+			Tap (Open<GameOverLiteMenu> (WindowManager2.GetInstance ()).mainMenuButton);
 		}
+		Assert.StartsWith ("Your monkey is tired out!", Open<AlertMenu> (WindowManager2.GetInstance ("Alerts")).bodyText.text);
+		Assert.Empty (Engine.Exceptions);
 	}
 
 	[Fact]

@@ -77,4 +77,13 @@ public abstract class GameTest
 		GameModeSettings.currentAILevel = Jungle.GetInstance ().aiLevels [0];
 		Application.LoadLevel ("Game");
 	}
+
+	/// <summary>The board's tiles lit for the local player to jump to.</summary>
+	protected static List<Tile> LitTiles (Arena arena)
+	{
+		List<Tile> lit = new List<Tile> ();
+		foreach (Tile tile in arena.tiles)
+			if (tile != null && tile.inputElement.enabled) lit.Add (tile);
+		return lit;
+	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Sfs2X;
 using UnityEngine;
 using Xunit;
@@ -30,48 +29,32 @@ public class MultiplayerTests : GameTest
 		BMSmartFoxManager.onStartNextTurn += nextTurn;
 		BMSmartFoxManager.onProcessTurn += turn;
 		BMSmartFoxManager.onMultiGameOver += over;
-		int turns = GameServer.turns;
 		GameServer.turns = 1;
-		try {
-			BMSmartFoxManager sfm = LoadGameAt ("127.0.0.1");
-			Assert.True (Engine.RunUntil (() => players != null, 30));
-			Assert.Equal ("WAITING FOR 3 PLAYERS", sfm.loadingLabel.text);
-			Assert.Equal (4, players.Length);
-			Assert.StartsWith ("1," + PlayerProfile.GetInstance ().username + ",", players [0]);
+		BMSmartFoxManager sfm = LoadGameAt ("127.0.0.1");
+		Assert.True (Engine.RunUntil (() => players != null, 30));
+		Assert.Equal ("WAITING FOR 3 PLAYERS", sfm.loadingLabel.text);
+		Assert.Equal (4, players.Length);
+		Assert.StartsWith ("1," + PlayerProfile.GetInstance ().username + ",", players [0]);
 
-			// After the intro the scene starts the match; the local player's jump is relayed.
-			Assert.True (Engine.RunUntil (() => turnSeconds > 0, 600));
-			Engine.Step ();
-			List<Tile> lit = new List<Tile> ();
-			foreach (Tile tile in ((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena.tiles)
-				if (tile != null && tile.inputElement.enabled) lit.Add (tile);
-			string jump = "1," + (lit [0].GetPos ().x - GamePlayer.me.x) + "," + (lit [0].GetPos ().y - GamePlayer.me.y);
-			Tap (lit [0].inputElement);
-			Assert.True (Engine.RunUntil (() => moves != null, (turnSeconds + 2) * 30));
-			Assert.Equal (jump, moves [0]);
+		// After the intro the scene starts the match; the local player's jump is relayed.
+		Assert.True (Engine.RunUntil (() => turnSeconds > 0, 600));
+		Engine.Step ();
+		Tile tile = LitTiles (((GameScene)Object.FindObjectOfType (typeof(GameScene))).arena) [0];
+		string jump = "1," + (tile.GetPos ().x - GamePlayer.me.x) + "," + (tile.GetPos ().y - GamePlayer.me.y);
+		Tap (tile.inputElement);
+		Assert.True (Engine.RunUntil (() => moves != null, (turnSeconds + 2) * 30));
+		Assert.Equal (jump, moves [0]);
 
-			Assert.True (Engine.RunUntil (() => position > 0, 600));
-			Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 300));
-		} finally {
-			GameServer.turns = turns;
-			BMSmartFoxManager.gameInited -= inited;
-			BMSmartFoxManager.onStartNextTurn -= nextTurn;
-			BMSmartFoxManager.onProcessTurn -= turn;
-			BMSmartFoxManager.onMultiGameOver -= over;
-		}
+		Assert.True (Engine.RunUntil (() => position > 0, 600));
+		Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ().currentWindow is GameOverMenu, 300));
 	}
 
 	[Fact]
 	public void AnOldVersionIsRefusedWithOldVersionMenu ()
 	{
-		string version = GameServer.version;
 		GameServer.version = "0";
-		try {
-			LoadGameAt ("127.0.0.1");
-			Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ("Alerts").currentWindow is OldVersionMenu, 60));
-		} finally {
-			GameServer.version = version;
-		}
+		LoadGameAt ("127.0.0.1");
+		Assert.True (Engine.RunUntil (() => WindowManager2.GetInstance ("Alerts").currentWindow is OldVersionMenu, 60));
 	}
 
 	[Fact]
