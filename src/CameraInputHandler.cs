@@ -196,11 +196,11 @@ public class CameraInputHandler : InputElement {
 		for (LinkedListNode<InputElement> cur = lastList.First; cur != null; cur = next) {
 			next = cur.Next;
 			// Elements with removeOnOut receive OUT and stop tracking once the pointer leaves; the
-			// others keep receiving moves.
+			// others keep receiving moves (those still hit had theirs above).
 			if (!hitElements.Contains(cur.Value) && cur.Value.removeOnOut) {
 				cur.Value.OnInputMoveOut(input);
 				lastList.Remove(cur.Value);
-			} else {
+			} else if (!hitElements.Contains(cur.Value)) {
 				cur.Value.OnInputMove(input);
 			}
 		}

@@ -14,14 +14,17 @@ public class CurrencyPanel : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		// Subscribed in Start but removed in OnDisable, so re-enabling this panel leaves it
-		// unsubscribed.
-		PlayerProfile.GetInstance().coins.onUpdateAmount += OnUpdateCoins;
-		PlayerProfile.GetInstance().gems.onUpdateAmount += OnUpdateGems;
 		int coinAmount = PlayerProfile.GetInstance().coins.GetAmount();
 		int gemAmount = PlayerProfile.GetInstance().gems.GetAmount();
 		OnUpdateCoins(coinAmount, coinAmount, true);
 		OnUpdateGems(gemAmount, gemAmount, true);
+	}
+
+	// Subscribed on every enable, as OnDisable removes the handlers.
+	void OnEnable()
+	{
+		PlayerProfile.GetInstance().coins.onUpdateAmount += OnUpdateCoins;
+		PlayerProfile.GetInstance().gems.onUpdateAmount += OnUpdateGems;
 	}
 
 	void OnDisable()

@@ -34,11 +34,11 @@ public class DTween : MonoBehaviour
         {
             delay -= Time.deltaTime;
         }
-        // Overshoot past zero is carried into time, so a 0.3 delay with a 0.5 frame starts the
-        // tween 0.2 seconds in.
+        // Overshoot past zero is carried into time (less the frame's time added below), so a 0.3
+        // delay with a 0.5 frame starts the tween 0.2 seconds in.
         if (delay < 0)
         {
-            time += -delay;
+            time += -delay - Time.deltaTime;
             delay = 0;
         }
 

@@ -164,6 +164,13 @@ public class DallenexRankDisplay : MonoBehaviour
 					textMesh.Commit();
 				});
 			}
+			else
+			{
+				// A friends rank with no social login sends no request, so the wait ends here.
+				StopCoroutine("UpdateText");
+				textMesh.text = "--";
+				textMesh.Commit();
+			}
 		}
 	}
 	

@@ -19,6 +19,7 @@ public class DefaultButton : MonoBehaviour {
 		
 		if (inputElement == null) {
 			inputElement = GetComponent<InputElement>();
+			OnEnable();
 		}
 	}	
 	

@@ -74,9 +74,9 @@ public class InputElement : MonoBehaviour {
 		foreach (MeshFilter filter in filters) {
 			QuadData quadData = new QuadData(filter.sharedMesh);
 			minX  = minX > filter.transform.position.x + quadData.bottomLeft.pos.x ?  filter.transform.position.x + quadData.bottomLeft.pos.x : minX;
-			minY  = minY > filter.transform.position.y + quadData.topLeft.pos.y ?  filter.transform.position.y + quadData.topLeft.pos.y : minY;
+			minY  = minY > filter.transform.position.y + quadData.bottomLeft.pos.y ?  filter.transform.position.y + quadData.bottomLeft.pos.y : minY;
 			maxX  = maxX < filter.transform.position.x + quadData.bottomRight.pos.x ?  filter.transform.position.x + quadData.bottomRight.pos.x : maxX;
-			maxY  = maxY < filter.transform.position.y + quadData.bottomRight.pos.y ?  filter.transform.position.y + quadData.bottomRight.pos.y : maxY;
+			maxY  = maxY < filter.transform.position.y + quadData.topLeft.pos.y ?  filter.transform.position.y + quadData.topLeft.pos.y : maxY;
 		}
 		box.size = new Vector3(maxX - minX,maxY - minY, 0.1f);
 		// The box is centred on the object's origin whatever the mesh bounds are, and its depth is

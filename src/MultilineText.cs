@@ -44,7 +44,7 @@ public class MultilineText : MonoBehaviour
 		for(int i = 0; i < words.Length; i++)
 		{
 			lineLength += words[i].Length + 1;
-			if(lineLength > maxLineChars)
+			if(lineLength > maxLineChars && i != 0)
 			{
 				newText += '\n';
 				lineLength = words[i].Length + 1;

@@ -56,6 +56,7 @@ public class PlayerInfoLabel : MonoBehaviour
         }
         else
         {
+			rankIcon.gameObject.active = true;
 			rankIcon.spriteId = rankIcon.GetSpriteIdByName("Rank_" + rank);
 			Vector3 rankPos = rankIcon.gameObject.transform.localPosition;
 			switch(monkeyType)
