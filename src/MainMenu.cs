@@ -204,8 +204,8 @@ public class MainMenu : Window2
 	
 	private void Update()
 	{
-        // GetKey holds true every frame while Escape is down; the app simply quits.
-        if(Input.GetKey(KeyCode.Escape))
+        // Escape on the main menu simply quits the app.
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
             GoBack();
         }

@@ -67,9 +67,7 @@ public class MultiplayerMenu : Window2 {
     }
 
 	void Update() {
-		// GetKey is true every frame the key is held, so GoBack can run on several frames in a
-		// row.
-		if ( Input.GetKey(KeyCode.Escape ) ) {
+		if ( Input.GetKeyDown(KeyCode.Escape ) ) {
 			GoBack();
 		}
 	}

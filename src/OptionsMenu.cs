@@ -57,8 +57,7 @@ public class OptionsMenu : Window2 {
 	}
 
 	void Update() {
-		// Held Escape triggers GoBack on every frame it stays down.
-		if ( Input.GetKey(KeyCode.Escape ) ) {
+		if ( Input.GetKeyDown(KeyCode.Escape ) ) {
 			GoBack();
 		}
 	}

@@ -51,8 +51,7 @@ public class OptionsSmallMenu : Window2 {
 	}
 
 	void Update() {
-		// Held Escape calls GoBack on every frame it stays down.
-		if ( Input.GetKey(KeyCode.Escape ) ) {
+		if ( Input.GetKeyDown(KeyCode.Escape ) ) {
 			GoBack();
 		}
 	}

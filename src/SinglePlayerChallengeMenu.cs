@@ -41,7 +41,7 @@ public class SinglePlayerChallengeMenu : Window2 {
 	
 	void Update() {
 		#if UNITY_ANDROID
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			GoBack();
 		}

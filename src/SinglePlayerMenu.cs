@@ -33,7 +33,7 @@ public class SinglePlayerMenu : Window2 {
 	
 	void Update() {
 		#if UNITY_ANDROID
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			GoBack();
 		}

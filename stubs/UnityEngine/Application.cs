@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Application, Time, Screen, Input (no device: nothing is
-// pressed; the host hands taps to the game directly, and typed keys through inputString),
+// pressed but the keys a test holds; the host hands taps to the game directly, and typed keys
+// through inputString),
 // SystemInfo and QualitySettings.
 using System;
 using System.Collections.Generic;
@@ -85,8 +86,18 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool GetMouseButtonDown (int button) { return false; }
 		public static bool GetMouseButtonUp (int button) { return false; }
-		public static bool GetKey (KeyCode key) { return false; }
+		public static bool GetKey (KeyCode key) { return held.ContainsKey (key); }
+		/// <summary>Whether the key went down this frame: the first frame of its hold.</summary>
+		public static bool GetKeyDown (KeyCode key) { int frame; return held.TryGetValue (key, out frame) && frame == Engine.frameCount; }
 		public static bool GetKeyUp (KeyCode key) { return false; }
+		/// <summary>Not Unity's: a test holds the key down from the next frame on, or lets it go.</summary>
+		public static void Hold (KeyCode key, bool down)
+		{
+			if (!down) held.Remove (key);
+			else if (!held.ContainsKey (key)) held [key] = Engine.frameCount;
+		}
+		static readonly Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int> ();
+		static Input () { Engine.resetting += () => held.Clear (); }
 		/// <summary>The keys typed this frame (the host sets them for one frame); they reach the open on-screen keyboard too.</summary>
 		public static string inputString {
 			get { return typed; }

@@ -1,8 +1,21 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class OptionsTests : GameTest
 {
+	/// <summary>What the game logs while the action runs.</summary>
+	static string Logged (Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter ();
+		Console.SetOut (log);
+		action ();
+		Console.SetOut (console);
+		return log.ToString ();
+	}
+
 	[Fact]
 	public void SoundTogglesInOptionsAreStored ()
 	{
@@ -20,5 +33,17 @@ public class OptionsTests : GameTest
 		Assert.True (GlobalSoundManager.GetInstance ().isSoundOn);
 		Assert.Equal (1, PlayerPrefs.GetInt ("isSoundOn", 0));
 		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
+	public void HeldBackKeyGoesBackOnceToTheMainMenu ()
+	{
+		Tap (StartInCave ().optionsButton);
+		Open<OptionsSmallMenu> (WindowManager2.GetInstance ());
+		Input.Hold (KeyCode.Escape, true);
+		string log = Logged (() => Engine.RunSeconds (3));
+		Input.Hold (KeyCode.Escape, false);
+		Assert.IsType<MainMenu> (WindowManager2.GetInstance ().currentWindow);
+		Assert.DoesNotContain ("Application.Quit", log);
 	}
 }
