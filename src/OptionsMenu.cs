@@ -40,8 +40,7 @@ public class OptionsMenu : Window2 {
 		soundOnButton.inputAction += OnInputAction;
 		soundOffButton.inputAction += OnInputAction;		
 		trainingButton.inputAction += OnInputAction;
-		// helpButton is not subscribed, so its branch in OnInputAction is reached only if
-		// something else raises its event with this handler.
+		helpButton.inputAction += OnInputAction;
 		backButton.inputAction += OnInputAction;
 	}
 	
@@ -53,6 +52,7 @@ public class OptionsMenu : Window2 {
 		soundOnButton.inputAction -= OnInputAction;
 		soundOffButton.inputAction -= OnInputAction;		
 		trainingButton.inputAction -= OnInputAction;
+		helpButton.inputAction -= OnInputAction;
 		backButton.inputAction -= OnInputAction;
 	}
 

@@ -46,4 +46,13 @@ public class OptionsTests : GameTest
 		Assert.IsType<MainMenu> (WindowManager2.GetInstance ().currentWindow);
 		Assert.DoesNotContain ("Application.Quit", log);
 	}
+
+	[Fact]
+	public void HelpInTheFullOptionsMenuOpensTheHelpPage ()
+	{
+		StartInCave ();
+		WindowManager2.GetInstance ().OpenWindow ("OptionsMenu");
+		OptionsMenu options = Open<OptionsMenu> (WindowManager2.GetInstance ());
+		Assert.Contains ("showWebView( Battle Monkeys Help, " + GameSettings.instance.definition.helpURL, Logged (() => Tap (options.helpButton)));
+	}
 }
