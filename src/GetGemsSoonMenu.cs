@@ -40,9 +40,7 @@ public class GetGemsSoonMenu : Window2
 
 	private void Update()
 	{
-		// GetKey is true on every frame the key is held, so GoBack can be called on several frames
-		// in a row.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			this.GoBack();
 		}
