@@ -142,7 +142,8 @@ public class PlayerProfile : IJSONEncodable {
 
     // called via a coroutine
     public void CheckQueuedSync() {
-        if (isQueuedSync) {
+        // Kept queued while a sync is in flight, which would ignore this one.
+        if (isQueuedSync && !isPopulatingFromGamenet) {
             isQueuedSync = false;
             Sync();
         }
@@ -244,8 +245,9 @@ public class PlayerProfile : IJSONEncodable {
     #region Data stuff
 
     /// <summary>
-    /// The flag doubles as an in-flight guard. It is set here and cleared only at the end of
-    /// PopulateFromJSON. While it is set, further calls do nothing.
+    /// The flag doubles as an in-flight guard. It is set here and cleared when the request
+    /// completes, failed or not, or at the end of PopulateFromJSON. While it is set, further calls
+    /// do nothing.
     /// </summary>
     public void Sync() {
 
@@ -265,6 +267,7 @@ public class PlayerProfile : IJSONEncodable {
 
     private void OnSyncComplete(SyncUserRequest request, SyncUserRequestResult result, RequestState state) {
         Debug.Log("OnSyncComplete - result:" + result);
+        isPopulatingFromGamenet = false;
     }
 
     #endregion

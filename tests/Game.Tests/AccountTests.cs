@@ -60,8 +60,17 @@ public class AccountTests : GameTest
 
 		// A change syncs the profile up; logging out resets it, logging in brings it back.
 		PlayerProfile profile = PlayerProfile.GetInstance ();
-		int coins = profile.coins.GetAmount ();
+		int coins = profile.coins.GetAmount (), xp = profile.monkeys [0].xp;
+		// A sync that fails offline stops no later one; a monkey change made while it was on its
+		// way is sent by the next check, which the next menu opening makes.
+		bool offline = true;
+		WWW.RegisterServer (Servers.AccountServer.Host, request => offline ? new WWW.Response { error = "offline" } : new WWW.Response { text = server.Handle (request.fields) });
 		profile.coins.AddAmount (500);
+		profile.monkeys [0].GainXP (50);
+		profile.CheckQueuedSync ();
+		Engine.RunSeconds (1);
+		offline = false;
+		profile.CheckQueuedSync ();
 		Engine.RunSeconds (1);
 		TapMenu<GamenetOverlayAccountView> ();
 		Tap (View<GamenetOverlayAccountView> ().logoutButton);
@@ -75,6 +84,7 @@ public class AccountTests : GameTest
 		Login ("bob", "secret");
 		Assert.True (DallenexClientAPI.instance.isLoggedIn);
 		Assert.Equal (coins + 500, profile.coins.GetAmount ());
+		Assert.Equal (xp + 50, profile.monkeys [0].xp);
 
 		GamenetOverlay.instance.ShowView<GamenetOverlayRegisterView> ();
 		Register ("Ann", "other");
