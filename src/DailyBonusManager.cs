@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class DailyBonusManager : MonoBehaviour
@@ -9,16 +10,16 @@ public class DailyBonusManager : MonoBehaviour
 	public static void CheckForDailyBonus()
 	{
 		DateTime now = DateTime.UtcNow;
-		// The date is stored as DateTime.ToString text, so it must parse back with the same
-		// culture settings.
+		// The date is stored as invariant-culture DateTime text, so it parses back the same after
+		// a change of device language or region.
 		string lastDate = PlayerPrefs.GetString("lastDate", string.Empty);
 		bool first = lastDate.Length == 0;
 
 		// Runs at most once per UTC day; the date is saved before any bonus is chosen, so a
 		// skipped or failed day is not retried.
-		if(lastDate != now.Date.ToString())
+		if(lastDate != now.Date.ToString(CultureInfo.InvariantCulture))
 		{
-			PlayerPrefs.SetString("lastDate", now.Date.ToString());
+			PlayerPrefs.SetString("lastDate", now.Date.ToString(CultureInfo.InvariantCulture));
 
 			bool isValid = true;
 
@@ -68,7 +69,7 @@ public class DailyBonusManager : MonoBehaviour
 						int seqDays = 0;
 						if(lastDate.Length > 0)
 						{
-							TimeSpan span = now - DateTime.Parse(lastDate);
+							TimeSpan span = now - DateTime.Parse(lastDate, CultureInfo.InvariantCulture);
 							// Only an exact one-day gap extends the streak; a longer gap resets
 							// curSeq to 0.
 							if(span.Days == 1)

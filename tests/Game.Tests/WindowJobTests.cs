@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Servers;
 using UnityEngine;
@@ -66,7 +67,7 @@ public class WindowJobTests : GameTest
 	[Fact]
 	public void DailyBonusKeepsTheStreakAndItsWindowCreditsItOnceADay ()
 	{
-		PlayerPrefs.SetString ("lastDate", DateTime.UtcNow.Date.AddDays (-1).ToString ());
+		PlayerPrefs.SetString ("lastDate", DateTime.UtcNow.Date.AddDays (-1).ToString (CultureInfo.InvariantCulture));
 		PlayerPrefs.SetInt ("curSeq", 1);
 		MainMenu menu = StartInCave ();
 		AlertDailyBonusMenu bonus = Open<AlertDailyBonusMenu> (AlertWindows);
@@ -81,6 +82,19 @@ public class WindowJobTests : GameTest
 		Assert.Null (AlertWindows.currentWindow);
 		Assert.Equal (2, PlayerPrefs.GetInt ("curSeq"));
 		Assert.Equal ((int)Settings.startCoins + (int)Settings.startGems1 + (int)Settings.startEnergy + amount, Total ());
+
+		// A change of device language the same day gives no second bonus.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			Reopen (menu);
+			Engine.RunSeconds (1);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Null (AlertWindows.currentWindow);
+		Assert.Equal (2, PlayerPrefs.GetInt ("curSeq"));
+		Assert.Empty (Engine.Exceptions);
 	}
 
 	[Fact]
