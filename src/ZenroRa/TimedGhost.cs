@@ -23,7 +23,7 @@ namespace ZenroRa
 		public string ConvertToJSON()
 		{
 			// Encodes as {"time":1.5, "data":{...}}.
-			return "{\"time\":" + time + ", \"data\":" + data.ConvertToJSON() + "}";
+			return "{\"time\":" + time.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", \"data\":" + data.ConvertToJSON() + "}";
 		}
 
 		public void PopulateFromJSON(JSONWrapper json)
@@ -157,7 +157,7 @@ namespace ZenroRa
 		
 		public virtual string ConvertToJSON()
 		{
-			return "{\"message\":\"" + message + "\"}";
+			return "{\"message\":" + JSONWrapper.JSONEncode(message) + "}";
 		}
 		
 		public virtual void PopulateFromJSON(JSONWrapper json)
@@ -172,7 +172,7 @@ namespace ZenroRa
 		
 		public string ConvertToJSON()
 		{
-			return string.Empty;
+			return "{}";
 		}
 		
 		public void PopulateFromJSON(JSONWrapper json)
