@@ -238,6 +238,10 @@ public class Outfit {
         // unknown ids are skipped. Only exact ClothingItem or AddonItem types are applied, so
         // subclasses are ignored.
         isLoading = true;
+		// The first item loaded into an area replaces what it held; later ones join it, as
+		// AddItem and AddAddon stacked them.
+		List<ItemType> loadedAreas = new List<ItemType>();
+		bool isAddonLoaded = false;
 		int dataCount = dataList.Length;
 		for(int i = 0; i < dataCount; i++)
         {
@@ -261,11 +265,20 @@ public class Outfit {
 					{
 						if(item.GetType() == typeof(ClothingItem))
 						{
-							SetItem(item as ClothingItem);
+							ClothingItem clothingItem = item as ClothingItem;
+							if(loadedAreas.Contains(clothingItem.itemType))
+								AddItem(clothingItem);
+							else
+								SetItem(clothingItem);
+							loadedAreas.Add(clothingItem.itemType);
 						}
 						else if (item.GetType() == typeof(AddonItem))
 						{                                   
-							SetAddon(item as AddonItem);
+							if(isAddonLoaded)
+								AddAddon(item as AddonItem);
+							else
+								SetAddon(item as AddonItem);
+							isAddonLoaded = true;
 						}
 					}
 				}
