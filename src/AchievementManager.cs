@@ -190,10 +190,10 @@ public class AchievementManager : MonoBehaviour {
 	public string ExportAchievements() {
 		string exportStr = string.Empty;
 		for (int i = 0; i < achievements.Count; i++) {
-			if (exportStr != string.Empty) {
-				exportStr += ",";
-			}
 			if (achievements[i].IsComplete()) {
+				if (exportStr != string.Empty) {
+					exportStr += ",";
+				}
 				exportStr += achievements[i].id;
 			}
 		}
