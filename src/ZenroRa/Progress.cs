@@ -73,7 +73,7 @@ namespace ZenroRa
 			level = Mathf.FloorToInt((exp / expPerLevel)) + 1;
             expToNextLevel = expPerLevel *  level - exp;
 			
-			return new ProgressGain(level, expToNextLevel, exp, expPerLevel * level, expPerLevel * (level + 1));
+			return new ProgressGain(level, expToNextLevel, exp, expPerLevel * (level - 1), expPerLevel * level);
         }
 		
 		public void PopulateFromJSON(JSONWrapper json)
