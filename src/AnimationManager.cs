@@ -99,8 +99,8 @@ public class AnimationManager : MonoBehaviour
 
         if (isPlay)
         {
-            // Makes any running idle CheckUpdate exit without calling OnIdleAnimEnded, so its idle
-            // count is never decremented.
+            // Makes any running idle CheckUpdate exit without calling OnIdleAnimEnded; it still
+            // takes the idle off the count.
             isCancelEndIdle = true;
             StartIdleAnims(clip.length + 2, clip.length + 2);
             PlayAnim(clip.name);
@@ -146,7 +146,8 @@ public class AnimationManager : MonoBehaviour
 
     /// <summary>
     /// Applies the follow-up expression only if no core animation is running. Otherwise it stays
-    /// pending for a later idle end.
+    /// pending for a later idle end. Idles are rescheduled only with no core animation running;
+    /// the core animation's end schedules them then.
     /// </summary>
     private void OnIdleAnimEnded(string animComplete)
     {
@@ -158,7 +159,7 @@ public class AnimationManager : MonoBehaviour
             character.face.ChangeExpression(nextIdleExpression);
             nextIdleExpression = null;
         }
-        if (isIdleAnimsEnabled)
+        if (isIdleAnimsEnabled && !isAnimating)
         {
             StartIdleAnims();
         }
@@ -166,7 +167,7 @@ public class AnimationManager : MonoBehaviour
 
     /// <summary>
     /// Polls once per frame until the state stops, so a looping clip never reports an end. An idle
-    /// that is cancelled still ends the wait, but skips its callback.
+    /// that is cancelled still ends the wait and leaves the idle count, but skips its callback.
     /// </summary>
     private IEnumerator CheckUpdate(string anim, bool isIdle)
     {
@@ -179,6 +180,10 @@ public class AnimationManager : MonoBehaviour
             if (!isCancelEndIdle)
             {
                 OnIdleAnimEnded(anim);
+            }
+            else
+            {
+                idleAnimationCount--;
             }
         }
         else
