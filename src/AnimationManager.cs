@@ -43,8 +43,8 @@ public class AnimationManager : MonoBehaviour
 
     /// <summary>
     /// Sorts this object's clips into the shared idle and sitting-idle lists the first time the
-    /// character id is seen. Every clip except "Idle" and "Shuffle" is set to play once, so that
-    /// CheckUpdate can detect its end.
+    /// character id is seen. Every clip except "Idle", "Sitting_Idle" and "Shuffle" is set to play
+    /// once, so that CheckUpdate can detect its end.
     /// </summary>
     public void InitAnims(int characterId)
     {
@@ -60,10 +60,10 @@ public class AnimationManager : MonoBehaviour
             {
                 AnimationClip clip = animState.clip;
 
-                // "Idle" and "Shuffle" keep their own wrap mode and are never chosen at random. A
-                // name like "SittingIdle_x" does not start with "Idle", so it lands in the sitting
-                // list.
-                if (animState.name != "Idle" && animState.name != "Shuffle")
+                // "Idle", the sitting base pose "Sitting_Idle" and "Shuffle" keep their own wrap mode
+                // and are never chosen at random. A name like "SittingIdle_x" does not start with
+                // "Idle", so it lands in the sitting list.
+                if (animState.name != "Idle" && animState.name != "Sitting_Idle" && animState.name != "Shuffle")
                 {
                     if (animState.name.StartsWith("Idle"))
                     {
