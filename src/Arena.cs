@@ -244,7 +244,7 @@ public class Arena : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fills rows 0 to rowCount-1 from initTileIds, reversed so row y takes init row rowCount-y.
+	/// Fills rows 0 to rowCount-1 from initTileIds, reversed so row y takes init row rowCount-1-y.
 	/// Lower rows are only reset.
 	/// </summary>
 	public void ApplyInitTiles(int rowCount) {
@@ -252,7 +252,7 @@ public class Arena : MonoBehaviour {
 			for (int y = 0; y < boardHeight; y++) {
 				tiles[x, y].Reset();
 				if (y < rowCount) {
-					tiles[x,y].UpdateTile(BonusManager.GetInstance().GetBonusById(initTileIds[x,rowCount-y]));
+					tiles[x,y].UpdateTile(BonusManager.GetInstance().GetBonusById(initTileIds[x,rowCount-1-y]));
 				}
 	        }
 		}
