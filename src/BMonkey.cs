@@ -746,7 +746,7 @@ public class BMonkey : MonoBehaviour {
 		mainBody.renderer.enabled = false;
 		shadow.renderer.enabled = false;
 		nameLabel.gameObject.SetActiveRecursively(false);
-		message.gameObject.active = true;
+		message.gameObject.active = false;
 		mainOutfit.HideActiveAddons();
 		
 		face.Hide();
@@ -762,7 +762,7 @@ public class BMonkey : MonoBehaviour {
 	}
 	
 	public void RefreshShaders() {
-		if (gamePlayer.HasBonus(BonusType.BERSERKER)) {
+		if (gamePlayer != null && gamePlayer.HasBonus(BonusType.BERSERKER)) {
 			mainBody.renderer.sharedMaterial.shader = Shader.Find("VertexLit");
 		} else {
 			mainBody.renderer.sharedMaterial.shader = Shader.Find("Mobile/Diffuse");
