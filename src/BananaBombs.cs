@@ -38,9 +38,8 @@ public class BananaBombs : Bonus
             
                 if(poolColumns[randColumIndex]==1)target.Add(i);
             
-                // Remove(int) on a List<int> removes the first element equal to the index value,
-                // not the element at that index.
-                poolColumns.Remove(randColumIndex);
+                // The pick is taken out of the pool, so picks are drawn without replacement.
+                poolColumns.RemoveAt(randColumIndex);
             }
         
         }
