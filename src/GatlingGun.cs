@@ -51,8 +51,8 @@ public class GatlingGun : Bonus
 	{
 		int targetPlayerId = int.Parse(moveData.data[1]);
 		
-		// A target id of -1 means the server found no target, so the turn passes. When the id
-		// matches no player, nothing starts and OnActionComplete is never posted.
+		// A target id of -1 means the server found no target, so the turn passes; so does an id
+		// that matches no player, such as one who just left.
 		if (targetPlayerId != -1)
 		{
 			for (int i = 0, count = allPlayers.Count; i < count; i++)
@@ -64,9 +64,10 @@ public class GatlingGun : Bonus
 					// data[2] is the final damage as sent by the server; no multiplier is applied
 					// on top.
 					JobManager.instance.StartCoroutine(Apply(p, gp, int.Parse(moveData.data[2])));
-					break;
+					return;
 				}
 			}
+			JobManager.instance.StartCoroutine(Pass(p));
 		}
 		else
 		{

@@ -86,7 +86,7 @@ public class Smackdown : Bonus {
 	
 	/// <summary>
 	/// data[1] holds the target's playerId, and -1 means pass. data[2] and data[3] give the landing
-	/// tile, and data[4] the damage. If no playerId matches, no coroutine is started.
+	/// tile, and data[4] the damage. If no playerId matches, the turn passes too.
 	/// </summary>
 	public static void ApplyFromServer(GamePlayer p, List<GamePlayer> allPlayers, Arena arena, ServerMoveData moveData) {
 		int playerIndex = int.Parse(moveData.data[1]);
@@ -104,9 +104,10 @@ public class Smackdown : Bonus {
 						int.Parse(moveData.data[3]),
 						int.Parse(moveData.data[4])
 					));
-					break;
+					return;
 				}
 			}
+			JobManager.instance.StartCoroutine(Smackdown.Pass(p));
 		}
 		else{
 			JobManager.instance.StartCoroutine(Smackdown.Pass(p));
