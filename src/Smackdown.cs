@@ -138,6 +138,12 @@ public class Smackdown : Bonus {
 		
 		targetPlayer.character.soundManager.PlayClip(BonusManager.GetInstance().smackdownSound);
 		
+		// The striker lands on the chosen tile while the smackdown plays.
+		player.x = xPos;
+		player.y = yPos;
+		Vector2 tilePos = Arena.GetInstance().GetTilePosition(xPos, yPos);
+		iTween.MoveTo(player.character.gameObject, new Vector3(tilePos.x, player.character.transform.position.y, tilePos.y), 0.8f);
+		
 		yield return JobManager.instance.StartCoroutine(player.character.DoSmackdown());
 		
 		striker.character.face.ResetLook();
