@@ -303,6 +303,7 @@ public class Shotgun : Bonus {
    				for (int i= 0; i < posList.Count; i++) {
    					average+=posList[i];
    				}
+   				average /= posList.Count;
    				average.y = 1f;
    				CameraManager.GetInstance().roamingCam.transform.LookAt(average);
             }
