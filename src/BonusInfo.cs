@@ -33,9 +33,11 @@ public class BonusInfo
     
     public void Disable()
 	{
-		// Calling Disable twice stores 0 as the original weight, and Enable then cannot restore
-		// it.
-		origWeight = weight;
+		// A second Disable keeps the weight saved by the first, so Enable can still restore it.
+		if (this.weight != 0)
+		{
+			origWeight = weight;
+		}
 		this.weight = 0;
 	}
 	

@@ -523,6 +523,7 @@ public class GamePlayer
 	public void PrecalculateAvailableTiles(Arena arena)
 	{
 		availableTiles = new List<Tile>();
+		isVanishAvailable = false;
 		
 		if (!HasBonus(BonusType.SLEEP))
 		{

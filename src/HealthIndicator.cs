@@ -62,13 +62,13 @@ public class HealthIndicator : MonoBehaviour
 		}
 		
 		/// <summary>
-		/// Red fades from 1 above 60 health (≈0.17 at 100), and green fades below 50 (0 at 0
+		/// Red fades from 1 above 50 health (≈0.17 at 100), and green fades below 50 (0 at 0
 		/// health). The width scales linearly, so 50 health gives half the start width.
 		/// </summary>
 		void OnUpdateHealth (int health)
 		{
 				float red = 1f;
-				if (health > 60) {
+				if (health > 50) {
 						red = 1f - (((float)health - 50) / 60);
 				}
 				
