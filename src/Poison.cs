@@ -79,9 +79,11 @@ public class Poison : TurnBonus
 				if (vp.playerId == targetPlayerId)
 				{
 					JobManager.instance.StartCoroutine(Apply(p, vp, int.Parse(moveData.data[2]), int.Parse(moveData.data[3])));
-					break;
+					return;
 				}
 			}
+			// An id that matches no player, such as one who just left, passes too.
+			JobManager.instance.StartCoroutine(Pass(p));
 		} else
 		{
 			JobManager.instance.StartCoroutine(Pass(p));

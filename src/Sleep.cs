@@ -47,16 +47,17 @@ public class Sleep : TurnBonus {
    public static void ApplyFromServer(GamePlayer p, List<GamePlayer> allPlayers, ServerMoveData moveData){
       
       int id = int.Parse(moveData.data[1]);
-      // An id of -1 means no target was chosen, and the move becomes a pass. An id not found in
-      // the list starts nothing and never posts completion.
+      // An id of -1 means no target was chosen, and the move becomes a pass; so does an id not
+      // found in the list, such as one who just left.
       if (id != -1){
          for(int i = 0, max = allPlayers.Count; i < max; i++) {
             GamePlayer opp = allPlayers[i];
             if (opp.playerId == id){
             JobManager.instance.StartCoroutine(Apply(p, opp, int.Parse(moveData.data[2])));
-               break;
+               return;
             }
          }
+         JobManager.instance.StartCoroutine(Pass(p));
       } else {
          JobManager.instance.StartCoroutine(Pass(p));
       }
