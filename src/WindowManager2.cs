@@ -157,8 +157,8 @@ public class WindowManager2 : MonoBehaviour {
 					currentWindows.Remove(currentAction.window);
 					SetState(WindowManagerState.CLOSING);
 					yield return StartCoroutine (currentAction.window.Close());
-					currentWindow = null;
-					SetState(WindowManagerState.EMPTY);
+					currentWindow = currentWindows.Count > 0 ? currentWindows[currentWindows.Count - 1] : null;
+					SetState(currentWindow == null ? WindowManagerState.EMPTY : WindowManagerState.IDLE);
 					if (onEmptyQueue.Count > 0) {
 						actionQueue.Enqueue(onEmptyQueue.Dequeue());
 					}

@@ -55,6 +55,7 @@ public class WindowJobTests : GameTest
 		Engine.RunSeconds (1);
 		Assert.Equal (coins, Profile.coins.GetAmount ());
 		Assert.False (Profile.monkeys [1].isUnlocked);
+		Assert.Same (choose, AlertWindows.currentWindow);
 
 		Tap (choose.gemButton);
 		Engine.RunSeconds (1);
