@@ -209,7 +209,7 @@ public class WindowManager2 : MonoBehaviour {
 			window = window,
 		};
 		actionQueue.Enqueue(action);
-		if (isAutoStart) {
+		if (isAutoStart && (state == WindowManagerState.EMPTY || state == WindowManagerState.IDLE)) {
 			StartProcessActions();
 		}
 	}

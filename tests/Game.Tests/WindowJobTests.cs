@@ -56,7 +56,18 @@ public class WindowJobTests : GameTest
 		Assert.Equal (coins, Profile.coins.GetAmount ());
 		Assert.False (Profile.monkeys [1].isUnlocked);
 		Assert.Same (choose, AlertWindows.currentWindow);
+		// Cancelled while the alert is still loading: the dialog closes once the alert is open.
+		Tap (choose.coinButton);
+		Engine.Step ();
+		Tap (choose.cancelButton);
+		Assert.True (Engine.RunUntil (() => choose == null, 300));
+		AlertMenu alert = Assert.IsType<AlertNotEnoughCoinsMenu> (AlertWindows.currentWindow);
+		Assert.Equal (WindowState.OPEN, alert.state);
+		Tap (alert.okButton);
+		Engine.RunSeconds (1);
 
+		Tap (menu.unlockButton);
+		choose = Open<ChoosePurchaseMenu> (AlertWindows);
 		Tap (choose.gemButton);
 		Engine.RunSeconds (1);
 		Assert.Equal (gems - gemCost, Profile.gems.GetAmount ());
