@@ -1,5 +1,5 @@
 /// <summary>
-/// Shows the alert as a native Android dialog with two buttons.
+/// Shows the alert as a native Android dialog with one or two buttons.
 /// </summary>
 public class AlertHandlerDefaultAndroid : IAlertHandler {
 
@@ -10,8 +10,8 @@ public class AlertHandlerDefaultAndroid : IAlertHandler {
         this.alert = definition;
         // It subscribes for a single click and unsubscribes in the callback.
         EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClicked;
-        // Needs at least two buttons. An alert with only one button throws here.
-        EtceteraAndroid.showAlert(ReflectiveStrings.GetValue(definition.title),ReflectiveStrings.GetValue(definition.body),definition.buttons[0].text,definition.buttons[1].text);
+        // An alert with only one button gets no second button.
+        EtceteraAndroid.showAlert(ReflectiveStrings.GetValue(definition.title),ReflectiveStrings.GetValue(definition.body),definition.buttons[0].text,definition.buttons.Count > 1 ? definition.buttons[1].text : string.Empty);
     }
 
     private void alertButtonClicked(string text) 

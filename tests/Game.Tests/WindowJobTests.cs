@@ -130,6 +130,24 @@ public class WindowJobTests : GameTest
 	}
 
 	[Fact]
+	public void OneButtonAlertShownAsANativeDialogRunsItsButtonsAction ()
+	{
+		MainMenu menu = StartInCave ();
+		string file = Path.Combine (AppContext.BaseDirectory, "Resources", "Server", "GameSettings.json");
+		WWW.RegisterServer (SettingsServer.Host, request => new WWW.Response { text = File.ReadAllText (file).Replace ("\"Internal\"", "\"BlueBox\"") });
+		GameSettings.instance.RefreshGameSettings ();
+		Engine.RunSeconds (Settings.timeBetweenAlerts + 1);
+		int coins = Profile.coins.GetAmount ();
+
+		Reopen (menu);
+		Assert.False (Alerts.CanTriggerAlerts ());
+		EtceteraAndroidManager.alertButtonClickedEvent ("OK");
+		Engine.RunSeconds (1);
+		Assert.Equal (coins + 100, Profile.coins.GetAmount ());
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
 	public void NewPackIsLoadedOnRequestAndTheChosenOwnedOutfitIsWornAndSaved ()
 	{
 		MainMenu menu = StartInCave ();
