@@ -590,8 +590,8 @@ public class CustomiseMenu : Window2 {
 				animationsTabButton.OnDeselected();
 				tabStateClothing.active = true;
 				tabStateAnimations.active = false;
-				itemContainer1.SetActiveRecursively(true);
-				itemContainer2.SetActiveRecursively(false);
+				if (itemContainer1 != null) itemContainer1.SetActiveRecursively(true);
+				if (itemContainer2 != null) itemContainer2.SetActiveRecursively(false);
 				for(int a = 0; a < numItems; a++) {
 					itemDispList[a].Refresh();
 				}
@@ -606,8 +606,8 @@ public class CustomiseMenu : Window2 {
 				animationsTabButton.OnSelected();
 				tabStateClothing.active = false;
 				tabStateAnimations.active = true;
-				itemContainer1.SetActiveRecursively(false);
-				itemContainer2.SetActiveRecursively(true);
+				if (itemContainer1 != null) itemContainer1.SetActiveRecursively(false);
+				if (itemContainer2 != null) itemContainer2.SetActiveRecursively(true);
 				for(int a = 0; a < numItems; a++) {
 					itemDispList[a].Refresh();
 				}
@@ -618,9 +618,11 @@ public class CustomiseMenu : Window2 {
 			}
 			this.UpdateAddonLabel();
 			
-			// Each tab switch resets the list to its top.
-			curItemContainer.transform.localPosition = itemContainerInitPos;
-			minScrollY = curItemContainer.transform.localPosition.y;
+			// Each tab switch resets the list to its top; a tab with no items has no list.
+			if (curItemContainer != null) {
+				curItemContainer.transform.localPosition = itemContainerInitPos;
+				minScrollY = curItemContainer.transform.localPosition.y;
+			}
 		}
 	}
 

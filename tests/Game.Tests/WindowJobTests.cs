@@ -183,6 +183,21 @@ public class WindowJobTests : GameTest
 	}
 
 	[Fact]
+	public void CustomiseOpensAndSwitchesTabsForAMonkeyWithOutfitsButNoVictoryAnimations ()
+	{
+		MainMenu menu = StartInCave ();
+		Jungle.GetInstance ().wardrobe.animationItems.Clear ();
+		Tap (menu.customiseButton);
+		CustomiseMenu customise = Open<CustomiseMenu> (Windows);
+		Tap (customise.animationsTabButton.inputElement);
+		Assert.Null (Row ("PIRATE"));
+		Assert.True (customise.downloadNowButton.gameObject.active);
+		Tap (customise.clothingTabButton.inputElement);
+		Assert.NotNull (Row ("PIRATE"));
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
 	public void LockedItemIsBoughtOnceAtTheSettingsPriceAndShortOfCoinsNothingIsSpent ()
 	{
 		MainMenu menu = StartInCave ();
