@@ -54,6 +54,7 @@ public class GameOverMenu : Window2
 	{
 		this.playAgainButton.inputAction += new InputElement.OnInputAction(this.OnInputAction);
 		this.mainMenuButton.inputAction += new InputElement.OnInputAction(this.OnInputAction);
+		this.facebookShareButton.inputAction += new InputElement.OnInputAction(this.OnInputAction);
 		AchievementManager achievementManager = AchievementManager.GetInstance();
 		// Achievements recorded earlier are processed before this match's achievements are
 		// recorded.
@@ -122,6 +123,7 @@ public class GameOverMenu : Window2
 	{
 		this.playAgainButton.inputAction -= new InputElement.OnInputAction(this.OnInputAction);
 		this.mainMenuButton.inputAction -= new InputElement.OnInputAction(this.OnInputAction);
+		this.facebookShareButton.inputAction -= new InputElement.OnInputAction(this.OnInputAction);
 	}
 
 	private void OnInputAction(InputElement target, InputElement.InputAction action, IInput input)
