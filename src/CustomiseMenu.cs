@@ -187,7 +187,7 @@ public class CustomiseMenu : Window2 {
 	}
 
 	private void Update () {
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyUp(KeyCode.Escape)) {
 			this.GoBack();
 		}
 	}

@@ -32,6 +32,7 @@ public class PurchaseItemMenu : Window2 {
 
     private CustomisableItem targetItem;
     private bool isPurchased;
+    private bool isInputOn;
     /// <summary>
     /// Never cleared, so each open appends the item's costs on top of earlier ones.
     /// </summary>
@@ -83,6 +84,7 @@ public class PurchaseItemMenu : Window2 {
         buyButton1.inputElement.inputAction += OnInputAction;
         buyButton2.inputElement.inputAction += OnInputAction;
         getGemsButton.inputAction += OnInputAction;
+        isInputOn = true;
 	}
 	
 	
@@ -92,10 +94,11 @@ public class PurchaseItemMenu : Window2 {
         buyButton1.inputElement.inputAction -= OnInputAction;
         buyButton2.inputElement.inputAction -= OnInputAction;
         getGemsButton.inputAction -= OnInputAction;
+        isInputOn = false;
 	}
 	
 	void Update() {
-		if ( Input.GetKey(KeyCode.Escape ) ) {
+		if ( isInputOn && Input.GetKeyUp(KeyCode.Escape ) ) {
 			GoBack();
 		}
 	}
