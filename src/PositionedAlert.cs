@@ -27,8 +27,10 @@ public class PositionedAlert : MonoBehaviour {
     protected virtual void OnEnable() 
     {
         // Loading here also runs Init, which bumps impression counts on every enable and on every
-        // settings update.
-        this.OnSettingsUpdated();
+        // settings update. A definition from the inspector (no JSON) is kept.
+        if( this.useJSON ) {
+            this.OnSettingsUpdated();
+        }
         Alerts.OnAlertInteraction += HandleAlertsOnAlertInteraction;
         if( this.useJSON ) {
             GameSettings.gameSettingsUpdated += OnSettingsUpdated;
