@@ -179,9 +179,10 @@ public class CustomiseMenu : Window2 {
 		downloadNowButton.gameObject.SetActiveRecursively(false);
 
 		//reset resources
+		if (itemContainer1 != null) Destroy(itemContainer1);
+		if (itemContainer2 != null) Destroy(itemContainer2);
+		itemDispList.Clear();
 		DrawItems(CustomisationMode.CLOTHING);
-		// Rebuilding appends new displays to itemDispList without removing the old ones or their
-		// containers.
 		DrawItems(CustomisationMode.ANIMATIONS);
 		UpdateMode(CustomisationMode.CLOTHING);
 	}
