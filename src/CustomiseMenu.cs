@@ -188,7 +188,7 @@ public class CustomiseMenu : Window2 {
 	}
 
 	private void Update () {
-		if (Input.GetKeyUp(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			this.GoBack();
 		}
 	}

@@ -98,7 +98,7 @@ public class PurchaseItemMenu : Window2 {
 	}
 	
 	void Update() {
-		if ( isInputOn && Input.GetKeyUp(KeyCode.Escape ) ) {
+		if ( isInputOn && Input.GetKeyDown(KeyCode.Escape ) ) {
 			GoBack();
 		}
 	}

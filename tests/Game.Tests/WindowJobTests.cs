@@ -222,7 +222,13 @@ public class WindowJobTests : GameTest
 		Tap (Row ("PIRATE").inputButton);
 		purchase = Open<PurchaseItemMenu> (Windows);
 		Tap (purchase.buyButton.inputElement);
-		Tap (Open<ConfirmPurchaseMenu> (AlertWindows).yesButton);
+		ConfirmPurchaseMenu confirm = Open<ConfirmPurchaseMenu> (AlertWindows);
+		// The back key does not leave the item behind its confirmation.
+		Input.Hold (KeyCode.Escape, true);
+		Engine.RunSeconds (1);
+		Input.Hold (KeyCode.Escape, false);
+		Assert.Same (purchase, Windows.currentWindow);
+		Tap (confirm.yesButton);
 		Engine.RunSeconds (1);
 		Assert.Equal (coins - 200, Profile.coins.GetAmount ());
 		Assert.Equal (gems, Profile.gems.GetAmount ());
