@@ -306,7 +306,7 @@ public class FacebookWrapper : StaticScript
 
 	public override string ToString ()
 	{
-		return string.Format("[FacebookManager: facebookID={0}, facebookEmail={1}, facebookToken={2}]", facebookID, facebookEmail, facebookToken);
+		return string.Format("[FacebookManager: facebookID={0}, facebookEmail={1}]", facebookID, facebookEmail);
 	}
 
 	static void HandleFacebookCustomRequest(string something, object obj)
