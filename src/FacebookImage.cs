@@ -74,6 +74,8 @@ public class FacebookImage : MonoBehaviour
 				break;
 			}
 		}
+		if (!isValid)
+			yield break;
 
 		// The 50x50 size is only a starting size, because LoadImage resizes the texture to the
 		// downloaded image.
