@@ -119,8 +119,9 @@ public class GameSettingsDefinition
 		_data.Get<BMonkeySettings>("allMonkeySettings", ref allMonkeySettings);
 		xpLevels = _data.Get ("xpLevels", typeof(XPLevel)) as XPLevel[];
 		rankLevels = _data.Get ("rankLevels", typeof(Rank)) as Rank[];
-		// Marks the last rank as final; needs at least one rank in the JSON.
-		rankLevels[rankLevels.Length - 1].isFinalRank = true;
+		// Marks the last rank as final, when the JSON holds any.
+		if (rankLevels != null && rankLevels.Length > 0)
+			rankLevels[rankLevels.Length - 1].isFinalRank = true;
 		singleRewards = _data.Get ("singleRewards", typeof(SingleReward)) as SingleReward[];
 		// The JSON key is "itemCosts", not the field name.
 		overrideCosts = _data.Get ("itemCosts", typeof(OverrideItemCost)) as OverrideItemCost[];

@@ -51,6 +51,15 @@ public class StartTests : GameTest
 		Assert.Equal (2, raised);
 		Assert.Equal (stored, PlayerPrefs.GetString ("GameSettings_RawSettingsJSON"));
 		Assert.Equal ("127.0.0.1", GameSettings.instance.definition.mpIP);
+
+		// Settings with no ranks are stored and announced, and the next refresh still runs.
+		WWW.RegisterServer (SettingsServer.Host, request => new WWW.Response { text = "{\"mpIP\": \"127.0.0.2\", \"rankLevels\": []}" });
+		GameSettings.instance.RefreshGameSettings ();
+		Engine.Run (3);
+		GameSettings.instance.RefreshGameSettings ();
+		Engine.Run (3);
+		Assert.Equal (4, raised);
+		Assert.Equal ("127.0.0.2", GameSettings.instance.definition.mpIP);
 	}
 
 	[Fact]
