@@ -320,7 +320,7 @@ public class Jungle : MonoBehaviour
 						if (nextItem.characterId == BMGameSettings.GetInstance().currentSelectedMonkey) {
 							Cave.GetInstance ().monkeyList[nextItem.characterId].RefreshCharacter ();
 						} else {
-							(BMGameSettings.GetInstance().GetCurrentMonkey ()).isNeedingRefresh = true;
+							PlayerProfile.GetInstance().monkeys[nextItem.characterId].isNeedingRefresh = true;
 						}
 					}
 				}

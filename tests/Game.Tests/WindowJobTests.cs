@@ -152,12 +152,14 @@ public class WindowJobTests : GameTest
 	{
 		MainMenu menu = StartInCave ();
 		// The player owns the monkey's Ninja outfit; the settings now name version 2 of the
-		// monkey's pack, in which the Ninja is called Samurai.
+		// monkey's pack, in which the Ninja is called Samurai, and of the chimp's, whose sandals
+		// the chimp wears.
 		Profile.AddAvailableCustomisableItems (new List<CustomisableItem> { Jungle.GetInstance ().wardrobe.GetCustomiseableItemById (11) });
+		Profile.monkeys [1].outfit.LoadData ("107");
 		string files = Path.Combine (AppContext.BaseDirectory, "Resources", "Server");
-		WWW.RegisterServer (SettingsServer.Host, request => new WWW.Response { text = request.url.Contains ("/Monkey.")
-			? File.ReadAllText (Path.Combine (files, "Packs", "Monkey.json")).Replace ("\"Ninja\"", "\"Samurai\"")
-			: File.ReadAllText (Path.Combine (files, "GameSettings.json")).Replace ("\"c\": 0, \"v\": 1", "\"c\": 0, \"v\": 2") });
+		WWW.RegisterServer (SettingsServer.Host, request => new WWW.Response { text = request.url.Contains ("/packs/")
+			? File.ReadAllText (Path.Combine (files, "Packs", Path.GetFileNameWithoutExtension (request.url.Split ('?') [0]) + ".json")).Replace ("\"Ninja\"", "\"Samurai\"")
+			: File.ReadAllText (Path.Combine (files, "GameSettings.json")).Replace ("\"c\": 0, \"v\": 1", "\"c\": 0, \"v\": 2").Replace ("\"c\": 1, \"v\": 1", "\"c\": 1, \"v\": 2") });
 		GameSettings.instance.RefreshGameSettings (); // as MainMenu does when they are stale
 		AlertMenu ask = Open<AlertMenu> (AlertWindows);
 		Assert.Equal ("Download new monkey outfits?", ask.bodyText.text);
@@ -165,6 +167,8 @@ public class WindowJobTests : GameTest
 		AlertMenu done = Open<AlertMenu> (AlertWindows);
 		Assert.Equal ("Outfits updated!", done.bodyText.text);
 		Tap (done.okButton);
+		Assert.Equal ("Sandals", Profile.monkeys [1].outfit.feetItems [0].name);
+		Assert.True (Profile.monkeys [1].isNeedingRefresh);
 
 		Tap (menu.customiseButton);
 		CustomiseMenu customise = Open<CustomiseMenu> (Windows);
