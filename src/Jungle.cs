@@ -263,9 +263,9 @@ public class Jungle : MonoBehaviour
 				// data is saved and the outfit cleared first.
 				if (wardrobe.bundles[nextItem.characterId] != null) {
 					isResetting = true;
-					wardrobe.bundles[nextItem.characterId].Unload(true);
 					tempData = Cave.GetInstance().monkeyList[nextItem.characterId].mainOutfit.GetData();
 					Cave.GetInstance().monkeyList[nextItem.characterId].mainOutfit.Clear(false);
+					wardrobe.bundles[nextItem.characterId].Unload(true);
 				}
 				// The monkey's old items go before the new pack adds its own.
 				wardrobe.RemoveItemsByMonkey(nextItem.characterId);
