@@ -328,7 +328,7 @@ public class Jungle : MonoBehaviour
 				count++;
 			}
 			
-			isNewCharacterDataAvailable = false;
+			isNewCharacterDataAvailable = CheckCharacterAssetBundles();
 		} else {
 			yield break;
 		}
