@@ -51,7 +51,7 @@ public class AlertDefinition : IJSONEntity {
 
     public bool IsValid()
     {
-        // At least one button is required here, but the Android handler reads buttons[1].
+        // At least one button is required; the Android handler shows a second one when there is one.
         return this.criteria != null && !(this.buttons.Count < 1);
     }
 
