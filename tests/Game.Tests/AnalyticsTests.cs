@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -19,9 +18,7 @@ public class AnalyticsTests : GameTest
 		Engine.Run (2);
 		Assert.Empty (sent);
 
-		string settings = File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "Resources", "Server", "GameSettings.json"));
-		WWW.RegisterServer (Servers.SettingsServer.Host, request => new WWW.Response { text = settings.Replace ("\"rawplotEnabled\": false", "\"rawplotEnabled\": true") });
-		GameSettings.instance.RefreshGameSettings ();
+		RefreshSettings ("\"rawplotEnabled\": false", "\"rawplotEnabled\": true");
 		Engine.Run (2);
 		PlayerProfile profile = PlayerProfile.GetInstance ();
 		for (int i = 0; i < 2; i++) Rawplot.FindAndTrack ("GameOver");

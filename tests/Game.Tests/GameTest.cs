@@ -78,6 +78,15 @@ public abstract class GameTest
 		Application.LoadLevel ("Game");
 	}
 
+	/// <summary>The settings server answers with its settings file, one text in it replaced, and the
+	/// game refreshes its settings from it.</summary>
+	protected static void RefreshSettings (string text, string replacement)
+	{
+		string settings = System.IO.File.ReadAllText (System.IO.Path.Combine (AppContext.BaseDirectory, "Resources", "Server", "GameSettings.json"));
+		WWW.RegisterServer (Servers.SettingsServer.Host, request => new WWW.Response { text = settings.Replace (text, replacement) });
+		GameSettings.instance.RefreshGameSettings ();
+	}
+
 	/// <summary>The board's tiles lit for the local player to jump to.</summary>
 	protected static List<Tile> LitTiles (Arena arena)
 	{

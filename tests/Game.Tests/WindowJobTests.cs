@@ -133,9 +133,7 @@ public class WindowJobTests : GameTest
 	public void OneButtonAlertShownAsANativeDialogRunsItsButtonsAction ()
 	{
 		MainMenu menu = StartInCave ();
-		string file = Path.Combine (AppContext.BaseDirectory, "Resources", "Server", "GameSettings.json");
-		WWW.RegisterServer (SettingsServer.Host, request => new WWW.Response { text = File.ReadAllText (file).Replace ("\"Internal\"", "\"BlueBox\"") });
-		GameSettings.instance.RefreshGameSettings ();
+		RefreshSettings ("\"Internal\"", "\"BlueBox\"");
 		Engine.RunSeconds (Settings.timeBetweenAlerts + 1);
 		int coins = Profile.coins.GetAmount ();
 
