@@ -89,8 +89,8 @@ namespace ZenroRa
 		public int editionID = -1;
 		public string projectKey = string.Empty;
 		
-		public readonly Version clientApiVersion = (Version) "1.0.0";
-		public Version serverApiVersion = (Version) "1.0.0";
+		public readonly Version clientApiVersion = "1.0.0";
+		public Version serverApiVersion = "1.0.0";
 
 		private const string apiLocation = "https://api.scoreboard.example";
 		
@@ -268,7 +268,7 @@ namespace ZenroRa
 		private void PreprocessResult(JSONWrapper result)
 		{
 			// Falls back to the client version when apiVersion is absent.
-			serverApiVersion = (Version)result.GetString("apiVersion", (string) clientApiVersion);
+			serverApiVersion = result.GetString("apiVersion", clientApiVersion);
 			
 			JSONWrapper session = null;
 			
