@@ -119,11 +119,10 @@ namespace ZenroRa
 		
 		public U header{get{return _header;}}
 		
-		public void Load(JSONWrapper events)
+		public void Load(JSONWrapper json)
 		{
-			// The parameter hides the field, so this.events is the player's list.
-			events.Get<U>("header", ref _header);
-			events.Get<GhostEvent<T>>("events", ref this.events);
+			json.Get<U>("header", ref _header);
+			json.Get<GhostEvent<T>>("events", ref this.events);
 		}
 		
 		/// <summary>
