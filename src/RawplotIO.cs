@@ -18,8 +18,7 @@ public class RawplotIO : StaticScript {
 	public void OnFocus() {
 		GeekLog.Log<RawplotIO>("RawplotIO - TrackView");
 		var item = new RawplotItem();
-		// The casts suggest these settings values are DefaultInt, which read from the settings
-		// definition.
+		// Both settings are DefaultInt; each cast looks its value up in the settings definition.
 		item.campaignID = (int)GameSettings.instance.definition.rawplotCampaignID;
 		item.interactionID = (int)GameSettings.instance.definition.rawplotViewInteractionID;
 		
