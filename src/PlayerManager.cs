@@ -86,7 +86,7 @@ public class PlayerManager {
     /// </summary>
     public void CreateServerPlayers(Arena arena, string[] playerData) {
         this.arena = arena;
-        for (int i = 0, PLayerByIdLen = playerData.Length; i < PLayerByIdLen; ++i) {
+        for (int i = 0, playerDataLen = playerData.Length; i < playerDataLen; ++i) {
             string thisPlayerDatum = playerData[i];
             GamePlayer player = new GamePlayer(i);
             player.die += OnPlayerDie;
