@@ -48,11 +48,11 @@ public class Poison : TurnBonus
 				allPlayers.RemoveAt(i-1);
 			}
 		}
-		int pCount2 = allPlayers.Count;
+		int targetCount = allPlayers.Count;
 		
-		if (pCount2 > 0)
+		if (targetCount > 0)
 		{
-			int rnd = Random.Range(0, pCount2);
+			int rnd = Random.Range(0, targetCount);
 			JobManager.instance.StartCoroutine(Apply(p, allPlayers[rnd], TURNS, DAMAGE * p.GetDamageMultiplier()));
 		} else
 		{
