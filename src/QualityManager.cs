@@ -25,7 +25,6 @@ public class QualityManager : StaticScript {
 		if (!instance) {
 			instance = new GameObject().AddComponent<QualityManager>();
 		}
-		var rating = CustomQualityLevel.HIGH;
-		return rating;
+		return CustomQualityLevel.HIGH;
 	}
 }
