@@ -21,13 +21,13 @@ public static class ReflectiveStrings {
 	}
 
 	/** @brief Take an input string and replace the templates with values	*/
-	public static string GetValue(string name) {
+	public static string GetValue(string text) {
 		// Each key is replaced in turn, in dictionary order, and every delegate is called even
 		// when its key does not occur. A value that itself contains a later key would be replaced
 		// again.
 		foreach (var key in strings.Keys) {
-			name = name.Replace(key, strings[key]());
+			text = text.Replace(key, strings[key]());
 		}
-		return name;
+		return text;
 	}
 }
