@@ -30,7 +30,7 @@ public class CameraManager : MonoBehaviour {
         if (instance == null)
         {
 			GameObject container = new GameObject("CameraManager");
-            instance = container.AddComponent<CameraManager>() as CameraManager;
+            instance = container.AddComponent<CameraManager>();
         }
        
         return instance;
