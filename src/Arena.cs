@@ -83,7 +83,7 @@ public class Arena : MonoBehaviour {
 			tiles[i, 0].Init(this, new Move(i, 0));
 		}
 
-		int offset = 1;
+		int selectMode = 1;
 		for (int i = 0; i < boardWidth; i++) {
 			for (int j = 1; j < boardHeight; j++) {
 				// Centred on column 6 and row 3. x runs from 9 to -9 and z from -3 to 3.
@@ -99,7 +99,7 @@ public class Arena : MonoBehaviour {
 				obj.transform.parent = gameObject.transform;
 				tiles[i, j] = obj.GetComponent<Tile>();
 				// Every playfield tile gets selectMode 1.
-				tiles[i, j].selectMode = offset;
+				tiles[i, j].selectMode = selectMode;
 				tiles[i, j].Init(this, new Move(i, j));
 			}
 		}
@@ -182,27 +182,27 @@ public class Arena : MonoBehaviour {
 	public void SetInitTrainingTiles() {
 		SetInitTrainingRandomTiles();
 		
-		// Forces a fixed bonus id at column 3 of the second training row.
-		initTileIds[3,1] = 12;
+		// Forces a lightning bonus at column 3 of the second training row.
+		initTileIds[3,1] = (int)BonusType.LIGHTNING;
 	}
 	
 	/// <summary>
-	/// The rolls give 25% id 6, 20% id 7, 15% id 1, 10% id 12, and 30% id 0.
+	/// The rolls give 25% HEALTH, 20% MINE, 15% SHOCKWAVE, 10% LIGHTNING, and 30% EMPTY.
 	/// </summary>
 	public void SetInitTrainingRandomTiles() {
 		for (int i=0; i<boardWidth; i++) {
 			for (int j=0; j<3; j++) {
 				int rand = Random.Range(0,100);
-				int tileId = 0;
+				int tileId = (int)BonusType.EMPTY;
 				
 				if (rand < 25) {
-					tileId = 6;
+					tileId = (int)BonusType.HEALTH;
 				} else if (rand < 45) {
-					tileId = 7;
+					tileId = (int)BonusType.MINE;
 				} else if (rand < 60) {
-					tileId = 1;
+					tileId = (int)BonusType.SHOCKWAVE;
 				} else if (rand < 70) {
-					tileId = 12;
+					tileId = (int)BonusType.LIGHTNING;
 				} 
 				initTileIds[i,j] = tileId;
 			}
@@ -211,8 +211,8 @@ public class Arena : MonoBehaviour {
 
 	public void SetInitLocalTiles() {
 		BonusManager bonusMan = BonusManager.GetInstance();
-		// Bonus 15 is excluded from the opening rows, then re-enabled below.
-		bonusMan.GetBonusById(15).Disable();
+		// SPECIAL is excluded from the opening rows, then re-enabled below.
+		bonusMan.GetBonusById((int)BonusType.SPECIAL).Disable();
 		bonusMan.UpdateFrequencies();
 		
 		for (int x = 0; x < boardWidth; x++) {
@@ -221,7 +221,7 @@ public class Arena : MonoBehaviour {
 			}
 		}
 		
-		bonusMan.GetBonusById(15).Enable();
+		bonusMan.GetBonusById((int)BonusType.SPECIAL).Enable();
 		bonusMan.UpdateFrequencies();
 	}
 	
