@@ -88,8 +88,8 @@ public class AchievementManager : MonoBehaviour {
 	/// dataList must not be longer than the achievement list, or the indexer throws.
 	/// </summary>
 	private void Load(int[] dataList) {
-		int point = dataList.Length;
-		for (int i = 0; i < point; i++) {
+		int count = dataList.Length;
+		for (int i = 0; i < count; i++) {
 			achievements[i].UpdatePercent(dataList[i], false);
 		}
 	}
@@ -223,12 +223,12 @@ public class AchievementManager : MonoBehaviour {
 			// Decode
 			System.Text.Encoding encoding = System.Text.Encoding.UTF8;
 			var bytes = System.Convert.FromBase64String(achievementData);
-			var achievementArray = encoding.GetString(bytes);
+			var wrappedText = encoding.GetString(bytes);
 			// Drops the wrapping "b" and "a" before the inner decode.
-			var anotherBytes = System.Convert.FromBase64String(achievementArray.Substring(1, achievementArray.Length - 2));
-			var anotherAchievementArray = encoding.GetString(anotherBytes);
+			var anotherBytes = System.Convert.FromBase64String(wrappedText.Substring(1, wrappedText.Length - 2));
+			var listText = encoding.GetString(anotherBytes);
 			// Drops the trailing "*".
-			string list = anotherAchievementArray.Substring(0, anotherAchievementArray.Length - 1);
+			string list = listText.Substring(0, listText.Length - 1);
 			
 			// Update Achievements
 			string[] achievementsDataArray = list.Split('$');
