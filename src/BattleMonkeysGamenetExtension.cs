@@ -60,7 +60,7 @@ public class BattleMonkeysGamenetExtension : DallenexExtension {
 	{
 	}
 	
-	public override string PvPReward( PvP ghost )
+	public override string PvPReward( PvP pvp )
 	{
 		return string.Empty;
 	}
