@@ -82,7 +82,7 @@ public class BMSmartFoxManager : SmartFoxManager {
 		base.OnConnectionLost (evt);
 		if(onConnectionLost != null)
 		{
-			// Assumes the event carries a string "reason"; a missing key throws here, before any
+			// Reads the event's string "reason"; a missing key throws here, before any
 			// handler runs.
 			onConnectionLost((string)evt.Params["reason"]);
 		}
