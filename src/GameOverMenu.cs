@@ -104,10 +104,10 @@ public class GameOverMenu : Window2
 		if (this.param.pos == 1)
 		{
 			TapjoyManager.GetInstance().RewardAction("TAPJOY_GAME_OVER_WIN_ACTION_ID");
-			AlertGroupDefinition alert2 = default(AlertGroupDefinition);
-			if (GameSettings.instance.definition.GetAlert(ref alert2, "GameOverWin"))
+			AlertGroupDefinition winAlert = default(AlertGroupDefinition);
+			if (GameSettings.instance.definition.GetAlert(ref winAlert, "GameOverWin"))
 			{
-				Alerts.TryTriggerAlert(alert2);
+				Alerts.TryTriggerAlert(winAlert);
 			}
 		}
 	}
@@ -212,9 +212,7 @@ public class GameOverMenu : Window2
 			else
 			{
 				this.energyPanel.SetActiveRecursively(true);
-				tk2dTextMesh stat = this.energyAmount;
-				int num = PlayerProfile.GetInstance().energy.GetAmount();
-				stat.text = num.ToString();
+				this.energyAmount.text = PlayerProfile.GetInstance().energy.GetAmount().ToString();
 				this.energyAmount.Commit();
 			}
 		}
