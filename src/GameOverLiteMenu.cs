@@ -46,10 +46,10 @@ public class GameOverLiteMenu : Window2
 		// The extra win alert fires only for first place, after the general game-over alert.
 		if (this.param.pos == 1)
 		{
-			AlertGroupDefinition alert2 = default(AlertGroupDefinition);
-			if (GameSettings.instance.definition.GetAlert(ref alert2, "GameOverLiteWin"))
+			AlertGroupDefinition winAlert = default(AlertGroupDefinition);
+			if (GameSettings.instance.definition.GetAlert(ref winAlert, "GameOverLiteWin"))
 			{
-				Alerts.TryTriggerAlert(alert2);
+				Alerts.TryTriggerAlert(winAlert);
 			}
 		}
 	}
