@@ -122,9 +122,9 @@ public class FacebookWrapper : StaticScript
 		FacebookManager.accessTokenExtendedEvent += HandleFacebookManageraccessTokenExtendedEvent;
 	}
 
-	void HandleFacebookManageraccessTokenExtendedEvent (DateTime obj)
+	void HandleFacebookManageraccessTokenExtendedEvent (DateTime expiryDate)
 	{
-		GeekLog.Log(typeof(FacebookWrapper), "HandleFacebookManageraccessTokenExtendedEvent( " + obj + " )");
+		GeekLog.Log(typeof(FacebookWrapper), "HandleFacebookManageraccessTokenExtendedEvent( " + expiryDate + " )");
 	}
 
 	void OnDisable()
@@ -144,9 +144,9 @@ public class FacebookWrapper : StaticScript
 		FacebookManager.accessTokenExtendedEvent -= HandleFacebookManageraccessTokenExtendedEvent;
 	}
 
-	void HandleFacebookManagerDialogFailedEvent (string obj)
+	void HandleFacebookManagerDialogFailedEvent (string error)
 	{
-		GeekLog.Log(typeof(FacebookWrapper), "HandleFacebookManagerDialogFailedEvent( " + obj + " )");
+		GeekLog.Log(typeof(FacebookWrapper), "HandleFacebookManagerDialogFailedEvent( " + error + " )");
 	}
 
 	void HandleDialogDidNotCompleteEvent ()
@@ -154,9 +154,9 @@ public class FacebookWrapper : StaticScript
 		GeekLog.Log(typeof(FacebookWrapper), "HandleDialogDidNotCompleteEvent()");
 	}
 
-	void HandleFacebookManagerDialogCompletedWithUrlEvent (string obj)
+	void HandleFacebookManagerDialogCompletedWithUrlEvent (string url)
 	{
-		GeekLog.Log(typeof(FacebookWrapper), "HandleFacebookManagerDialogCompletedWithUrlEvent( " + obj + " )");
+		GeekLog.Log(typeof(FacebookWrapper), "HandleFacebookManagerDialogCompletedWithUrlEvent( " + url + " )");
 	}
 
 	void HandleDialogCompletedEvent ()
@@ -175,10 +175,10 @@ public class FacebookWrapper : StaticScript
 	/// The payload arrives either as a bare list of friend tables or as a table holding that list
 	/// under some key; both shapes are accepted.
 	/// </summary>
-	static void HandleFacebookFriendsList(string something, object Prime31SucksAss)
+	static void HandleFacebookFriendsList(string error, object result)
 	{
-		ArrayList friendsData = Prime31SucksAss as ArrayList;
-		Hashtable friendsHash = Prime31SucksAss as Hashtable;
+		ArrayList friendsData = result as ArrayList;
+		Hashtable friendsHash = result as Hashtable;
 		GeekLog.Log(typeof(FacebookWrapper), "HandleFacebookFriendsList() - Friends: " + friendsData);
 		// Cleared before parsing, so a payload of neither shape leaves an empty list and still
 		// raises the update event.
@@ -309,9 +309,9 @@ public class FacebookWrapper : StaticScript
 		return string.Format("[FacebookManager: facebookID={0}, facebookEmail={1}]", facebookID, facebookEmail);
 	}
 
-	static void HandleFacebookCustomRequest(string something, object obj)
+	static void HandleFacebookCustomRequest(string error, object result)
 	{
-		Hashtable dict = obj as Hashtable;
+		Hashtable dict = result as Hashtable;
 		if (dict != null)
 		{
 			if (dict.ContainsKey("id"))
