@@ -114,19 +114,19 @@ public class CustomisableItemDisplay : MonoBehaviour
 						coinPrice2.Commit ();
 						
 						
-						Vector3 pos1 = coinIcon2.transform.localPosition;
-						Vector3 pos2 = coinPrice2.transform.localPosition;
-						Vector3 pos3 = coinSep2.transform.localPosition;
+						Vector3 iconPos = coinIcon2.transform.localPosition;
+						Vector3 pricePos = coinPrice2.transform.localPosition;
+						Vector3 sepPos = coinSep2.transform.localPosition;
 						
 						// The coin group shifts left by 1.1 per gem-price character plus 2.1; a
 						// gem price of "250" moves it 5.4 units.
-						pos1.x -= 2.1f + ((gemString.Length * 1.1f));
-						pos2.x -= 2.1f + ((gemString.Length * 1.1f));
-						pos3.x -= 2.1f + ((gemString.Length * 1.1f));
+						iconPos.x -= 2.1f + ((gemString.Length * 1.1f));
+						pricePos.x -= 2.1f + ((gemString.Length * 1.1f));
+						sepPos.x -= 2.1f + ((gemString.Length * 1.1f));
 						
-						coinIcon2.transform.localPosition = pos1;
-						coinPrice2.transform.localPosition = pos2;
-						coinSep2.transform.localPosition = pos3;
+						coinIcon2.transform.localPosition = iconPos;
+						coinPrice2.transform.localPosition = pricePos;
+						coinSep2.transform.localPosition = sepPos;
 					} else {
 						coinIcon.active = true;
 						coinPrice.gameObject.active = true;
