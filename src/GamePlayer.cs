@@ -541,8 +541,7 @@ public class GamePlayer
 						Tile tile = arena.tiles[nx, ny - 1];							
 						if (tile.bonus != null)
 						{
-							BonusType type = tile.bonus.type;
-							switch (type)
+							switch (tile.bonus.type)
 							{
 								case BonusType.VANISH:
 									isVanishAvailable = true;
@@ -571,7 +570,7 @@ public class GamePlayer
 			if (tile.bonus != null)
 			{
 				// The lowest AI level weights tiles at random, 10 to 49, instead of judging them.
-				if ((int)ai == 0)
+				if (ai == AIIntelligence.EASY)
 				{
 					tile.tempWeight = UnityEngine.Random.Range(10, 50);
 				}
@@ -657,8 +656,7 @@ public class GamePlayer
 			// Sorted by weight, highest first.
 			availableTiles.Sort(new Comparison<Tile>(delegate(Tile t1, Tile t2) { return t2.tempWeight.CompareTo(t1.tempWeight); }));
 			
-			int index = 0;
-			Tile tile = availableTiles[index];
+			Tile tile = availableTiles[0];
 			currentMove.x = tile.GetPos().x - x;
 			// +1 undoes the tile storage's one-row shift back to board coordinates.
 			currentMove.y = tile.GetPos().y - y + 1;
