@@ -304,11 +304,11 @@ public class Cave : MonoBehaviour
 		// Disables scene input while the overlay is open so touches do not swipe the cave behind
 		// it.
 		this.camInput.enabled = !isOpen;
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("UICamera");
+		GameObject[] uiCameras = GameObject.FindGameObjectsWithTag("UICamera");
 		
-		for (int t = 0; t < temp.Length; t++)
+		for (int t = 0; t < uiCameras.Length; t++)
 		{
-			CameraInputHandler cih = temp[t].GetComponent<CameraInputHandler>();
+			CameraInputHandler cih = uiCameras[t].GetComponent<CameraInputHandler>();
 			
 			if (cih != null)
 			{
