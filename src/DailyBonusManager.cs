@@ -55,8 +55,7 @@ public class DailyBonusManager : MonoBehaviour
 						for(int i = 0; i < max; i++)
 						{
 							DailyBonusDef bonus = bonuses[i];
-							int weight = bonus.weight;
-							total += weight;
+							total += bonus.weight;
 
 							// Check the def is valid
 							if(rand < total && checkValidDef(bonus))
