@@ -1,5 +1,5 @@
 /// <summary>
-/// Member names match handler names in the style of the message delegates below.
+/// The messages posted through Messenger; each listener is registered under one of these.
 /// </summary>
 public enum GameMessageType{
 	OnAnimComplete,
