@@ -46,7 +46,7 @@ public class Spawner : MonoBehaviour {
 		}
 		
 		
-		GameObject obj		= (GameObject)cache.GetNextObjectInCache();
+		GameObject obj		= cache.GetNextObjectInCache();
 
 		obj.transform.position		= position;
 		obj.transform.rotation		= rotation;
