@@ -155,8 +155,8 @@ public class Tile : MonoBehaviour {
 	{
 		// The side texture is a 3x2 atlas indexed by the enum value. For example, value 4 gives x
 		// = 1/3 and y = 1 - 1/2 = 0.5.
-		float xOff = (int)curSideCol % 3 / (float)3;
-		float yOff = 1 - Mathf.Floor((int)curSideCol / 3f) / (float)2;
+		float xOff = (int)curSideCol % 3 / 3f;
+		float yOff = 1 - Mathf.Floor((int)curSideCol / 3f) / 2f;
 		Vector2[] uvs = sideMesh.uv;
 		for (int i = 0; i < uvs.Length; i++)
 		{
