@@ -21,6 +21,6 @@ public class TipLoader : MonoBehaviour {
 		string[] tipSplit = tip.Split('|');
 		titleLabel.text = "TIP #" + tipSplit[0];
 		titleLabel.Commit();
-		bodyLabel.UpdateText(tipSplit[1].ToString().ToUpper());
+		bodyLabel.UpdateText(tipSplit[1].ToUpper());
 	}
 }
