@@ -27,10 +27,10 @@ public class XMLNode : Hashtable
 				node = (XMLNode)list[int.Parse(split[i])];
 				bIsList = false;
 			} else {
-				object obj = node[split[i] as object];
+				object obj = node[split[i]];
 
 				if (obj is ArrayList) {
-					list = (XMLNodeList)(obj as ArrayList);
+					list = (XMLNodeList)obj;
 					bIsList = true;
 				} else {
 					return obj;
