@@ -26,8 +26,8 @@ public class Wardrobe : MonoBehaviour
 	public List<ClothingItem> GetClothingItems(MonkeyType monkeyType, ItemType itemType)
 	{
 		List<ClothingItem> subset = new List<ClothingItem>();
-		int num = this.allItems.Count;
-		for (int i = 0; i < num; i++)
+		int count = this.allItems.Count;
+		for (int i = 0; i < count; i++)
 		{
 			WearableItem wearableItem = this.allItems[i];
 			if (wearableItem is ClothingItem && (wearableItem as ClothingItem).monkey == monkeyType && (wearableItem as ClothingItem).itemType == itemType)
@@ -41,8 +41,8 @@ public class Wardrobe : MonoBehaviour
 	public List<AddonItem> GetAddons(MonkeyType monkeyType)
 	{
 		List<AddonItem> subset = new List<AddonItem>();
-		int num = this.allItems.Count;
-		for (int i = 0; i < num; i++)
+		int count = this.allItems.Count;
+		for (int i = 0; i < count; i++)
 		{
 			WearableItem wearableItem = this.allItems[i];
 			if (wearableItem is AddonItem && (wearableItem as AddonItem).monkey == monkeyType)
@@ -59,8 +59,8 @@ public class Wardrobe : MonoBehaviour
 	/// </summary>
 	public WearableItem GetWearableItemById(int id)
 	{
-		int num = this.allItems.Count;
-		for (int i = 0; i < num; i++)
+		int count = this.allItems.Count;
+		for (int i = 0; i < count; i++)
 		{
 			WearableItem wearableItem = this.allItems[i];
 			if (wearableItem.id == id)
@@ -129,8 +129,8 @@ public class Wardrobe : MonoBehaviour
 	/// </summary>
 	public CustomisableItem GetCustomiseableItemById(int id)
 	{
-		int num = this.outfitItems.Count;
-		for (int i = 0; i < num; i++)
+		int count = this.outfitItems.Count;
+		for (int i = 0; i < count; i++)
 		{
 			OutfitItem outfitItem = this.outfitItems[i];
 			if (outfitItem.id == id)
@@ -138,8 +138,8 @@ public class Wardrobe : MonoBehaviour
 				return outfitItem;
 			}
 		}
-		num = this.animationItems.Count;
-		for (int i = 0; i < num; i++)
+		count = this.animationItems.Count;
+		for (int i = 0; i < count; i++)
 		{
 			AnimationItem animationItem = this.animationItems[i];
 			if (animationItem.id == id)
@@ -199,8 +199,8 @@ public class Wardrobe : MonoBehaviour
 	/// </summary>
 	public void AddAnimationPack(AnimationPack pack)
 	{
-		int num = pack.items.Length;
-		for (int i = 0; i < num; i++)
+		int count = pack.items.Length;
+		for (int i = 0; i < count; i++)
 		{
 			pack.items[i].isLocked = true;
 			this.animationItems.Add(pack.items[i]);
@@ -212,18 +212,18 @@ public class Wardrobe : MonoBehaviour
 	/// </summary>
 	public void AddWearableItemPack(WearableItemPack pack)
 	{
-		int num = pack.clothing.Length;
-		int num2 = pack.addons.Length;
-		for (int i = 0; i < num; i++)
+		int count = pack.clothing.Length;
+		int addonCount = pack.addons.Length;
+		for (int i = 0; i < count; i++)
 		{
 			this.allItems.Add(pack.clothing[i]);
 		}
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < addonCount; i++)
 		{
 			this.allItems.Add(pack.addons[i]);
 		}
-		num = pack.outfits.Length;
-		for (int i = 0; i < num; i++)
+		count = pack.outfits.Length;
+		for (int i = 0; i < count; i++)
 		{
 			this.outfitItems.Add(pack.outfits[i]);
 		}
@@ -231,8 +231,8 @@ public class Wardrobe : MonoBehaviour
 	
 	public AnimationItem GetAnimationItemById(int id)
 	{
-		int num = this.animationItems.Count;
-		for (int i = 0; i < num; i++)
+		int count = this.animationItems.Count;
+		for (int i = 0; i < count; i++)
 		{
 			AnimationItem animationItem = this.animationItems[i];
 			if (animationItem.id == id)
