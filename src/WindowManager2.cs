@@ -58,14 +58,14 @@ public class WindowManager2 : MonoBehaviour {
 			scene = scene,
 			parameters = parameters
 		};
-		bool isFcqNow = true;
+		bool isOpenNow = true;
 		if (state != WindowManagerState.EMPTY && state != WindowManagerState.IDLE) {
-			isFcqNow = false;
+			isOpenNow = false;
 		} else if (currentWindow != null && currentWindow.name == scene) {
-			isFcqNow = false;
+			isOpenNow = false;
 		}
 			
-		if (isFcqNow) {
+		if (isOpenNow) {
 			actionQueue.Enqueue(action);
 			StartProcessActions();
 		} else {
