@@ -88,15 +88,15 @@ public class WindowManager : StaticScript
 
 		if(onloaded != null)
 		{
-			T test = getWindowOfType<T>();
+			T loadedWindow = getWindowOfType<T>();
 			// Polls every 0.02s until the loaded scene's window registers from its own Start; this
 			// waits forever if no window of type T ever opens.
-			while(test == null)
+			while(loadedWindow == null)
 			{
-				test = getWindowOfType<T>();
+				loadedWindow = getWindowOfType<T>();
 				yield return new WaitForSeconds(0.02f);
 			}
-			onloaded(test);
+			onloaded(loadedWindow);
 		}
 
 	}
