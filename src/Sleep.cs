@@ -110,7 +110,7 @@ public class Sleep : TurnBonus {
    
    public static void ApplyEffect(){
 		targetPlayer.character.EnablePersonalCamera();
-      GameObject dazeEffect = null;
+      GameObject sleepEffect = null;
 
       if (sleepBuild1 != null) {
          Object.Destroy(sleepBuild1);
@@ -130,14 +130,14 @@ public class Sleep : TurnBonus {
 				sleepEffectPrefab = BonusManager.GetInstance().sleepEffect;
 			}
 
-         dazeEffect = Object.Instantiate(sleepEffectPrefab) as GameObject;
-         dazeEffect.transform.parent = targetPlayer.character.spine.transform;
-         dazeEffect.transform.localPosition = sleepEffectPrefab.transform.position;
-         dazeEffect.transform.rotation = sleepEffectPrefab.transform.rotation;
+         sleepEffect = Object.Instantiate(sleepEffectPrefab) as GameObject;
+         sleepEffect.transform.parent = targetPlayer.character.spine.transform;
+         sleepEffect.transform.localPosition = sleepEffectPrefab.transform.position;
+         sleepEffect.transform.rotation = sleepEffectPrefab.transform.rotation;
       }
       targetPlayer.character.ChangeExpression(EyeType.CLOSED, MouthType.OH);
       targetPlayer.character.ReceiveSleep();
-      targetPlayer.AddBonus(new Sleep(queueTurns, dazeEffect));
+      targetPlayer.AddBonus(new Sleep(queueTurns, sleepEffect));
    }
    
    public static void RemoveEffect(Sleep bonus){
