@@ -89,14 +89,14 @@ public class Smackdown : Bonus {
 	/// tile, and data[4] the damage. If no playerId matches, the turn passes too.
 	/// </summary>
 	public static void ApplyFromServer(GamePlayer p, List<GamePlayer> allPlayers, Arena arena, ServerMoveData moveData) {
-		int playerIndex = int.Parse(moveData.data[1]);
+		int targetId = int.Parse(moveData.data[1]);
 		
-		if(playerIndex!=-1){
+		if(targetId!=-1){
 			int numPlayers = allPlayers.Count;
 			for(int i = 0; i<numPlayers; i++){
 				GamePlayer targetPlayer = allPlayers[i];
 				
-				if(targetPlayer.playerId==playerIndex){
+				if(targetPlayer.playerId==targetId){
 					JobManager.instance.StartCoroutine(Smackdown.Apply(
 						p, 
 						targetPlayer, 
