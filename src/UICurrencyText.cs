@@ -50,8 +50,8 @@ public class UICurrencyText : UIGameText
                 break;
             case TextAlign.LEFT:
                 textMinPos = mesh.bounds.min;
-                float curPos2 = textMinPos.x;
-                transform.localPosition = new Vector3(origPos.x - (curPos2 - leftX), origPos.y, origPos.z);
+                float curLeftX = textMinPos.x;
+                transform.localPosition = new Vector3(origPos.x - (curLeftX - leftX), origPos.y, origPos.z);
                 break;
             case TextAlign.RIGHT:
                 break;
