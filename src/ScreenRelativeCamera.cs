@@ -95,10 +95,10 @@ public class ScreenRelativeCamera : MonoBehaviour
 		newWidth= camera.orthographicSize*((camera.pixelWidth/camera.pixelHeight)*ratioY);
 		newHeight = newWidth * ((1/ratioX))*2;	
 		
-		float untisPerPixel = camera.orthographicSize*2/camera.pixelHeight;
+		float unitsPerPixel = camera.orthographicSize*2/camera.pixelHeight;
 		
-		newDirtyWidth = untisPerPixel*camera.pixelWidth;
-		newDirtyHeight = untisPerPixel*camera.pixelHeight;
+		newDirtyWidth = unitsPerPixel*camera.pixelWidth;
+		newDirtyHeight = unitsPerPixel*camera.pixelHeight;
 		
 		lostWorldUnitsWidth = (_defaultWidth - newDirtyWidth)*0.5f;
 		// Half of the extra or missing world units on each axis; it is positive when the screen
