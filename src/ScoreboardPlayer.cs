@@ -59,9 +59,9 @@ public class ScoreboardPlayer : MonoBehaviour
 		pos.x = -0.63f - (12 - nameLabel.text.Length) / 2.8f;
 		rankIcon.gameObject.transform.localPosition = pos;
 
-		var size = nameLabel.gameObject.GetComponentInChildren<MeshFilter>().mesh.bounds;
+		var labelBounds = nameLabel.gameObject.GetComponentInChildren<MeshFilter>().mesh.bounds;
        	healthBar.SetPlayer(player);
-		healthBar.SetHealthBar(nameLabel.gameObject.transform.localPosition.x, size.size.x);
+		healthBar.SetHealthBar(nameLabel.gameObject.transform.localPosition.x, labelBounds.size.x);
 		
 		
 		head = Instantiate(player.character.floatingHead) as GameObject;
