@@ -27,16 +27,16 @@ public class Shield : TurnBonus
 		p.AddBonus(new Shield(turns));
 		
 		// Values 0 to 3 of 0 to 5, so about 2/3 wide mouth and 1/3 smile.
-		int rnd = Random.Range(0, 6);
-		if (rnd < 4) {
+		int expressionRoll = Random.Range(0, 6);
+		if (expressionRoll < 4) {
 			p.character.ChangeExpression(EyeType.LOOK_RIGHT, MouthType.WIDE);
 		} else {
 			p.character.ChangeExpression(EyeType.LOOK_RIGHT, MouthType.SMILE);
 		}
 		
-		float rnd2 = Random.Range(0f, 1f);
+		float cameraRoll = Random.Range(0f, 1f);
 		// Close-up camera about 40% of the time, and always when health is below 40.
-		if (rnd2 < 0.4f || p.health < 40) {
+		if (cameraRoll < 0.4f || p.health < 40) {
 			p.character.EnablePersonalCamera();
 		}
 		yield return JobManager.instance.StartCoroutine(p.character.GainShield());
