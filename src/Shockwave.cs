@@ -181,8 +181,8 @@ public class Shockwave : Bonus {
 			
 			int dist = Mathf.Max(Mathf.Abs(xD), Mathf.Abs(yD));
 			// Damage falls off linearly past the first ring. With defaults (40 start, 10
-			// decrement) and multiplier 1: distance 1 gives 40, 2 gives 30, 3 gives 10 × 1 × ...
-			// i.e. 20. A multiplier of 2 doubles each.
+			// decrement) and multiplier 1: distance 1 gives 40, 2 gives 30, 3 gives 20. A multiplier
+			// of 2 doubles each.
 			int dam = strikeStartDamage*strikeMultiplier-strikeDecrement*strikeMultiplier*(dist-1);
 			Job aJob = Job.make(ShowStrikeEffect(opp, dam));
 			jC.AddJob(aJob);
