@@ -13,7 +13,7 @@ public abstract class DallenexExtension : ZenroRa.IGhostHandler
 
 	public abstract string GhostReward (Ghost ghost);
 	
-	public abstract string PvPReward (PvP ghost);
+	public abstract string PvPReward (PvP pvp);
 
 	public abstract void PlayGhost (Ghost ghost);
 
