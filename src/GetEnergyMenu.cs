@@ -48,10 +48,10 @@ public class GetEnergyMenu : Window2
 
 	protected override void Enable()
 	{
-		BuyGemsButton[] array = this.buyButtons;
-		for (int i = 0; i < array.Length; i++)
+		BuyGemsButton[] buttons = this.buyButtons;
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			BuyGemsButton buyGemsButton = array[i];
+			BuyGemsButton buyGemsButton = buttons[i];
 			buyGemsButton.inputElement.inputAction += new InputElement.OnInputAction(this.OnInputAction);
 		}
 		this.backButton.inputAction += new InputElement.OnInputAction(this.OnInputAction);
@@ -60,10 +60,10 @@ public class GetEnergyMenu : Window2
 
 	protected override void Disable()
 	{
-		BuyGemsButton[] array = this.buyButtons;
-		for (int i = 0; i < array.Length; i++)
+		BuyGemsButton[] buttons = this.buyButtons;
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			BuyGemsButton buyGemsButton = array[i];
+			BuyGemsButton buyGemsButton = buttons[i];
 			buyGemsButton.inputElement.inputAction -= new InputElement.OnInputAction(this.OnInputAction);
 		}
 		this.backButton.inputAction -= new InputElement.OnInputAction(this.OnInputAction);
@@ -117,11 +117,11 @@ public class GetEnergyMenu : Window2
 			this.freeButton.gameObject.SetActiveRecursively(false);
 		}
 		// Price labels are always hidden on this screen.
-		GameObject[] array = this.priceLabels;
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] labels = this.priceLabels;
+		for (int i = 0; i < labels.Length; i++)
 		{
-			GameObject gameObject = array[i];
-			gameObject.SetActiveRecursively(false);
+			GameObject label = labels[i];
+			label.SetActiveRecursively(false);
 		}
 		// Indexes 2 and 3 must exist in buyButtons and amountLabels; the third option is swapped
 		// for the fourth.
@@ -134,23 +134,23 @@ public class GetEnergyMenu : Window2
 		if (!PurchaseManager.CanPurchase())
 		{
 			this.errorLabel.gameObject.SetActiveRecursively(true);
-			BuyGemsButton[] array2 = this.buyButtons;
-			for (int i = 0; i < array2.Length; i++)
+			BuyGemsButton[] buttons = this.buyButtons;
+			for (int i = 0; i < buttons.Length; i++)
 			{
-				BuyGemsButton buyGemsButton = array2[i];
+				BuyGemsButton buyGemsButton = buttons[i];
 				buyGemsButton.gameObject.SetActiveRecursively(false);
 			}
-			array = this.amountLabels;
-			for (int i = 0; i < array.Length; i++)
+			labels = this.amountLabels;
+			for (int i = 0; i < labels.Length; i++)
 			{
-				GameObject gameObject2 = array[i];
-				gameObject2.SetActiveRecursively(false);
+				GameObject label = labels[i];
+				label.SetActiveRecursively(false);
 			}
-			array = this.priceLabels;
-			for (int i = 0; i < array.Length; i++)
+			labels = this.priceLabels;
+			for (int i = 0; i < labels.Length; i++)
 			{
-				GameObject gameObject3 = array[i];
-				gameObject3.SetActiveRecursively(false);
+				GameObject label = labels[i];
+				label.SetActiveRecursively(false);
 			}
 			this.sepA1.active = false;
 			this.sepA2.active = false;
