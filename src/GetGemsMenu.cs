@@ -39,10 +39,10 @@ public class GetGemsMenu : Window2
 
 	protected override void Enable()
 	{
-		BuyGemsButton[] array = this.buyButtons;
-		for (int i = 0; i < array.Length; i++)
+		BuyGemsButton[] buttons = this.buyButtons;
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			BuyGemsButton buyGemsButton = array[i];
+			BuyGemsButton buyGemsButton = buttons[i];
 			buyGemsButton.inputElement.inputAction += new InputElement.OnInputAction(this.OnInputAction);
 		}
 		this.backButton.inputAction += new InputElement.OnInputAction(this.OnInputAction);
@@ -51,10 +51,10 @@ public class GetGemsMenu : Window2
 
 	protected override void Disable()
 	{
-		BuyGemsButton[] array = this.buyButtons;
-		for (int i = 0; i < array.Length; i++)
+		BuyGemsButton[] buttons = this.buyButtons;
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			BuyGemsButton buyGemsButton = array[i];
+			BuyGemsButton buyGemsButton = buttons[i];
 			buyGemsButton.inputElement.inputAction -= new InputElement.OnInputAction(this.OnInputAction);
 		}
 		this.backButton.inputAction -= new InputElement.OnInputAction(this.OnInputAction);
@@ -109,17 +109,17 @@ public class GetGemsMenu : Window2
 		if (!PurchaseManager.CanPurchase())
 		{
 			this.errorLabel.gameObject.SetActiveRecursively(true);
-			BuyGemsButton[] array = this.buyButtons;
-			for (int i = 0; i < array.Length; i++)
+			BuyGemsButton[] buttons = this.buyButtons;
+			for (int i = 0; i < buttons.Length; i++)
 			{
-				BuyGemsButton buyGemsButton = array[i];
+				BuyGemsButton buyGemsButton = buttons[i];
 				buyGemsButton.gameObject.SetActiveRecursively(false);
 			}
-			GameObject[] array2 = this.amountLabels;
-			for (int i = 0; i < array2.Length; i++)
+			GameObject[] labels = this.amountLabels;
+			for (int i = 0; i < labels.Length; i++)
 			{
-				GameObject gameObject = array2[i];
-				gameObject.SetActiveRecursively(false);
+				GameObject label = labels[i];
+				label.SetActiveRecursively(false);
 			}
 		}
 		iTween.MoveTo(this.mainPanel, iTween.Hash(new object[]
