@@ -103,7 +103,7 @@ public class Mace : TurnBonus
 			int diffX = p2.x - p1X;
 			int diffY = p2.y - p1Y;
 			int dist = Mathf.Max(Mathf.Abs(diffX), Mathf.Abs(diffY));
-			if (dist <= 1 && !p2.HasBonus(BonusType.VANISH)) {
+			if (dist <= RANGE && !p2.HasBonus(BonusType.VANISH)) {
 				strikePlayers.Enqueue(p2);
 			}
 		}
@@ -116,9 +116,9 @@ public class Mace : TurnBonus
 		if (strikePlayers.Count > 0)
 		{
 			highlightedTiles = new List<Tile>();
-			for (int i = -1; i <= 1; i ++)
+			for (int i = -RANGE; i <= RANGE; i ++)
 			{
-				for (int j = -1; j <= 1; j ++)
+				for (int j = -RANGE; j <= RANGE; j ++)
 				{
 					int iX = p.x + i;
 					int iY = p.y + j;
