@@ -302,9 +302,9 @@ public class Jungle : MonoBehaviour
 						wardrobe.AddWearableItemPack (pack);
 					}
 					
-					AnimationPack pack2 = (www.assetBundle.mainAsset as GameObject).GetComponent<AnimationPack> ();
-					if (pack2 != null) {
-						wardrobe.AddAnimationPack (pack2);
+					AnimationPack animationPack = (www.assetBundle.mainAsset as GameObject).GetComponent<AnimationPack> ();
+					if (animationPack != null) {
+						wardrobe.AddAnimationPack (animationPack);
 					}
 					
 					// Only a successful download clears isNew; failed packs stay flagged.
