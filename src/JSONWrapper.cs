@@ -298,8 +298,8 @@ public class JSONWrapper
             {
                 // target must hold at least as many elements as the JSON array; each element is
                 // populated in place.
-                T newT = target[i];
-                newT.PopulateFromJSON(jsonList[i]);
+                T element = target[i];
+                element.PopulateFromJSON(jsonList[i]);
             }
             return true;
         }
