@@ -69,7 +69,7 @@ public class MainMenu : Window2
 		rightSelectButton.gameObject.SetActiveRecursively(false);
 		
 		custButInY = customiseButton.gameObject.transform.localPosition.y;
-		// custButInY and custButOutY are set here but nothing shown reads them.
+		// custButInY and custButOutY are set here but nothing reads them.
 		custButOutY = custButInY - 10;
 		
 		HideMonkeyDetails();
@@ -323,9 +323,8 @@ public class MainMenu : Window2
 	}
 	
 	/// <summary>
-	/// The callback takes no price; any currency deduction happens outside what is shown here. The
-	/// unlock runs in the cave first, then on the profile, and the details are redrawn before the
-	/// selection is re-saved.
+	/// ChoosePurchaseMenu has spent the price before it calls back here. The unlock runs in the cave
+	/// first, then on the profile, and the details are redrawn before the selection is re-saved.
 	/// </summary>
 	private void UnlockMonkey(string unlockType)
 	{
