@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: Application, Time, Screen, Input (no device: nothing is
 // pressed but the keys a test holds; the host hands taps to the game directly, and typed keys
-// through inputString),
-// SystemInfo and QualitySettings.
+// through inputString), SystemInfo and QualitySettings.
 using System;
 using System.Collections.Generic;
 using System.IO;
